@@ -1,0 +1,26 @@
+using GameSparks.Api.Responses;
+using GameSparks.Api.Messages;
+using GameSparks.Core;
+using GameSparks.Api;
+
+// AUTO GENERATED CODE - DO NOT MODIFY
+
+namespace GameSparks.Api.Requests{
+	/// <summary>
+	/// Sends the "checkRoundWinner" event. It carries no attributes, only the event key.
+	/// </summary>
+	public class LogEventRequest_checkRoundWinner : GSTypedRequest<LogEventRequest_checkRoundWinner, LogEventResponse>
+	{
+		public LogEventRequest_checkRoundWinner() : base("LogEventRequest")
+		{
+			// The key must match the backend short code exactly.
+			request.AddString("eventKey", "checkRoundWinner");
+		}
+		
+		protected override GSTypedResponse BuildResponse(GSObject response)
+		{
+			return new LogEventResponse(response as GSData);
+		}
+		
+	}
+}

@@ -1,0 +1,226 @@
+using System.Collections;
+using System.Collections.Generic;
+using Tarneeb.Data.Friends;
+using Tarneeb.Data.Gifts;
+using Tarneeb.Data;
+using Tarneeb.Enums;
+using Tarneeb.Localization;
+using System;
+using Tarneeb.Server;
+using Tarneeb.Utils;
+using TMPro;
+using UnityEngine;
+
+namespace Tarneeb.MainMenu.Friends
+{
+    public class ShowAllFriends : MonoBehaviour
+    {
+        [SerializeField]
+        private tk2dUIToggleButtonGroup toggleButtonGroup;
+        [SerializeField]
+        private GameObject content;
+        [SerializeField]
+        private FriendsItem Example;
+        [SerializeField]
+        private tk2dUIScrollableArea scrolArea;
+        [SerializeField]
+        private EnterTextFix friendNameInputField;
+        [SerializeField]
+        private tk2dButton sendAllFriendsButton;
+        [SerializeField]
+        private TextMeshPro giftsCounter;
+        [SerializeField]
+        private GameObject tarnibMassage;
+        [SerializeField]
+        private GameObject giftSuccessSended;
+
+        private int availableGifts;
+        private float yPosition;
+        private const float scrolAreaOneContentLenght = 2.2f;
+        private const float space = -2f;
+
+        private IDictionary<string, GameObject> _allFriends = new Dictionary<string, GameObject>();
+
+        private void OnEnable()
+        {
+            Example.gameObject.SetActive(false);
+            sendAllFriendsButton.ButtonDownEvent += OnSendAllFriendsButtonClick;
+            friendNameInputField.TextChanged += FindFriends;
+            tarnibMassage.SetActive(true);
+
+            // Plain assignment, not +=, so only the enabled panel receives these static callbacks.
+            GiftsMethods.OnReceivedGiftsCount = OnAvailableGiftsCountReceived;
+            GiftsMethods.GiftsWasSended = () =>
+            {
+                giftSuccessSended.SetActive(true);
+            };
+
+            GiftsMethods.GetAvailableGifts();
+
+            CheckFriendList();
+            StartCoroutine(AddListeners());
+        }
+
+        IEnumerator AddListeners()
+        {
+            yield return new WaitForSeconds(.1f);
+            // Subscribing late avoids double rebuilds during the enable frame.
+            toggleButtonGroup.OnChange += CheckFriendList;
+            PlayerData.Instance.FriendsListUpdated += CreateFriendList;
+        }
+
+        private void OnDisable()
+        {
+            GiftsMethods.GiftsWasSended = null;
+            PlayerData.Instance.FriendsListUpdated -= CreateFriendList;
+            toggleButtonGroup.OnChange -= CheckFriendList;
+            friendNameInputField.TextChanged -= FindFriends;
+            sendAllFriendsButton.ButtonDownEvent -= OnSendAllFriendsButtonClick;
+            tarnibMassage.SetActive(false);
+            DestroyOldList();
+        }
+
+        private void DestroyOldList()
+        {
+            if (content.transform.childCount == 1)
+                return;
+
+            for (int i = 1; i < content.transform.childCount; i++)
+                Destroy(content.transform.GetChild(i).gameObject);
+        }
+
+        private void CheckFriendList()
+        {
+            if (toggleButtonGroup.SelectedIndex == 0)
+                CreateFriendList(PlayerData.Instance.GetAllFriends());
+            else
+                DestroyOldList();
+        }
+
+        private void FindFriends(string friendName)
+        {
+            if (!string.IsNullOrEmpty(friendName))
+            {
+                var istrue = false;
+                foreach (string key in _allFriends.Keys)
+                {
+                    // A case-insensitive prefix match on the display name, so "AL" matches
+                    // "Alice".
+                    if (!key.ToUpper().StartsWith(friendName.ToUpper()))
+                    {
+                        _allFriends[key].SetActive(false);
+                    }
+                    else
+                    {
+                        istrue = true;
+                        tarnibMassage.SetActive(false);
+                        _allFriends[key].SetActive(true);
+                    }
+                }
+                if (!istrue)
+                {
+                    tarnibMassage.SetActive(true);
+                    var messeg = tarnibMassage.GetComponentInChildren<TextMeshLocalization>();
+                    messeg.SetText(TextKeys.fr20);
+                }
+            }
+            else
+            {
+                // Clearing the search shows every row again.
+                foreach (string key in _allFriends.Keys)
+                {
+                    tarnibMassage.SetActive(false);
+                    _allFriends[key].SetActive(true);
+                }
+            }
+            FilterList();
+        }
+
+        private void FilterList()
+        {
+            var x = 0;
+            for (int i = 1; i < content.transform.childCount; i++)
+            {
+                if (!content.transform.GetChild(i).gameObject.activeInHierarchy)
+                    continue;
+                // Visible rows are packed 2.2 units apart. This differs from the 2-unit spacing
+                // used when the list is created.
+                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (x * -2.2f), 0);
+                x++;
+            }
+            // The 7.7 offset (3.5 rows) sets where scrolling starts; 4 visible rows give 2.2 × 5 −
+            // 7.7 = 3.3.
+            scrolArea.ContentLength = scrolAreaOneContentLenght * (x + 1) - 7.7000003f; //  scrol start position
+            scrolArea.Value = 0;
+        }
+
+        private void CreateFriendList(IDictionary<string, FriendData> dict)
+        {
+            DestroyOldList();
+            _allFriends.Clear();
+            yPosition = Example.transform.localPosition.y;
+            var xPosition = Example.transform.localPosition.x;
+            var zPosition = Example.transform.localPosition.z;
+            scrolArea.ContentLength = scrolAreaOneContentLenght * (dict.Count - 3);
+            var i = 0;
+
+            foreach (var friend in dict.Values)
+            {
+                GameObject item = Instantiate(Example.gameObject);
+                item.transform.parent = content.transform;
+                item.transform.localPosition = new Vector3(xPosition, yPosition + (i * space), zPosition);
+                item.GetComponent<FriendsItem>().SetData(friend.GetId(), friend.GetOnlineStatus(), friend.GetName(), friend.GetTrophies(), friend.GetLastLogin(), friend.GetIsFriend(), friend.GetAvatarUploadID());
+                item.SetActive(true);
+                // Keyed by name, so two friends with the same name make Add throw and stop
+                // building the rest of the list.
+                _allFriends.Add(friend.GetName(), item);
+                i++;
+            }
+            // The empty-list message is hidden only when at least one friend row exists.
+            if (i > 0)
+                tarnibMassage.SetActive(false);
+        }
+
+        private void OnSendAllFriendsButtonClick(tk2dButton button)
+        {
+            var allFriends = PlayerData.Instance.GetAllFriends();
+
+            int count = 0;
+            int total = allFriends.Count;
+
+            foreach (var friend in allFriends)
+            {
+                // count never reaches total inside the loop, so every friend gets a gift. Limits
+                // are left to the server.
+                if (count < total)
+                {
+                    var friendId = friend.Value.GetId();
+                    GiftsMethods.SendGiftToFriend(friendId);
+                    count++;
+                }
+                else
+                {
+                    break;
+                }
+            }
+        }
+
+        private void OnAvailableGiftsCountReceived(int availableGiftsCount)
+        {
+            availableGifts = availableGiftsCount;
+            // The button is only ever disabled here. EnableSendAllButton is never called in this
+            // class.
+            if (availableGifts == 0)
+                DisableSendAllButton();
+
+            if (giftsCounter != null)
+            {
+                giftsCounter.text = availableGifts.ToString();
+            }
+        }
+
+        private void EnableSendAllButton() => sendAllFriendsButton.enabled = true;
+
+        private void DisableSendAllButton() => sendAllFriendsButton.enabled = false;
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+namespace Tarneeb.Notification
+{
+    /// <summary>
+    /// Scene-wide access to the notification window prefabs through a single static Instance.
+    /// </summary>
+    public class NotificationWindowsLibrary : MonoBehaviour
+    {
+        public static NotificationWindowsLibrary Instance;
+        public NotificationWindow _noImgOkNo;
+        public NotificationWindow _invite;
+        public NotificationWindow _newLevel;
+        public GameObject _mask;
+
+        private void Awake()
+        {
+            if (Instance == null)
+            {
+                Instance = GetComponent<NotificationWindowsLibrary>();
+            }
+            else
+            {
+                // Only this component is destroyed for a second instance; its GameObject stays.
+                Destroy(this);
+            }
+        }
+    
+
+        /// <summary>
+        /// Any destroyed copy sets Instance to null, including a second copy that was rejected in
+        /// Awake.
+        /// </summary>
+        void OnDestroy()
+        {
+            Instance = null;
+        }
+    }
+}

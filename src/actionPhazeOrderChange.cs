@@ -1,0 +1,100 @@
+using UnityEngine;
+
+public class ActionPhazeOrderChange : MonoBehaviour
+{
+	[SerializeField] private SortLayers _layerH;
+	[SerializeField] private SortLayers _layerTHeand;
+	[SerializeField] private SortLayers _layerTFront;
+	
+	[Space(10)]
+	[SerializeField] private int _orderForntT;
+	[SerializeField] private int _orderBackT;
+	[SerializeField] private int _orderHeandT;
+	
+	[Space(10)]
+	[SerializeField] private int _orderForntH;
+	[SerializeField] private int _orderBackH;
+	
+	private string _objTipe;
+	// Use this for initialization
+	void Start ()
+	{
+		// GetComponentsInChildren includes this object itself, so its own name is tested too, and
+		// inactive children are skipped.
+		Transform[] allChildren = this.gameObject.GetComponentsInChildren<Transform>();
+		foreach (Transform child in allChildren)
+		{
+			GameObject go = child.gameObject;
+
+			// Substring(0,1) throws if any object has an empty name.
+			switch (go.name.Substring(0,1)) 
+			{
+			case "T":
+				test(go, _orderForntT, _orderBackT, _orderHeandT);
+				// _objTipe is set after test() runs, so the first matching child is laid out with
+				// the previous kind, or none on the first pass.
+				_objTipe = "T";
+				break;
+			case "H":
+				test(go, _orderForntH, _orderBackH);
+				_objTipe = "H";
+				break;
+			default:
+				break;
+			}
+						
+		}
+
+	}
+	
+	void test(GameObject thiObj,	int front = 0	, int back = 0, int heand = 0)
+	{	
+		SortLayers _layer = SortLayers.Default;
+		Transform[] allChildren = thiObj.GetComponentsInChildren<Transform>();
+		
+		foreach (Transform child in allChildren)
+		{
+			ChangeLere(child.gameObject, front, back, heand);
+		}		
+	}
+	
+	/// <summary>
+	/// Only children named front, back or hend (either case) get a new order. Every other child is
+	/// still moved to the Default layer.
+	/// </summary>
+	void ChangeLere(GameObject trans, int front = 0	, int back = 0, int heand = 0)
+	{
+		string nameObj = trans.name;
+		SortLayers _layer = SortLayers.Default;
+		if(nameObj == "front" || nameObj == "Front") 
+		{
+			if(_objTipe == "T"){
+				_layer = _layerTFront;
+			}else if(_objTipe == "H"){
+				_layer = _layerH;
+			}
+			
+			SortLayersChange.ChangeTk2DSpriteOrder(trans.gameObject.GetComponent<tk2dSprite>(), front);
+		}
+		
+		else if(nameObj == "back" || nameObj == "Back")
+		{
+			if(_objTipe == "T"){
+				_layer = _layerTHeand;
+			}else if(_objTipe == "H"){
+				_layer = _layerH;
+			}
+			SortLayersChange.ChangeTk2DSpriteOrder(trans.gameObject.GetComponent<tk2dSprite>(), back);
+		}
+		else if(nameObj == "hend" || nameObj == "Hend")
+		{
+			if(_objTipe == "T"){
+				_layer = _layerTHeand;
+			}
+			SortLayersChange.ChangeTk2DSpriteOrder(trans.gameObject.GetComponent<tk2dSprite>(), heand);
+		}		
+		
+		
+		SortLayersChange.ChangeTk2DSpriteLayer(trans.gameObject.GetComponent<tk2dSprite>(), _layer);
+	}
+}
