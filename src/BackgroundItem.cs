@@ -4,7 +4,6 @@ using Tarneeb.Services;
 using Tarneeb.Enums;
 using Tarneeb.Views;
 using Tarneeb.MainMenu;
-using Animations = Tarneeb.Enums.Animations;
 
 public class BackgroundItem : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tarneeb.Localization;
 using TMPro;
 using Tarneeb.Utils;
 

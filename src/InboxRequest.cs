@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GameSparks.Core;
 using Tarneeb.MainMenu.Mail;
 using Tarneeb.Server;
-using Tarneeb.Utils;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Tarneeb.Bid.Utility;
 using UnityEngine;
 
 public class LoadingWindow : MonoBehaviour

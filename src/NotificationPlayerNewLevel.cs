@@ -3,7 +3,6 @@ using Tarneeb.Data;
 using Tarneeb.Localization;
 using Tarneeb.MainMenu;
 using Tarneeb.Notification;
-using Tarneeb.Utils;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using Tarneeb.Utils;
 using Tarneeb.Enums;
 
 namespace Tarneeb.Customization

@@ -12,6 +12,7 @@ namespace Tarneeb.Enums
         T5,
         T6,
         basicTutorial,
+        Turbo,
         None
     }
 

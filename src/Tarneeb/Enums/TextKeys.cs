@@ -379,6 +379,8 @@ namespace Tarneeb.Enums
         D1,
         D2,
         D3,
+        FreePw1,
+        FreePw2,
 
         /// <summary>
         /// None must stay last, so new keys go before it.

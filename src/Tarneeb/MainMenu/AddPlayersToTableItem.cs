@@ -65,7 +65,7 @@ namespace Tarneeb.MainMenu {
                 NotificationData notifData = new NotificationData();
                 notifData.SetTitleKey(TextKeys.mes15);
                 notifData.SetDescription(TextKeys.NWCT9);
-                notifData.SetButtons(2);
+                notifData.SetButtons(new int[] { 2 });
                 notifData.SetNextAction(response =>
                     {
                         mm.CloseWindow();

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Settings;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Gestures;
-using Tarneeb.Game;
 using Tarneeb.MainMenu;
 using Tarneeb.Notification;
 using Tarneeb.Server;

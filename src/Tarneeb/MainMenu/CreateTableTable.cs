@@ -152,7 +152,7 @@ namespace Tarneeb.MainMenu {
                 NotificationData notifData = new NotificationData();
                 notifData.SetTitleKey(TextKeys.mes15);
                 notifData.SetDescription(TextKeys.fr22);
-                notifData.SetButtons(2);
+                notifData.SetButtons(new int[] { 2 });
                 NotifacationMeneger.Instance.ShowNotification(notifData);
                 return;
             }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Tarneeb.Constant;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Facebook;
@@ -344,10 +343,10 @@ namespace Tarneeb.MainMenu
         {
             string temp1 = string.Format("{0} : ترتيبي الحالي المتصدرين", myItem.Place);
             string temp2 = string.Format("My current rank in leaderboards : {0}", myItem.Place);
-            string textTitle = (LanguageManager.instance.CurrentLanguage == LanguageManager.LanguagesEnums.English)
+            string textTitle = (LanguageManager.instance.CurrentLanguage == LanguagesEnums.EN)
                 ? "Tarneeb Boss"
                 : "معلّم طرنيب";
-            string txtshare = (LanguageManager.instance.CurrentLanguage == LanguageManager.LanguagesEnums.English)
+            string txtshare = (LanguageManager.instance.CurrentLanguage == LanguagesEnums.EN)
                 ? temp2
                 : temp1;
             _facebookMenu.ShareAchievement(textTitle, txtshare);

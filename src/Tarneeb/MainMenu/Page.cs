@@ -2,15 +2,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Tarneeb.Data;
-using Tarneeb.Screen;
-using Tarneeb.Helpers;
 using Tarneeb.Enums;
 using Tarneeb.Notification;
-using Tarneeb.Localization;
-using Tarneeb.Request;
 using SimpleJSON;
-using Tarneeb.Socket.NavigationEvents;
-using Tarneeb.Session;
 
 namespace Tarneeb.MainMenu
 {

@@ -1,4 +1,3 @@
-using Tarneeb.Constant;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Localization;

@@ -1,11 +1,7 @@
 using GameSparks.Api.Responses;
-using MainMenu.Shop;
 using System;
 using Tarneeb.Data;
 using Tarneeb.Enums;
-using Tarneeb.LocalNotification;
-using Tarneeb.Localization;
-using Tarneeb.MainMenu.Shop;
 using Tarneeb.Server;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Tarneeb.Data;
-using Tarneeb.ExtensionMethod;
 using Tarneeb.Enums;
 using Tarneeb.Constant;
-using Tarneeb.Localization;
 using Tarneeb.Ads;
 
 namespace Tarneeb.MainMenu

@@ -5,7 +5,6 @@ using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Error;
 using Tarneeb.Localization;
-using Tarneeb.Sounds;
 using Tarneeb.Utils;
 using UnityEngine;
 

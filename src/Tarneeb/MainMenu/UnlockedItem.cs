@@ -1,4 +1,3 @@
-using Tarneeb.UI;
 using UnityEngine;
 
 namespace Tarneeb.MainMenu

@@ -2,7 +2,6 @@ using UnityEngine;
 using Tarneeb.Localization;
 using Tarneeb.Notification;
 using Tarneeb.Server;
-using Tarneeb.Constant;
 using Tarneeb.Enums;
 using Tarneeb.MainMenu;
 

@@ -1,5 +1,4 @@
 using System;
-using Tarneeb.Constant;
 using Tarneeb.Server;
 using GameSparks.Api.Messages;
 using TMPro;

@@ -1,5 +1,4 @@
 using Tarneeb.Enums;
-using Tarneeb.Setting.Controllers;
 using System;
 using TextsData = Tarneeb.Data.TextsData;
 

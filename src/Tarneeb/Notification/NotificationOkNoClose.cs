@@ -1,8 +1,6 @@
 using UnityEngine;
 using Tarneeb.Localization;
-using Tarneeb.UI;
 using Tarneeb.Enums;
-using Tarneeb.Utils;
 
 namespace Tarneeb.Notification
 {

@@ -91,7 +91,7 @@ namespace Tarneeb.ActionPhase.UI
 			if (TarneebChallengeData().GetChallengeShortCode() != GameTables.basicTutorial)
 			{
 				if (autoplay != "0") { return; }
-				TarneebServer().MakeTurn(CardId);
+				TarneebServer().MakeTurn(CardId, null);
 				return;
 			}
 			GameObject.FindGameObjectWithTag(Constant.Const.TagTutorial).GetComponent<TutorialBasic>().GetNextStep(true);

@@ -5,7 +5,6 @@ namespace Tarneeb.ActionPhase.UI
     using GameSparks.Core;
     using Tarneeb.ActionPhase.Data;
     using Tarneeb.Data;
-    using Tarneeb.Localization;
     using TMPro;
     using UnityEngine;
 

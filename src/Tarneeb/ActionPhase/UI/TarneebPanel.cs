@@ -1,8 +1,6 @@
 using GameSparks.Core;
 using System.Collections.Generic;
 using Tarneeb.ActionPhase.Data;
-using Tarneeb.Constant;
-using Tarneeb.TutorialPhase.Data;
 using UnityEngine;
 
 namespace Tarneeb.ActionPhase.UI

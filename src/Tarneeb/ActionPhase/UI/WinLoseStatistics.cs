@@ -3,7 +3,6 @@ using Tarneeb.Constant;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Localization;
-using Tarneeb.TutorialPhase.Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -6,7 +6,6 @@ using Tarneeb.Enums;
 using Tarneeb.Localization;
 using Tarneeb.MainMenu.Avatar;
 using Tarneeb.Server;
-using Tarneeb.Utils;
 
 namespace Tarneeb.MainMenu.Friends
 {

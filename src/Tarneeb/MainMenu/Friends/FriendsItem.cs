@@ -3,7 +3,6 @@ using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Localization;
 using Tarneeb.MainMenu.Avatar;
-using Tarneeb.Utils;
 using UnityEngine;
 
 namespace Tarneeb.MainMenu.Friends

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Tarneeb.Data;
 using Tarneeb.Data.Friends;
 using Tarneeb.Enums;
-using Tarneeb.Localization;
 using Tarneeb.Server;
 using Tarneeb.Utils;
 using TMPro;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Tarneeb.Data.Friends;
-using Tarneeb.Data.Gifts;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Localization;

@@ -7,7 +7,6 @@ using Tarneeb.Server;
 using System;
 using Tarneeb.Notification;
 using Tarneeb.Ads;
-using Tarneeb.Languages;
 
 namespace Tarneeb.MainMenu.Mail
 {
