@@ -1,8 +1,6 @@
 using UnityEngine;
 using Tarneeb.Utils;
-using Tarneeb.Services;
 using Tarneeb.Enums;
-using Tarneeb.Views;
 using Tarneeb.MainMenu;
 
 public class BackgroundItem : MonoBehaviour

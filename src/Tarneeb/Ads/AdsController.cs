@@ -20,7 +20,7 @@ using Tarneeb.Utils;
 using Tarneeb.Constant;
 using Tarneeb.Enums;
 
-using TextsData = Tarneeb.Data.TextsData;
+using TextsData = Tarneeb.Data.TextData;
 
 namespace Tarneeb.Ads
 {

@@ -1,7 +1,7 @@
 using Tarneeb.Analytics;
 using Tarneeb.Data;
 using Tarneeb.Notification;
-using TextsData = Tarneeb.Data.TextsData;
+using TextsData = Tarneeb.Data.TextData;
 using UnityEngine;
 using GameSparks.Api.Responses;
 using Tarneeb.Animations;

@@ -1,6 +1,6 @@
 using System;
 using Tarneeb.Enums;
-using TextsData = Tarneeb.Data.TextsData;
+using TextsData = Tarneeb.Data.TextData;
 
 namespace Tarneeb.Notification
 {

@@ -1,6 +1,6 @@
 using Tarneeb.Enums;
 using System;
-using TextsData = Tarneeb.Data.TextsData;
+using TextsData = Tarneeb.Data.TextData;
 
 namespace Tarneeb.Notification
 {

@@ -23,6 +23,7 @@ namespace Tarneeb.Server
     {
         public static ServerLogin Instance { get; private set; }
         [SerializeField] private UpdateGame updateWindow;
+        [SerializeField] private NoConnectionWindow noConnectionWindow;
         private int _languageKey;
 
         /// <summary>
@@ -47,6 +48,7 @@ namespace Tarneeb.Server
             int languageCode = Application.systemLanguage == SystemLanguage.Arabic ? 1 : 0;
             _languageKey = PlayerPrefs.GetInt("Localization", languageCode);
 
+            NoConnection += (lost) => { if (lost) noConnectionWindow.ShowMe(); else noConnectionWindow.Hide(); };
             StartCoroutine(DeviceAuthentication());
         }
 

@@ -8,7 +8,6 @@ using Tarneeb.Constant;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Localization;
-using Tarneeb.Multiplayer;
 using Tarneeb.Notification;
 using Tarneeb.Server;
 using UnityEngine;
