@@ -4,7 +4,7 @@
 //   push <MessageType> <file.json or inline json> | show | quit
 using System;
 using System.Linq;
-using GameSparks.StandIn;
+using StandInServer = GameSparks.StandIn.Server;
 using UnityEngine.StandIn;
 
 namespace Tarneeb.Player
@@ -47,7 +47,7 @@ namespace Tarneeb.Player
                     Engine.Run(0.5f);
                     break;
                 case "push":
-                    Server.Push(rest[0], string.Join(" ", rest.Skip(1)));
+                    StandInServer.Push(rest[0], string.Join(" ", rest.Skip(1)));
                     Engine.Step();
                     break;
                 case "show":
