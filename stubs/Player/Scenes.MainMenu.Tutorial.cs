@@ -1,7 +1,6 @@
-// Stand-in for the MainMenu scene (see Scenes.cs): the menu onboarding.
-using Tarneeb.Enums;
-using Tarneeb.MainMenu;
-using UnityEngine;
+// Stand-in for the MainMenu scene (see Scenes.cs): the menu onboarding. TutorialOne finds
+// PreGameTutor (the BT1/BT2 intro before the tutorial table), which starts hidden.
+using Tarneeb.Tutorial;
 
 namespace Tarneeb.Player
 {
@@ -9,6 +8,8 @@ namespace Tarneeb.Player
     {
         private static void MenuTutorial()
         {
+            Add<PreGameTutor>("PreGameTutor").gameObject.SetActive(false);
+            Add<TutorialOne>("TutorialOne");
         }
     }
 }

@@ -167,17 +167,23 @@ namespace UnityEngine.StandIn
             return null;
         }
 
-        /// <summary>Calls Type.Method (any visibility) on the scene's active object of that type, with string args.</summary>
+        /// <summary>Calls Type.Method (any visibility) on the scene's active object of that type (Type#n: the nth), with string args.</summary>
         public static bool Tap(string typeDotMethod, string[] args)
         {
             args = args ?? new string[0];
             int dot = typeDotMethod.LastIndexOf('.');
             string typeName = typeDotMethod.Substring(0, dot), methodName = typeDotMethod.Substring(dot + 1);
+            // "Type#n": the nth active object of that type (rows copied from one template).
+            int hash = typeName.IndexOf('#'), skip = hash > 0 ? int.Parse(typeName.Substring(hash + 1)) - 1 : 0;
+            if (hash > 0) typeName = typeName.Substring(0, hash);
             foreach (var b in Behaviours())
             {
+                // A touch does not reach an object whose collider is switched off.
+                if (b.GetComponent<Collider>() is Collider off && !off.enabled) continue;
                 for (var t = b.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 {
                     if (t.Name != typeName && t.FullName != typeName) continue;
+                    if (skip-- > 0) break;
                     var m = FindMethod(b.GetType(), methodName, args.Length, true);
                     if (m == null) return false;
                     var ps = m.GetParameters();

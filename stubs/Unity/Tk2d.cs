@@ -163,12 +163,14 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
     }
 }
 
-/// <summary>A group of toggles of which one is on; OnChange takes parameterless handlers.</summary>
+/// <summary>A group of toggles of which one is on; a change raises OnChange and sends SendMessageOnChangeMethodName to sendMessageTarget.</summary>
 public class tk2dUIToggleButtonGroup : MonoBehaviour
 {
     public tk2dUIToggleButton[] toggleBtns = new tk2dUIToggleButton[0];
     [SerializeField] int selectedIndex;
     public event Action OnChange;
+    public GameObject sendMessageTarget;
+    public string SendMessageOnChangeMethodName = "";
 
     internal tk2dUIToggleButton[] Buttons()
     {
@@ -185,6 +187,7 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
             if (selectedIndex == value) return;
             selectedIndex = value;
             OnChange?.Invoke();
+            if (sendMessageTarget != null && SendMessageOnChangeMethodName != "") sendMessageTarget.SendMessage(SendMessageOnChangeMethodName);
         }
     }
 }

@@ -244,6 +244,7 @@ namespace Tarneeb.Ads
             // if no video then becomes available.
             if (videoType == VideoAdsType.FreeCoins && !CheckFreeCoins())
             {
+                NotifacationMeneger.Instance.HideMask();
                 ActionHelper.CallAction(NextAction, 0);
                 return;
             }

@@ -31,7 +31,7 @@ namespace Tarneeb.Analytics
 
         public static void CloseWindow(string windowName)
         {
-            GameAnalytics.NewDesignEvent(string.Format("{0}-{1}", AnalyticsEvent.OpenWindow, windowName));
+            GameAnalytics.NewDesignEvent(string.Format("{0}-{1}", AnalyticsEvent.CloseWindow, windowName));
         }
 
         public static void WindowSpentTime(string windowName, float duration)

@@ -5,7 +5,8 @@ using UnityEngine;
 namespace Tarneeb.Notification
 {
     /// <summary>
-    /// Base pop-up. The buttons report 1, 0 or 2 to NextAction after the window has hidden itself.
+    /// Base pop-up. The buttons report 1, 0 or 2 to NextAction after the window has hidden itself
+    /// (the action is taken first, as hiding may show the next queued notice in this window).
     /// </summary>
     public class NotificationWindow : MonoBehaviour
     {
@@ -17,20 +18,23 @@ namespace Tarneeb.Notification
 
         void Button()
         {
+            Action<int> next = NextAction;
             HideMe();
-            ActionHelper.CallAction(NextAction, 1);
+            ActionHelper.CallAction(next, 1);
         }
 
         void Button1()
         {
+            Action<int> next = NextAction;
             HideMe();
-            ActionHelper.CallAction(NextAction, 0);
+            ActionHelper.CallAction(next, 0);
         }
 
         void ButtonClose()
         {
+            Action<int> next = NextAction;
             HideMe();
-            ActionHelper.CallAction(NextAction, 2);
+            ActionHelper.CallAction(next, 2);
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace Tarneeb.Tutorial
     /// yet done (DataTutorial value below the step) whose tutorial is open at the player's level
     /// (LVLOpenTutorial, when given): MeinFirst (FirstUserMenu) starts the basic tutorial table
     /// through PreGameTutor; Customize and QuickPlay are steps 1 and 2 of AvatarQuick; MainBooster
-    /// and CustomizeBooster point at the free first booster (the server clears Booster when it is
-    /// taken); Facebook (LogFB) and NotificationPermission (Notification) are one notice each.
+    /// and CustomizeBooster point at the free first booster until it is taken (the server then
+    /// sets Booster); Facebook (LogFB) and NotificationPermission (Notification) are one notice each.
     /// </summary>
     public class TutorialOne : MonoBehaviour
     {
@@ -25,11 +25,6 @@ namespace Tarneeb.Tutorial
         private PreGameTutor preGameTutor;
 
         private TutorialWindow current = TutorialWindow.None;
-
-        /// <summary>
-        /// The booster notice does not change DataTutorial, so it is shown once per run.
-        /// </summary>
-        private static bool boosterShown;
 
         private void Awake()
         {
@@ -48,12 +43,12 @@ namespace Tarneeb.Tutorial
         }
 
         /// <summary>
-        /// True while the avatar/quick-play steps run, so the customize grid and the quick-play
-        /// tables stay where the tutorial points.
+        /// True while the customize step runs, so the customize grid and the quick-play tables
+        /// stay where they are.
         /// </summary>
         public bool ChekCustomize()
         {
-            return current == TutorialWindow.Customize || current == TutorialWindow.QuickPlay;
+            return current == TutorialWindow.Customize;
         }
 
         /// <summary>
@@ -88,31 +83,30 @@ namespace Tarneeb.Tutorial
             }
             else if (IsOpen(TutorialKey.AvatarQuick, 1))
             {
-                Show(TutorialWindow.Customize, TextKeys.TUT1, () => OpenPage(PageType.Customize));
+                Show(TutorialWindow.Customize, TextKeys.TUT3, () => OpenPage(PageType.Customize));
             }
             else if (IsOpen(TutorialKey.AvatarQuick, 2))
             {
                 Save(TutorialKey.AvatarQuick, 2);
                 Show(TutorialWindow.QuickPlay, TextKeys.TUT2, () => OpenPage(PageType.QuickPlay));
             }
-            else if (IsOpen(TutorialKey.Booster, 1) && !boosterShown)
+            else if (IsOpen(TutorialKey.Booster, 1))
             {
-                boosterShown = true;
-                Show(TutorialWindow.MainBooster, TextKeys.TUT3, () =>
+                Show(TutorialWindow.MainBooster, TextKeys.TUT7, () =>
                 {
                     OpenPage(PageType.Customize);
-                    Show(TutorialWindow.CustomizeBooster, TextKeys.TUT4, null);
+                    Show(TutorialWindow.CustomizeBooster, TextKeys.TUT8, null);
                 });
             }
             else if (IsOpen(TutorialKey.LogFB, 1))
             {
                 Save(TutorialKey.LogFB, 1);
-                Show(TutorialWindow.Facebook, TextKeys.TUT5, null);
+                Show(TutorialWindow.Facebook, TextKeys.TUT9, null);
             }
             else if (IsOpen(TutorialKey.Notification, 1))
             {
                 Save(TutorialKey.Notification, 1);
-                Show(TutorialWindow.NotificationPermission, TextKeys.TUT7, null);
+                Show(TutorialWindow.NotificationPermission, TextKeys.TUT10, null);
             }
         }
 

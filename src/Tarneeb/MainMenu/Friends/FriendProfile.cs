@@ -93,7 +93,7 @@ namespace Tarneeb.MainMenu.Friends
                 string friendRequestId = PlayerData.Instance.CheckFriendRequest(friendData.GetId());
                 ServerData.Instance.DeclineFriendRequest(friendRequestId, () =>
                 {
-                    PlayerData.Instance.RemoveFriendsRequest(PlayerData.Instance.GetFriendsIdRequest(friendRequestId));
+                    PlayerData.Instance.RemoveFriendsRequest(friendRequestId);
                 });
             }
         }

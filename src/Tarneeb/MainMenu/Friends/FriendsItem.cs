@@ -120,7 +120,7 @@ namespace Tarneeb.MainMenu.Friends
             Server.ServerData.Instance.DeclineFriendRequest(_friendRequestId, () =>
             {
                 // The local entry is removed only after the server confirms the decline.
-                PlayerData.Instance.RemoveFriendsRequest(PlayerData.Instance.GetFriendsIdRequest(_friendRequestId));
+                PlayerData.Instance.RemoveFriendsRequest(_friendRequestId);
             });
 
         }

@@ -38,8 +38,12 @@ namespace Tarneeb.Server.Table
             // Instance is only set in Start, so any access from another object's Awake, or before
             // this one starts, sees null.
             Instance = gameObject.GetComponent<ServerTableInvite>();
-            // The subscription is never removed, so a destroyed instance keeps receiving messages.
             ScriptMessage.Listener += MessageParser;
+        }
+
+        private void OnDestroy()
+        {
+            ScriptMessage.Listener -= MessageParser;
         }
 
         public void GetTableData(string tableId, System.Action<GSData> nextAction)

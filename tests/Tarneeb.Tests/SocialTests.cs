@@ -1,0 +1,224 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Tarneeb.Data;
+using UnityEngine.StandIn;
+using Xunit;
+using StandInServer = GameSparks.StandIn.Server;
+
+namespace Tarneeb.Tests
+{
+    /// <summary>Jobs 27-33: achievements, leaderboards, friends, friend profile, gifts, inbox, Facebook.</summary>
+    public class SocialTests
+    {
+        private const string Error = "{\"error\":{\"code\":\"FAILED\"}}";
+
+        private static bool Shows(string text) { return Engine.Show().Contains(text); }
+
+        private static void Press(string name)
+        {
+            Assert.True(Engine.Press(name), "no active button " + name);
+            Engine.Step();
+        }
+
+        /// <summary>Main menu with the achievement notice answered (Exit), then the window opened.</summary>
+        private static void Open(string window, Action setup = null)
+        {
+            Game.ToMainMenu(setup);
+            Engine.Run(1);
+            Engine.Press("Button2");
+            Game.Tap("MainMenuController.ButtonOpenWindow", window);
+            Engine.Run(1);
+        }
+
+        /// <summary>The stored player with one script-data number changed.</summary>
+        private static void Player(string key, int value)
+        {
+            string json = File.ReadAllText(Path.Combine(StandInServer.RepliesFolder, "AccountDetailsRequest.json"));
+            StandInServer.Reply("AccountDetailsRequest", null, new Regex("\"" + key + "\": \\d+").Replace(json, "\"" + key + "\": " + value, 1));
+        }
+
+        [Fact]
+        public void Achievements_BadgeNoticeAndClaimCreditsGems()
+        {
+            Game.ToMainMenu();
+            Engine.Run(1);
+            Assert.True(Shows("AchievementsNotifierCounter text=\"1\"") && Shows("_description text=\"Winner\""));
+            Press("Button1");
+            Assert.True(Shows("title text=\"Winner\"") && Shows("countDescription text=\"5 / 5\""));
+            Press("Claim");
+            Assert.True(Game.RunUntil(() => PlayerData.Instance.GetHardCurrency() == 45), "the reward was not credited");
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"ClaimRewar\",\"Key\":\"WW_1\""));
+            Assert.True(Shows("description text=\"Win 25 games.\""));
+        }
+
+        [Fact]
+        public void Achievements_RefusedClaimCreditsNothing()
+        {
+            Open("Achievements", () => { Player("Win", 100); StandInServer.Reply("LogEventRequest", "ClaimRewar", Error); });
+            Press("Claim");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("ClaimRewar"));
+            Assert.Equal(40, PlayerData.Instance.GetHardCurrency());
+            Assert.True(Shows("Achievement(Clone)/Claim"));
+        }
+
+        [Fact]
+        public void Leaderboards_OwnRankRowsAndEmptyCountryWeekly()
+        {
+            Open("Leaderboard");
+            Assert.True(Shows("MyRow/plase text=\"57\"") && Shows("MyRow/trophies text=\"340\""));
+            Assert.True(Shows("Row(Clone)/nickname text=\"Karim\"") && Shows("Row(Clone)/country sprite=EG"));
+            Press("Weekly");
+            Press("Country");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("\"leaderboardShortCode\":\"localWeekly.country.SA\""));
+            Assert.True(Shows("MyRow/plase text=\"0\"") && Shows("Row(Clone)/trophies text=\"90\""));
+            Press("Friends");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("\"social\":true,\"leaderboardShortCode\":\"globalWeekly\""));
+            Assert.True(Shows("MyRow/plase text=\"3\""));
+        }
+
+        [Fact]
+        public void Leaderboards_FriendsBoardWithoutFriendsIsEmpty()
+        {
+            Open("Leaderboard", () => StandInServer.Reply("LogEventRequest", "FriendMainDetalis.Friend", "{\"scriptData\":{\"palyersData\":{\"friends\":[]}}}"));
+            int mark = StandInServer.Sent.Count;
+            Press("Friends");
+            Engine.Run(1);
+            Assert.Empty(Game.SentSince(mark));
+            Assert.False(Shows("Row(Clone)"));
+        }
+
+        [Fact]
+        public void Friends_ListFilterAcceptAndPushedAnswer()
+        {
+            Open("Friend");
+            Assert.True(Shows("friendsName text=\"Karim\"") && Shows("friendsName text=\"Layla\""));
+            Game.Tap("EnterTextFix.SetText", "la");
+            Assert.False(Shows("friendsName text=\"Karim\""));
+            Game.Tap("EnterTextFix.SetText", "zz");
+            Assert.True(Shows("Message text=\"No friends found\""));
+            Press("RequestsTab");
+            Engine.Run(1);
+            Assert.True(Shows("friendsName text=\"Omar\""));
+            Press("Accept");
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"acceptFriendRequest\",\"friendRequestId\":\"5ca0b7e4c1f2a30011d0f001\""));
+            int mark = StandInServer.Sent.Count;
+            StandInServer.Push("ChallengeDrawnMessage", "ChallengeDrawnMessage.friendRequest.json");
+            Engine.Run(1);
+            Assert.Contains(Game.SentSince(mark), s => s.Contains("\"Key\":\"Friend\""));
+            Assert.False(Shows("friendsName text=\"Omar\""));
+        }
+
+        [Fact]
+        public void Friends_FindSendDeclineAndPushedRemoval()
+        {
+            Open("Friend", () => StandInServer.Reply("LogEventRequest", "FindPlayer", Error));
+            Press("RequestsTab");
+            Engine.Run(1);
+            Game.Tap("EnterTextFix.SetText", "Nobody");
+            Press("Find");
+            Engine.Run(1);
+            Assert.True(Shows("messageUndefined"));
+            Engine.Run(3);
+            Assert.False(Shows("messageUndefined"));
+            StandInServer.Reply("LogEventRequest", "FindPlayer", null);
+            Press("Find");
+            Engine.Run(1);
+            Press("Accept");
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"SendFriendRequest\",\"friendId\":\"5c9a3f1e2b7d4a0012e4b105\""));
+            Game.Tap("EnterTextFix.SetText", "");
+            Press("Find");
+            Press("Decline");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("declineFriendRequest"));
+            Assert.Empty(PlayerData.Instance.GetAllFriendRequest());
+            StandInServer.Push("ScriptMessage", "ScriptMessage.removeFriend.json");
+            Assert.False(PlayerData.Instance.CheckFriend("5c9a3f1e2b7d4a0012e4b103"));
+        }
+
+        [Fact]
+        public void FriendProfile_WinPercentAndRemoveFriend()
+        {
+            Open("Friend");
+            Press("Profile");
+            Engine.Run(1);
+            Assert.True(Shows("FriendProfile/friendsName text=\"KARIM\"") && Shows("FriendProfile/win text=\"59%\""));
+            Assert.True(Shows("FriendProfile/playTime text=") && Shows("FriendProfile/flag sprite=EG"));
+            Press("RemoveFriend");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"removeFriendRequest\",\"friendId\":\"5c9a3f1e2b7d4a0012e4b102\""));
+            Assert.False(PlayerData.Instance.CheckFriend("5c9a3f1e2b7d4a0012e4b102"));
+            Assert.True(Shows("FriendProfile/noFriend"));
+        }
+
+        [Fact]
+        public void Gifts_PushedBadgeAcceptWithoutVideoCreditsCoins()
+        {
+            Game.ToMainMenu();
+            Engine.Run(1);
+            Engine.Press("Button2");
+            StandInServer.Push("ScriptMessage", "ScriptMessage.giftReceived.json");
+            Assert.True(Shows("giftNotifierCounter text=\"1\""));
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Mail");
+            Engine.Run(1);
+            Assert.False(Shows("GiftRecievedNotifier/giftNotifier\n"));
+            Assert.True(Shows("senderName text=\"Karim\"") && Shows("senderName text=\"Layla\""));
+            Press("Accept");
+            Press("Button2");
+            Assert.True(Game.RunUntil(() => PlayerData.Instance.GetSoftCurrency() == 2550), "the gift was not credited");
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"consumeGift\",\"giftId\":\"5ca0b7e4c1f2a30011d0a001\",\"watchedVideo\":0"));
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"sendGift\",\"recipientId\":\"5c9a3f1e2b7d4a0012e4b102\""));
+            Assert.True(Shows("_description text=\"You got 50 coins!\""));
+        }
+
+        [Fact]
+        public void Gifts_VideoAcceptAndRefusedSend()
+        {
+            Open("Mail", () => StandInServer.Reply("LogEventRequest", "sendGift", Error));
+            Press("Accept");
+            Press("Button5");
+            Assert.True(Game.RunUntil(() => Game.LastSent("\"watchedVideo\":1") != null), "the video answer was not sent");
+            Assert.True(Game.RunUntil(() => Shows("_title text=\"Oops!\"")), "the refused send shows no notice");
+        }
+
+        [Fact]
+        public void Inbox_PushedBadgeAndAcceptCredits20GemsEach()
+        {
+            Open("Mail", () => StandInServer.Reply("LogEventRequest", "setFacebookInviteAccepted", "{\"scriptData\":{\"count\":2}}"));
+            StandInServer.Push("ScriptMessage", "ScriptMessage.mailReceived.json");
+            Assert.True(Shows("mailNotifierCounter text=\"1\""));
+            Press("InboxTab");
+            Engine.Run(1);
+            Assert.True(Shows("Inbox/Content/Gift(Clone)/senderName text=\"Hana\""));
+            Press("AcceptAllInbox");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"setFacebookInviteAccepted\",\"receiverIds\":[\"5c9a3f1e2b7d4a0012e4b106\"]"));
+            Assert.Equal(80, PlayerData.Instance.GetHardCurrency());
+        }
+
+        [Fact]
+        public void Facebook_ShareRankAndInvite()
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                Open("Leaderboard");
+                Press("Sharing");
+                Game.Tap("MainMenuController.CloseWindow");
+                Game.Tap("MainMenuController.ButtonOpenWindow", "Friend");
+                Engine.Run(1);
+                Press("InviteTab");
+                Engine.Run(1);
+                Press("Share");
+            }
+            finally { Console.SetOut(console); }
+            Assert.Contains("FB> ShareLink Tarneeb Boss | My current rank in leaderboards : 57", output.ToString());
+            Assert.Contains("FB> AppRequest", output.ToString());
+        }
+    }
+}
