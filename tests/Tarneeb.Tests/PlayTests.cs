@@ -3,7 +3,9 @@ using System.Text.RegularExpressions;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.MainMenu;
+using Tarneeb.Notification;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 using StandInServer = GameSparks.StandIn.Server;
@@ -19,7 +21,7 @@ namespace Tarneeb.Tests
 
         private static void Press(string name)
         {
-            Assert.True(Engine.Press(name), "no active button " + name + "\n" + Engine.Show());
+            Assert.True(Engine.Press(name), "no active button " + name);
             Engine.Step();
         }
 
@@ -222,6 +224,18 @@ namespace Tarneeb.Tests
             string[] sent = Game.SentSince(mark);
             Assert.Contains(sent, s => s.Contains("AttachToTable") && s.Contains("\"Answer\":\"no\""));
             Assert.DoesNotContain(sent, s => s.Contains("GetTableData"));
+        }
+
+        [Fact]
+        public void Invite_AfterTheMenuReloadsIsShownOnce()
+        {
+            Open(PageType.MainMenu);
+            SceneManager.LoadScene("MainMenu");
+            Engine.Run(2);
+            Press("Button2");
+            Push("ScriptMessage", "ScriptMessage.inviteToTable.json");
+            Press("Decline");
+            Assert.Null(Engine.Find<NotificationInvite>());
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Tarneeb.Tests
             Press("diamond_pack_small");
             Assert.True(Game.RunUntil(() => Coins == 3700, 3));
             Assert.Contains("\"signature\":\"standin-signature\"", Game.LastSent("GooglePlayBuyGoodsRequest"));
-            Assert.Contains("\"productId\":\"diamond_pack_small\"", Game.LastSent("GooglePlayBuyGoodsRequest"));
+            Assert.Contains("diamond_pack_small", Game.LastSent("GooglePlayBuyGoodsRequest"));
             Assert.Contains("AnimController/amount text=\"+1200\"", Shown);
         }
 

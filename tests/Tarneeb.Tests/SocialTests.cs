@@ -41,15 +41,16 @@ namespace Tarneeb.Tests
         [Fact]
         public void Achievements_BadgeNoticeAndClaimCreditsGems()
         {
-            Game.ToMainMenu();
+            // 60 games make EC_2 claimable besides WW_1 (the claim stays in PlayerData, so WW_1 is left for the others).
+            Game.ToMainMenu(() => Player("Games", 60));
             Engine.Run(1);
-            Assert.True(Shows("AchievementsNotifierCounter text=\"1\"") && Shows("_description text=\"Winner\""));
+            Assert.True(Shows("AchievementsNotifierCounter text=\"2\"") && Shows("_description text=\"Card Player\""));
             Press("Button1");
-            Assert.True(Shows("title text=\"Winner\"") && Shows("countDescription text=\"5 / 5\""));
+            Assert.True(Shows("title text=\"Card Player\"") && Shows("countDescription text=\"50 / 50\""));
             Press("Claim");
-            Assert.True(Game.RunUntil(() => PlayerData.Instance.GetHardCurrency() == 45), "the reward was not credited");
-            Assert.NotNull(Game.LastSent("\"eventKey\":\"ClaimRewar\",\"Key\":\"WW_1\""));
-            Assert.True(Shows("description text=\"Win 25 games.\""));
+            Assert.True(Game.RunUntil(() => PlayerData.Instance.GetHardCurrency() == 50), "the reward was not credited");
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"ClaimRewar\",\"Key\":\"EC_2\""));
+            Assert.True(Shows("description text=\"Play 200 games.\""));
         }
 
         [Fact]
