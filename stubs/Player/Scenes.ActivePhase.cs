@@ -31,6 +31,8 @@ namespace Tarneeb.Player
             Add<Audio>("Audio").gameObject.tag = "Audio";
             Add<tk2dCamera>("tk2dCamera");
             Add<ActionPhazeOrderChange>("ActionPhazeOrderChange");
+            // Answers "no" to a table invite that arrives during a match.
+            Add<Tarneeb.Server.Table.ServerTableInvite>("ServerTableInvite");
 
             // The table: a slot per seat for the others' cards (also where my card flies to).
             var table = Add<GameTable>("GameTable");

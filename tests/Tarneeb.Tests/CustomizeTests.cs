@@ -69,6 +69,7 @@ namespace Tarneeb.Tests
             Assert.True(Game.RunUntil(() => Coins == 2300, 3));
             Assert.Equal(35, Gems);
             Assert.Equal(157, PlayerData.Instance.GetSwagPoints());
+            Engine.Step();
             Assert.Contains("Content/H3/BG sprite=BG21", Shown);
         }
 

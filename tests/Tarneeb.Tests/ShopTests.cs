@@ -31,6 +31,7 @@ namespace Tarneeb.Tests
         /// <summary>The menu with the login's achievement notice closed, on the page asked for.</summary>
         private static void ToMenu(string page = "MainMenu", Action setup = null)
         {
+            CustomizeTests.NewRun();
             Game.ToMainMenu(setup);
             Assert.True(Game.RunUntil(() => Shown.Contains("Notifications/OkNoClose\n"), 3));
             Press("OkNoClose/Button2");
