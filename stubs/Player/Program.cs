@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: builds the game's scenes (Scenes.cs), starts the first one and
 // runs the frame loop on the engine stand-in, taking one typed command a line from standard input:
-//   wait <seconds> | tap <Type>.<Method> [args] | press <object> | swipe <up|down|left|right>
+//   wait <seconds> | tap <Type>[#n].<Method> [args] | press <object> | swipe <up|down|left|right>
 //   push <MessageType> <file.json or inline json> | show | quit
 using System;
 using System.Linq;
