@@ -1,5 +1,8 @@
 using Tarneeb.Data;
 using Tarneeb.Enums;
+using Tarneeb.Player;
+using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 using StandInServer = GameSparks.StandIn.Server;
 
@@ -30,6 +33,32 @@ namespace Tarneeb.Tests
             Assert.Equal(10, PlayerData.Instance.GetSoftCurrency());
             Assert.Equal(0, PlayerData.Instance.GetHardCurrency());
             Assert.Equal(0, PlayerData.Instance.GetTrophies());
+        }
+    
+        [Fact]
+        public void EveryAwakeRunsBeforeAnyStartAndACoroutineWaitsOnTheClock()
+        {
+            // LoadingWindow.Start reads the instance that LanguageManager.Awake sets, though it is created first.
+            Engine.Reset();
+            StandInServer.Reset();
+            StandInServer.Offline = true;
+            LanguageManager.instance = null;
+            Engine.DefineScene("Order", () =>
+            {
+                Scenes.Add<LoadingWindow>("LoadingWindow");
+                Scenes.Add<LanguageManager>("LanguageManager");
+                Scenes.Add<Tarneeb.Server.ServerLogin>("ServerLogin");
+                Scenes.Add<NoConnectionWindow>("NoConnectionWindow").gameObject.SetActive(false);
+            });
+            Engine.Start("Order");
+            Engine.Step();
+            Assert.Empty(Engine.Errors);
+            Assert.DoesNotContain("arabicLogo", Engine.Show());
+            // ServerLogin polls the server once a second: the window shows on the 60th attempt, not before.
+            Engine.Run(58.5f);
+            Assert.DoesNotContain("NoConnectionWindow", Engine.Show());
+            Engine.Run(1);
+            Assert.Contains("NoConnectionWindow", Engine.Show());
         }
     }
 }
