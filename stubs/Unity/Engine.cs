@@ -189,7 +189,7 @@ namespace UnityEngine.StandIn
                     var ps = m.GetParameters();
                     var values = new object[ps.Length];
                     for (int i = 0; i < ps.Length; i++)
-                        values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType, b) : ps[i].DefaultValue;
+                        values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType, b) : Missing(ps[i]);
                     Invoke(b, m, values);
                     return true;
                 }
@@ -388,7 +388,7 @@ namespace UnityEngine.StandIn
             if (methods.TryGetValue(key, out var m)) return m;
             for (var t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 m = t.GetMethods(All).FirstOrDefault(x => x.Name == name && !x.IsGenericMethodDefinition &&
-                    (any ? x.GetParameters().Length >= args && x.GetParameters().Skip(args).All(p => p.IsOptional)
+                    (any ? x.GetParameters().Length >= args && x.GetParameters().Skip(args).All(p => p.IsOptional || Missing(p) != DBNull.Value)
                          : x.GetParameters().Length == args));
             return methods[key] = m;
         }
@@ -429,6 +429,15 @@ namespace UnityEngine.StandIn
                 Message(b, name, value, hasValue);
             }
             if (!found) Debug.LogError("SendMessage " + name + " has no receiver on " + g.name);
+        }
+
+        /// <summary>An argument a tap leaves out: its default, no callback, or an empty params list.</summary>
+        static object Missing(ParameterInfo p)
+        {
+            if (p.IsOptional) return p.DefaultValue;
+            if (typeof(Delegate).IsAssignableFrom(p.ParameterType)) return null;
+            if (p.IsDefined(typeof(ParamArrayAttribute))) return Array.CreateInstance(p.ParameterType.GetElementType(), 0);
+            return DBNull.Value;
         }
 
         static object Convert(string s, Type t, Component self)
