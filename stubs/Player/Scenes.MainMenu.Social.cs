@@ -26,7 +26,7 @@ namespace Tarneeb.Player
             prize.transform.SetParent(row.transform);
             Add<TextMeshLocalization>("Gems", prize.transform);
             Set(row, "prize", prize);
-            Set(row, "claimButton", SocialButton("Claim", row, row, "ClaimReward").gameObject);
+            Set(row, "claimButton", MessageButton("Claim", row, row, "ClaimReward").gameObject);
             Set(achievements, "example", row.gameObject);
 
             // Leaderboards: board (global, country, friends) and period (total, weekly) toggles.
@@ -54,8 +54,8 @@ namespace Tarneeb.Player
             Set(requests, "content", SocialContent(requests));
             Set(requests, "Example", SocialFriendRow(requests, false));
             Set(requests, "findFriendsButton", Add<EnterTextFix>("FindInput", requests));
-            SocialButton("Find", requests, requests, "FindFriend");
-            SocialButton("AcceptAll", requests, requests, "AcceptAll");
+            MessageButton("Find", requests, requests, "FindFriend");
+            MessageButton("AcceptAll", requests, requests, "AcceptAll");
             var invite = Add<Invite>("Invite", friends);
             Set(invite, "_inviteFromFacebookButton", Add<tk2dButton>("Share", invite));
             Set(friends, "AllWindow", new[] { all.gameObject, requests.gameObject, invite.gameObject });
@@ -66,8 +66,8 @@ namespace Tarneeb.Player
             Set(man, "Man", true);
             Set(profile, "manObj", man);
             Set(profile, "womanObj", Add<ShowFriendCustomization>("Woman", profile));
-            SocialButton("RemoveFriend", profile, profile, "RemoveFriendRequest");
-            SocialButton("SendGift", profile, profile, "SendGiftToFriend");
+            MessageButton("RemoveFriend", profile, profile, "RemoveFriendRequest");
+            MessageButton("SendGift", profile, profile, "SendGiftToFriend");
 
             // Mail: tab 0 received gifts, tab 1 invite rewards.
             var mail = Window<MailWindow>(WindowsType.Mail);
@@ -104,16 +104,16 @@ namespace Tarneeb.Player
         {
             var item = Add<FriendsItem>("Friend", panel.transform.Find("Content"));
             Set(item, "friendItem", friendItem);
-            SocialButton("Profile", item, item, "ClickMe");
+            MessageButton("Profile", item, item, "ClickMe");
             if (friendItem)
             {
-                SocialButton("Gift", item, item, "OnSendGiftButtonClick");
+                MessageButton("Gift", item, item, "OnSendGiftButtonClick");
             }
             else
             {
-                var accept = SocialButton("Accept", item, item, "TryAddFriend");
+                var accept = MessageButton("Accept", item, item, "TryAddFriend");
                 Hidden("Accepted", accept);
-                var decline = SocialButton("Decline", item, item, "TryRemoveFriend");
+                var decline = MessageButton("Decline", item, item, "TryRemoveFriend");
                 Hidden("Declined", decline);
                 Set(item, "button1", accept.gameObject);
                 Set(item, "button2", decline.gameObject);
@@ -126,8 +126,8 @@ namespace Tarneeb.Player
         private static GameObject SocialGiftRow(Transform parent)
         {
             var item = Add<GiftItem>("Gift", parent);
-            SocialButton("Accept", item, item, "AcceptGift");
-            SocialButton("Profile", item, item, "OpenFriendProfile");
+            MessageButton("Accept", item, item, "AcceptGift");
+            MessageButton("Profile", item, item, "OpenFriendProfile");
             item.gameObject.SetActive(false);
             return item.gameObject;
         }
@@ -146,15 +146,6 @@ namespace Tarneeb.Player
             var group = Add<tk2dUIToggleButtonGroup>(name, parent);
             foreach (string toggle in toggles) { Add<tk2dUIToggleButton>(toggle, group); }
             return group;
-        }
-
-        /// <summary>A tk2d button that sends message to target when pressed.</summary>
-        private static tk2dButton SocialButton(string name, Component parent, Component target, string message)
-        {
-            var button = Add<tk2dButton>(name, parent);
-            button.targetObject = target.gameObject;
-            button.messageName = message;
-            return button;
         }
     }
 }
