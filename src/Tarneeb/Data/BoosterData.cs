@@ -10,7 +10,6 @@ namespace Tarneeb.Data
     {
         public BoosterData(Boosters id, int lvlOpen, int softPrise, int hardPrise, int xpBoost, int currencyBoost, int hours)
         {
-            Id = id;
             LvlOpen = lvlOpen;
             SoftPrise = softPrise;
             HardPrise = hardPrise;
@@ -19,7 +18,6 @@ namespace Tarneeb.Data
             Hours = hours;
         }
 
-        public Boosters Id { get; private set; }
         public int LvlOpen { get; private set; }
         public int SoftPrise { get; private set; }
         public int HardPrise { get; private set; }
