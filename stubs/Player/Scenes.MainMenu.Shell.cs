@@ -91,7 +91,8 @@ namespace Tarneeb.Player
                     var root = Hidden(sex + fields[i], library);
                     foreach (var id in Enum.GetNames(parts[i]))
                     {
-                        if (id == "None") { continue; }
+                        // ShowPlayersCustomization leaves the last accessory out, so None fills that slot there.
+                        if (id == "None" && parts[i] != typeof(Accessories)) { continue; }
                         var part = new GameObject(id);
                         part.transform.SetParent(root.transform);
                         part.AddComponent<tk2dSprite>().SetSprite(id);

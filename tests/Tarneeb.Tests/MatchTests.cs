@@ -64,6 +64,7 @@ namespace Tarneeb.Tests
             Assert.Equal("SAMI", Text("Player0/Name"));
             Assert.Equal("KARIM", Text("Player2/Name"));
             Assert.True(Shows("Player2/Avatar/Man/H3(Clone) sprite=H3"));
+            Assert.True(Shows("Player0/Avatar/Man/A1(Clone) sprite=A1") && Shows("Player2/Avatar/Man/A4(Clone) sprite=A4"));
             var botNames = GameData.Instance.TempNameForMan.Concat(GameData.Instance.TempNameForWoman).Select(n => n.ToUpper());
             Assert.Contains(Text("Player1/Name"), botNames);
             Assert.Contains(Text("Player3/Name"), botNames);
