@@ -46,6 +46,7 @@ namespace Tarneeb.Tests
         {
             ToMenu();
             Assert.Contains("TopMenu/Level text=\"Level 3\"\nTopMenu/SwagPoints text=\"120\"\nTopMenu/SoftCurrency text=\"2500\"\nTopMenu/HardCurrency text=\"40\"", Shown);
+            Assert.Contains("Character/Man/A1(Clone) sprite=A1", Shown);
             // XP 45 at level 3: (45 - 36) / (52 - 36).
             Assert.Equal(9f / 16, Engine.Find<tk2dClippedSprite>().ClipRect.width, 3);
             PlayerData.Instance.SetSoftCurrency(2650);
@@ -107,7 +108,6 @@ namespace Tarneeb.Tests
                 StandInServer.Reply("AccountDetailsRequest", null, Regex.Replace(json, "\"Sound\": 1", "\"Sound\": 0"));
             });
             Game.Tap("MainMenuController.ButtonOpenWindow", "Settings");
-            Game.Tap("SettingsWindow.StartSettings");
             Assert.Contains("Settings/m_SoundText text=\"Sound: Off\"\nSettings/m_MusicText text=\"Music: On\"\nSettings/m_Sound sprite=BtnBgRed\nSettings/m_Music sprite=BtnBgGreen", Shown);
             int mark = StandInServer.Sent.Count;
             Game.Tap("SettingsWindow.SoundButton", "2");

@@ -50,6 +50,11 @@ namespace Tarneeb.MainMenu
             m_AudoMix.SoundButton("0");
         }
 
+        protected override void Open()
+        {
+            StartSettings();
+        }
+
         void SoundButton(string num)
         {
              m_AudoMix.SoundButton(num);
