@@ -161,11 +161,13 @@ namespace Tarneeb.Tests
             Assert.DoesNotContain("CustomizeScreenShot/BuyButton", Shown);
             Press("Cafe");
             Assert.Contains("Backgrounds/Cafe/panel sprite=BG20", Shown);
+            Account("\"currency2\": 40", "\"currency2\": 30")();
             Press("BuyButton");
             Assert.Contains("\"BackId\":\"Cafe\"", Game.LastSent("BuyBackgroundScreen"));
             Engine.Run(1);
             Assert.Contains("Backgrounds/Cafe/panel sprite=BG21", Shown);
             Assert.DoesNotContain("Backgrounds/Cafe/Block", Shown);
+            Assert.Contains("TopMenu/HardCurrency text=\"30\"", Shown);
             Assert.DoesNotContain("CustomizeScreenShot/BuyButton", Shown);
         }
 

@@ -140,6 +140,7 @@ namespace Tarneeb.Tests
             Assert.NotNull(Game.LastSent("\"eventKey\":\"SkipBasicTutorial\""));
             Assert.Equal(xp + 10, PlayerData.Instance.GetXP());
             Assert.Equal(2, PlayerData.Instance.GetLVL());
+            Assert.Contains("XPBar/m_LvlText text=\"Level 2\"", Engine.Show());
             Notice("Customize your look here.");
         }
 

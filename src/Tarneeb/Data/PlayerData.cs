@@ -206,11 +206,12 @@ namespace Tarneeb.Data
         }
 
         /// <summary>
-        /// Names that map to AchievementsKey.None are left out. Entries are appended to the
-        /// existing list.
+        /// Names that map to AchievementsKey.None are left out. The list is replaced, so a later
+        /// load does not double it.
         /// </summary>
         private void SetAchievedAchievements(List<string> list)
         {
+            achievedAchievements.Clear();
             foreach(var name in list)
             {
                 AchievementsKey key = EnumHelper.GetEnumFromString<AchievementsKey>(name);

@@ -4,6 +4,7 @@ using Tarneeb.Constant;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Error;
+using Tarneeb.Server;
 using UnityEngine;
 
 namespace Tarneeb.MainMenu
@@ -73,7 +74,7 @@ namespace Tarneeb.MainMenu
 
         /// <summary>
         /// Not called from code; wired to the page's buy button in the scene. The server takes the
-        /// price; on success the background is marked owned here.
+        /// price; on success the background is marked owned here and the wallet is read again.
         /// </summary>
         private void BuyBackground()
         {
@@ -84,6 +85,7 @@ namespace Tarneeb.MainMenu
                 {
                     PlayerData.Instance.GetBackgroundsData()[key] = 1;
                     ClickItem(key);
+                    ServerData.Instance.GetPlayerData(null);
                 }
                 else
                 {

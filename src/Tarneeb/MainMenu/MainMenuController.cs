@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Tarneeb.Analytics;
 using Tarneeb.Data;
 using Tarneeb.Enums;
+using Tarneeb.Server;
 using Tarneeb.Utils;
 using UnityEngine;
 
@@ -31,6 +32,12 @@ namespace Tarneeb.MainMenu
         /// </summary>
         private static bool _dailyRewardOpened;
 
+        /// <summary>
+        /// Set when the menu is left for the match scene; the next main menu reads the player's
+        /// data again (coins, XP and level won there).
+        /// </summary>
+        private static bool _leftForTable;
+
         private Page _currentPage;
 
         /// <summary>
@@ -52,6 +59,11 @@ namespace Tarneeb.MainMenu
         /// </summary>
         void Start()
         {
+            if (_leftForTable)
+            {
+                _leftForTable = false;
+                ServerData.Instance.GetPlayerData(null);
+            }
             GameTables nextTable = GameData.Instance.GetNexTable();
             if (nextTable != GameTables.None)
             {
@@ -138,6 +150,7 @@ namespace Tarneeb.MainMenu
         /// </summary>
         public void ShowLoading()
         {
+            _leftForTable = true;
             loading.SetActive(true);
         }
 

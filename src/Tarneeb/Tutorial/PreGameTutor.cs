@@ -73,9 +73,9 @@ namespace Tarneeb.Tutorial
                      {
                          // A response without "addxp" throws here, leaving XP and level unchanged.
                          int xpForAdd = response.ScriptData.GetInt("addxp").Value;
-                         PlayerData.Instance.AddXP(xpForAdd);
                          // Skipping the basic tutorial sets the level to 2 on the client.
                          PlayerData.Instance.SetLVL(2);
+                         PlayerData.Instance.AddXP(xpForAdd);
 
                          TutorialOne.instance.ShowTutorial();
                      }
