@@ -35,6 +35,8 @@ public class InboxRequest: MonoBehaviour
     void OnEnable()
     {
         AcceptAndSendAllInboxButton.ButtonPressedEvent += OnAcceptAndSendAllGiftsButton;
+        // Opening the inbox counts as seeing the mail, as the gifts list does for its badge.
+        InMail.instance.HideGiftsCounter();
         RebuildState();
     }
 

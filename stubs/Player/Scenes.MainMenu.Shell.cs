@@ -58,8 +58,8 @@ namespace Tarneeb.Player
             Add<ErrorParser>("ErrorParser");
             Add<AnimController>("AnimController");
             Add<ServerTableInvite>("ServerTableInvite");
-            Add<GiftRecievedNotifier>("GiftRecievedNotifier");
-            Add<InMail>("InMail");
+            Badge(Add<GiftRecievedNotifier>("GiftRecievedNotifier"), "giftNotifier", "giftNotifierCounter");
+            Badge(Add<InMail>("InMail"), "mailNotifier", "mailNotifierCounter");
             Add<AchievementsRecievedNotifier>("AchievementsRecievedNotifier");
             Add<FriendsRecievedNotifier>("FriendsRecievedNotifier");
 
@@ -75,6 +75,14 @@ namespace Tarneeb.Player
                 choice.currentLanguage = language;
                 choice.inSettings = true;
             }
+        }
+
+        /// <summary>A menu badge's counter lies on its sprite, so hiding the badge hides the count.</summary>
+        private static void Badge(Component notifier, string sprite, string counter)
+        {
+            var badge = Add<tk2dSprite>(sprite, notifier);
+            Set(notifier, sprite, badge);
+            Set(notifier, counter, Add<TMPro.TextMeshPro>(counter, badge));
         }
 
         /// <summary>The outfit parts of both sexes (one per item id, in enum order), tagged for ShowPlayersCustomization.</summary>

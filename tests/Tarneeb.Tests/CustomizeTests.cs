@@ -60,6 +60,7 @@ namespace Tarneeb.Tests
         public void TriedOnItemsAreSummedAndBought()
         {
             ToPage("Customize");
+            Assert.Contains("Content/H3/BlockText text=\"Buy \"", Shown);
             Press("H3", "Top", "T2");
             Assert.Contains("Content/T2/BG sprite=BG20", Shown);
             Assert.Contains("Customize/SoftCurrency text=\"200\"\nCustomize/HardCurrency text=\"5\"", Shown);

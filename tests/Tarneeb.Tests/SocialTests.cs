@@ -79,6 +79,13 @@ namespace Tarneeb.Tests
             Engine.Run(1);
             Assert.NotNull(Game.LastSent("\"social\":true,\"leaderboardShortCode\":\"globalWeekly\""));
             Assert.True(Shows("MyRow/plase text=\"3\""));
+            // Friends total, then weekly and total again: the second look at total is cached.
+            Press("Total");
+            Engine.Run(1);
+            Press("Weekly");
+            Engine.Run(1);
+            Press("Total");
+            Assert.True(Shows("Row(Clone)/trophies text=\"1250\""));
         }
 
         [Fact]
@@ -190,8 +197,10 @@ namespace Tarneeb.Tests
         {
             Open("Mail", () => StandInServer.Reply("LogEventRequest", "setFacebookInviteAccepted", "{\"scriptData\":{\"count\":2}}"));
             StandInServer.Push("ScriptMessage", "ScriptMessage.mailReceived.json");
-            Assert.True(Shows("mailNotifierCounter text=\"1\""));
+            StandInServer.Push("ScriptMessage", "ScriptMessage.mailReceived.json");
+            Assert.True(Shows("InMail/mailNotifier/mailNotifierCounter text=\"2\""));
             Press("InboxTab");
+            Assert.False(Shows("InMail/mailNotifier"));
             Engine.Run(1);
             Assert.True(Shows("Inbox/Content/Gift(Clone)/senderName text=\"Hana\""));
             Press("AcceptAllInbox");

@@ -64,8 +64,8 @@ namespace Tarneeb.Localization
         }
 
         /// <summary>
-        /// Without a value the text is shown as it is; with one it fills {0}, e.g. CT8 "Need {0}
-        /// more" with 180 gives "Need 180 more". The suffix is added after, e.g. "0.99" and "$".
+        /// The value fills {0}, e.g. CT8 "Need {0} more" with 180 gives "Need 180 more"; without
+        /// one {0} is left empty, e.g. st0 "Buy {0}" gives "Buy ". The suffix is added after, e.g. "0.99" and "$".
         /// </summary>
         public void SetText(TextKeys textKey, object value = null, string suffix = "")
         {
@@ -111,9 +111,9 @@ namespace Tarneeb.Localization
             {
                 text = string.Format(text, Array.ConvertAll(_subKeys, subKey => (object)TextData.Instance.GetText(subKey)));
             }
-            else if (_value != null)
+            else
             {
-                text = string.Format(text, _value);
+                text = string.Format(text, _value ?? string.Empty);
             }
 
             GetTextMesh().text = ArabicFixer.Fix(text + _suffix);

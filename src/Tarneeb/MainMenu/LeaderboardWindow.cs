@@ -167,10 +167,9 @@ namespace Tarneeb.MainMenu
                     break;
 
                 case LeaderboardsSC.FriendsTotal:
-                    // Both friends boards pass true for weekly, so scores are read from "score"
-                    // rather than "SUM-score".
+                    // The friends' total board passes false, so scores are read from "SUM-score".
                     if (getLeaderboardsData.GetGlobalLeaderBoardsFriends() != null)
-                        ShowLeaderboard(getLeaderboardsData.GetGlobalLeaderBoardsFriends(), true);
+                        ShowLeaderboard(getLeaderboardsData.GetGlobalLeaderBoardsFriends(), false);
                     else
                         DownLoadLeaderboard(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.FriendsTotal),
                             GetFriendList());
