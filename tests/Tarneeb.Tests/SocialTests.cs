@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using Facebook.Unity;
 using Tarneeb.Data;
 using UnityEngine.StandIn;
 using Xunit;
@@ -212,6 +213,8 @@ namespace Tarneeb.Tests
         [Fact]
         public void Facebook_ShareRankAndInvite()
         {
+            // As on a new run of the app, the SDK is not initialised yet.
+            typeof(FB).GetProperty("IsInitialized").SetValue(null, false);
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
@@ -227,8 +230,11 @@ namespace Tarneeb.Tests
                 Press("Share");
             }
             finally { Console.SetOut(console); }
-            Assert.Contains("FB> ShareLink Tarneeb Boss | My current rank in leaderboards : 57", output.ToString());
-            Assert.Contains("FB> AppRequest", output.ToString());
+            string log = output.ToString();
+            Assert.True(log.IndexOf("FB> Init") >= 0 && log.IndexOf("FB> Init") < log.IndexOf("FB> ShareLink"), log);
+            Assert.Contains("FB> ShareLink https://play.google.com/store/apps/details?id=com.draveto.tarneeb | Tarneeb Boss | My current rank in leaderboards : 57", log);
+            Assert.Contains("FB> AppRequest Come and play Tarneeb with me!", log);
+            Assert.Contains("Facebook share: not shared", log);
         }
     }
 }
