@@ -12,13 +12,16 @@ namespace Tarneeb.Player
         private static void BuildCreateCharacters()
         {
             OutfitLibrary();
+            // The character screen follows the first-run language picker, which its Done shows.
+            var screen = new GameObject("CharacterScreen").transform;
             var figures = Figures<ShowPlayerInMenu>("Char");
-            var creator = Add<Tarneeb.GameLobby.CreateCharacters>("CreateCharacters");
+            figures.transform.SetParent(screen);
+            var creator = Add<Tarneeb.GameLobby.CreateCharacters>("CreateCharacters", screen);
             creator.gameObject.AddComponent<SelectSex>();
             Set(creator, "Char", figures.gameObject);
-            Set(creator, "Nickname", Add<EnterNickname>("Nickname"));
-            var panel = Add<CustomizationPanel>("CustomizePanel");
-            var tabsAnimation = Add<CustomizationAnimation>("CustomizationAnimation");
+            Set(creator, "Nickname", Add<EnterNickname>("Nickname", screen));
+            var panel = Add<CustomizationPanel>("CustomizePanel", screen);
+            var tabsAnimation = Add<CustomizationAnimation>("CustomizationAnimation", screen);
             var customizeButton = Add<tk2dButton>("CustomizeButton", tabsAnimation);
             Hidden("Inactive", customizeButton);
             Set(tabsAnimation, "CustomizeButton", customizeButton.gameObject);
@@ -40,6 +43,11 @@ namespace Tarneeb.Player
             }
             tabs.OnChange += () => panel.SendMessage("ChangeScrolBar");
             Set(panel, "Panel", tabs);
+            screen.gameObject.SetActive(false);
+            var picker = Add<ChooseLanguage>("ChooseLanguage");
+            picker.nextmenu = screen.gameObject;
+            LanguageButtons(picker, false);
+            MessageButton("Done", picker, picker, "Done");
         }
     }
 }

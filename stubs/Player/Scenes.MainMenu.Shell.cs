@@ -69,11 +69,17 @@ namespace Tarneeb.Player
             KeyLabel("Title", settings, TextKeys.set2);
             var languages = Hidden("LanguageWindow", settings);
             Set(settings, "LanguageWindow", languages);
+            LanguageButtons(languages.transform, true);
+        }
+
+        /// <summary>The EN and AR buttons of a language picker.</summary>
+        private static void LanguageButtons(Component picker, bool inSettings)
+        {
             foreach (LanguagesEnums language in new[] { LanguagesEnums.EN, LanguagesEnums.AR })
             {
-                var choice = Add<tk2dButtonLanguageSelection>(language.ToString(), languages.transform);
+                var choice = Add<tk2dButtonLanguageSelection>(language.ToString(), picker);
                 choice.currentLanguage = language;
-                choice.inSettings = true;
+                choice.inSettings = inSettings;
             }
         }
 

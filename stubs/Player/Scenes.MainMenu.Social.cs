@@ -97,6 +97,13 @@ namespace Tarneeb.Player
             Set(countries, "FlagItem", flag.gameObject);
             countries.gameObject.SetActive(false);
             Set(Add<ShowCountry>("ShowCountry", me), "SelectCountry", countries);
+            // The change-name window that the name's button opens; its Done sends the typed name.
+            var rename = Add<EnterNickname>("ChangeNameWindow", me);
+            MessageButton("Done", rename, rename, "PressDone");
+            rename.gameObject.SetActive(false);
+            var opener = Add<Tarneeb.MainMenu.ChangeName.OpenWindow>("ChangeName", me);
+            Set(opener, "m_WhotActive", rename.gameObject);
+            MessageButton("ChangeNameButton", opener, opener, "Active");
         }
 
         /// <summary>A friend row template: list rows (gift, profile) or request rows (accept, decline).</summary>

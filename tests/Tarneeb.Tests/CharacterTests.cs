@@ -1,3 +1,4 @@
+using ArabicSupport;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Player;
@@ -10,11 +11,34 @@ namespace Tarneeb.Tests
     /// <summary>Job 5: a new player makes a character in CreateCharacters.</summary>
     public class CharacterTests
     {
-        private static void ToCreateCharacters()
+        /// <summary>A new player's first run: CreateCharacters opens on the language picker.</summary>
+        private static void ToLanguagePicker()
         {
+            CustomizeTests.NewRun();
             Game.Boot(StartTests.Auth(json => json.Remove("displayName")));
             Assert.True(Game.RunUntil(() => Game.Scene == Scenes.CreateCharacters));
             Engine.Run(0.5f);
+        }
+
+        private static void ToCreateCharacters()
+        {
+            ToLanguagePicker();
+            Game.Tap("ChooseLanguage.Done");
+            Engine.Run(0.5f);
+        }
+
+        [Fact]
+        public void TheFirstRunLanguagePickerComesBeforeTheCharacterScreen()
+        {
+            ToLanguagePicker();
+            Assert.DoesNotContain("CharacterScreen", Engine.Show());
+            Assert.True(Engine.Press("ChooseLanguage/AR"));
+            Engine.Run(0.5f);
+            Assert.True(Engine.Press("ChooseLanguage/Done"));
+            Engine.Run(0.5f);
+            Assert.Contains("CharacterScreen/CustomizePanel/Content/ManItem(Clone)/BlockText text=\"" + ArabicFixer.Fix("شراء ") + "\"", Engine.Show());
+            Assert.DoesNotContain("ChooseLanguage", Engine.Show());
+            Assert.Equal(LanguagesEnums.AR, LanguageManager.instance.CurrentLanguage);
         }
 
         private static int Count(string text)

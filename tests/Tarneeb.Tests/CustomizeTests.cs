@@ -35,13 +35,15 @@ namespace Tarneeb.Tests
             return () => StandInServer.Reply("AccountDetailsRequest", null, json.Replace(from, to));
         }
 
-        /// <summary>As on a new run of the app: the player's data singletons, which Game.Boot keeps, are made again.</summary>
+        /// <summary>As on a new run of the app: the player's data singletons, which Game.Boot keeps, are made again,
+        /// and no match was left for.</summary>
         internal static void NewRun()
         {
             foreach (var type in new[] { typeof(PlayerData), typeof(PlayerCustomizationData) })
             {
                 type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
+            typeof(MainMenuController).GetField("_leftForTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             CustomizationItem.Block = false;
         }
 

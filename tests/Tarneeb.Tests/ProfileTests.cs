@@ -49,6 +49,24 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Profile_ChangeNameSendsTheTypedNameAndClosesWhenTaken()
+        {
+            OpenProfile();
+            Press("ChangeNameButton");
+            Assert.True(Shows("Profile/ChangeNameWindow/Done"));
+            int sent = StandInServer.Sent.Count;
+            Press("ChangeNameWindow/Done");
+            Engine.Run(1);
+            Assert.Empty(Game.SentSince(sent));
+            Game.Tap("EnterNickname.EnterText", "Nour");
+            Press("ChangeNameWindow/Done");
+            Engine.Run(1);
+            Assert.Equal("LogEventRequest {\"eventKey\":\"ChangePlayerData\",\"Key\":\"Nickname\",\"Value\":\"Nour\"}", Game.LastSent("Nickname"));
+            Assert.True(Shows("Profile/Name text=\"NOUR\""));
+            Assert.False(Shows("ChangeNameWindow"));
+        }
+
+        [Fact]
         public void Profile_RefusedCountryKeepsTheOld()
         {
             OpenProfile(() => StandInServer.Reply("LogEventRequest", "ChangePlayerData.Country", "{\"scriptData\":{\"ChangeStatus\":false}}"));
