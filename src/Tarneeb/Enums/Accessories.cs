@@ -1,7 +1,8 @@
 namespace Tarneeb.Enums
 {
     /// <summary>
-    /// Avatar accessories A1 to A10, counted from 1 as ShowPlayersCustomization keys them. None marks no item chosen and stays last.
+    /// Avatar accessories A1 to A10, counted from 1 as ShowPlayersCustomization keys them. None
+    /// marks no item chosen and stays last.
     /// </summary>
     public enum Accessories
     {

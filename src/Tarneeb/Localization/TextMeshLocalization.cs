@@ -65,7 +65,8 @@ namespace Tarneeb.Localization
 
         /// <summary>
         /// The value fills {0}, e.g. CT8 "Need {0} more" with 180 gives "Need 180 more"; without
-        /// one {0} is left empty, e.g. st0 "Buy {0}" gives "Buy ". The suffix is added after, e.g. "0.99" and "$".
+        /// one {0} is left empty, e.g. st0 "Buy {0}" gives "Buy ". The suffix is added after, e.g.
+        /// "0.99" and "$".
         /// </summary>
         public void SetText(TextKeys textKey, object value = null, string suffix = "")
         {
