@@ -163,8 +163,7 @@ namespace Tarneeb.Tests
             Assert.Equal("450", Text("WinLoseStatistics/CoinsText"));
             Assert.Equal("15", Text("WinLoseStatistics/XPText"));
             Assert.True(Shows("tk2dCamera/AnimationConfetti"));
-            string account = File.ReadAllText(Path.Combine(StandInServer.RepliesFolder, "AccountDetailsRequest.json"));
-            StandInServer.Reply("AccountDetailsRequest", null, account.Replace("\"currency1\": 2500", "\"currency1\": 2700").Replace("\"LVL\": 3", "\"LVL\": 4"));
+            TutorialTests.Player("currency1", 2700, "LVL", 4)();
             Game.Tap("WinLoseStatistics.Home");
             Assert.True(Game.RunUntil(() => Game.Scene == Scenes.MainMenu));
             Engine.Run(1);

@@ -20,7 +20,7 @@ namespace Tarneeb.Tests
     public class TutorialTests
     {
         /// <summary>The stored player with values of its account data changed (key, value, ...; first match: DataTutorial, or LVL).</summary>
-        private static Action Player(params object[] changes)
+        internal static Action Player(params object[] changes)
         {
             return () =>
             {
