@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Tarneeb.ActionPhase;
 using Tarneeb.ActionPhase.UI;
 using Tarneeb.Data;
 using Tarneeb.Player;
@@ -119,6 +120,17 @@ namespace Tarneeb.Tests
             Assert.Contains("\"card\":\"S4\"", Game.LastSent("makeTurn"));
             Assert.True(Shows("GameTable/Card(Clone)/cardSprite sprite=S4"));
             Assert.Equal(12, Hand().Length);
+
+            // S4 lies right of my slot: it flies there over a second rather than jumping.
+            var played = GameObject.Find("GameTable").GetComponent<GameTable>().Playercard.transform;
+            var slot = GameObject.Find("GameTable").transform.Find("Slot0");
+            Assert.True(played.position.x > slot.position.x);
+            Engine.Run(1);
+            Assert.Equal(slot.position.x, played.position.x);
+
+            // A hand that drops to two cards lays them one unit apart.
+            State(".gamePlay", "\"H3\", \"H7\", \"H10\", \"H12\", \"H14\", \"C2\", \"C9\", \"C13\", \"D5\", \"D11\", \"S4\", ", "");
+            Assert.Equal(new[] { -0.75f, 0.25f }, Hand().Select(c => c.transform.localPosition.x));
         }
 
         [Fact]

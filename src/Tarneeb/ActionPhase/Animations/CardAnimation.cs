@@ -28,11 +28,12 @@ namespace Tarneeb.ActionPhase.Animations
             if (!play)
                 return;
             // Each frame lerps from the current position with a growing factor, so movement eases
-            // out. Lerp clamps at 1, so with Speed 1 the card lands within one second.
+            // out. Lerp clamps at 1, so with Speed 1 the card lands within one second, whichever
+            // side of the card the target lies on.
             animTime += Speed * Time.deltaTime;
             transform.position = new Vector3(Mathf.Lerp(transform.position.x, myTarget.position.x, animTime), Mathf.Lerp(transform.position.y, myTarget.position.y, animTime), transform.position.z);
             transform.localScale = new Vector3(Mathf.Lerp(transform.localScale.x, targetScale.x, animTime), Mathf.Lerp(transform.localScale.y, targetScale.y, animTime), 1);
-            if (myTarget.transform.position.x - transform.position.x > 0 || myTarget.transform.position.y - transform.position.y > 0)
+            if (animTime < 1)
                 return;
 
             transform.position = myTarget.position;

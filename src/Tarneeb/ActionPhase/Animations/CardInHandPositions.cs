@@ -54,9 +54,8 @@ namespace Tarneeb.ActionPhase.Animations
                 _cardDist = 0;
             }
 
-            // With one or two cards the step keeps whatever value the last layout left, so a
-            // two-card hand relies on an earlier layout having set it.
-            if (count > 2)
+            // With one card the step keeps whatever value the last layout left; it moves nothing.
+            if (count > 1)
             {
                 step = _cardDist / (count - 1);
             }
