@@ -242,6 +242,12 @@ namespace Tarneeb.Tests
             Assert.True(Shows("Player2/Chat/Mess1(Clone)"));
             Engine.Run(3);
             Assert.False(Shows("Mess1(Clone)"));
+
+            // A bid that replaces a message stays after the message's 3 seconds.
+            Push("ChallengeChatMessage", "ChallengeChatMessage.json");
+            State("", "\"bids\": {", "\"bids\": { \"5c9a3f1e2b7d4a0012e4b102\": 8,");
+            Engine.Run(3);
+            Assert.True(Shows("Player2/Chat/BidBubble(Clone)/text text=\"8\""));
         }
 
         [Fact]

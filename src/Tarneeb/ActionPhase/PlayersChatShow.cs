@@ -15,8 +15,12 @@ namespace Tarneeb.ActionPhase
         public void ShowBid(int number, int peerID)
         {
             // Only one bubble exists per seat, and any new one replaces it. Bid bubbles have no
-            // timer and stay until replaced.
+            // timer and stay until replaced, so a running message timer is stopped.
             DestroyNow();
+            if (DestroyCoroutine != null)
+            {
+                StopCoroutine(DestroyCoroutine);
+            }
             InstantiateObj(BidObj);
 
             var textObj = CurrentMessage.transform.FindChild("text").gameObject;
