@@ -80,11 +80,11 @@ namespace Tarneeb.ActionPhase.UI
                     temp.Add(item);
                 }
             }
-            // PWUP layout is tag, sender, then power-up id at index 2, followed by target ids. The
-            // loop from index 2 therefore also includes the power-up id among the targets.
+            // PWUP layout is tag, sender, then power-up id at index 2, followed by target ids from
+            // index 3.
             if (temp[0] == "PWUP")
             {
-                for (int i = 2; i < temp.Count; i++)
+                for (int i = 3; i < temp.Count; i++)
                 {
                     playersId.Add(temp[i]);
                 }
