@@ -284,8 +284,9 @@ namespace Tarneeb.Tests
             Game.Tap("PowerUpUI.UsePowerUp", "PW0");
             Engine.Run(0.5f);
             Assert.Equal(1, Requests("UsePowerUp", mark));
-            Assert.True(Shows("PowerUpUI/Alarm"));
+            Assert.True(Shows("PowerUpUI/Alarm") && Shows("PW0/Mask"));
             Push("ScriptMessage", "ScriptMessage.roundFinished.json");
+            Assert.False(Shows("PW0/Mask"));
             Game.Tap("PowerUpUI.UsePowerUp", "PW0");
             Engine.Run(0.5f);
             Assert.Equal(2, Requests("UsePowerUp", mark));

@@ -112,6 +112,9 @@ namespace Tarneeb.ActionPhase.UI
 
                 this.useCount[item] = 0;
             }
+
+            // The masks follow the cleared counters, so a once-per-round power-up is usable again.
+            this.CheckMask();
         }
 
         private void SetNewData(PowerUp id)
