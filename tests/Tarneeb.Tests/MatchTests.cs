@@ -334,6 +334,18 @@ namespace Tarneeb.Tests
             Assert.True(Shows("PowerUpAnim/Anim"));
             Engine.Run(3);
             Assert.False(Shows("PowerUpAnim/Anim"));
+
+            // Tomatoes thrown at me twice on my turn block my cards only while they play.
+            State(".gamePlay");
+            string tomatoes = Sample("ChallengeChatMessage.powerUp.json", "[PW2]", "[PW0]");
+            StandInServer.Push("ChallengeChatMessage", tomatoes);
+            Push("ChallengeChatMessage", tomatoes);
+            int mark = StandInServer.Sent.Count;
+            Game.Tap("Card.PlayCard", "0");
+            Assert.Equal(0, Requests("makeTurn", mark));
+            Engine.Run(5);
+            Game.Tap("Card.PlayCard", "0");
+            Assert.Contains("\"card\":\"S4\"", Game.LastSent("makeTurn"));
         }
 
         [Fact]

@@ -83,8 +83,11 @@ namespace Tarneeb.ActionPhase
 
         public void PlayAnim(string animName)
         {
-            // Handlers are added on every call and removed in AnimEnd. A second call before
-            // completion therefore adds them twice.
+            // Handlers are removed in AnimEnd; a second call before completion drops the first
+            // ones, so each is added once.
+            bool tomatoesRunning = Anim.gameObject.activeSelf && AnimName == Const.Tk2dAnimTomatoes;
+            Anim.AnimationCompleted -= AnimEnd;
+            Anim.AnimationEventTriggered -= SlowAnim;
             Anim.AnimationCompleted += AnimEnd;
             Anim.AnimationEventTriggered += SlowAnim;
             Anim.gameObject.SetActive(true);
@@ -92,10 +95,10 @@ namespace Tarneeb.ActionPhase
             OldFps = 0;
             AnimName = animName;
             // The tomatoes animation blocks card input until StopClipTimer restores the previous
-            // Block value.
+            // Block value, which a tomatoes run still playing has already saved.
             if (animName == Const.Tk2dAnimTomatoes)
             {
-                OldCardState = Card.Block;
+                if (!tomatoesRunning) { OldCardState = Card.Block; }
                 Card.Block = true;
             }
         }
