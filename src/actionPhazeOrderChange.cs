@@ -30,14 +30,13 @@ public class ActionPhazeOrderChange : MonoBehaviour
 			switch (go.name.Substring(0,1)) 
 			{
 			case "T":
-				test(go, _orderForntT, _orderBackT, _orderHeandT);
-				// _objTipe is set after test() runs, so the first matching child is laid out with
-				// the previous kind, or none on the first pass.
+				// _objTipe is set before test() runs, so each child is laid out with its own kind.
 				_objTipe = "T";
+				test(go, _orderForntT, _orderBackT, _orderHeandT);
 				break;
 			case "H":
-				test(go, _orderForntH, _orderBackH);
 				_objTipe = "H";
+				test(go, _orderForntH, _orderBackH);
 				break;
 			default:
 				break;
