@@ -22,5 +22,11 @@ namespace Tarneeb.ActionPhase.Animations
             ShowAnim.Play("TVAnim");
         }
 
+        private void OnDestroy()
+        {
+            // A panel gone before the first turn must not be called by the next table's turn.
+            CurrentChallenge.Instance.NewTurn -= StartShow;
+        }
+
     }
 }

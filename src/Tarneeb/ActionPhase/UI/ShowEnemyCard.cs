@@ -26,6 +26,8 @@ namespace Tarneeb.ActionPhase.UI
 
         public void ShowEnemyCards(IList<String> list)
         {
+            // An earlier reveal's timer is stopped so it cannot hide this one early.
+            StopAllCoroutines();
             StartCoroutine(HidePanel());
             // Clear every slot first so cards left from an earlier, longer reveal stay hidden.
             foreach (tk2dSprite enemyCard in enemyCards)
