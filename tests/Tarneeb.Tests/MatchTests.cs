@@ -366,6 +366,20 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void PowerUpTutorial_AtLevel3HintsAfter25Seconds_AndAClickEndsTheHintForGood()
+        {
+            EnterTable(TutorialTests.Player("PowerUp", 0));
+            float z = GameObject.Find("PowerUp-Button").transform.position.z;
+            Assert.True(Game.RunUntil(() => Shows("Power-ups help you win.")));
+            Assert.True(Engine.Press("OnButton"));
+            Assert.True(Shows("TutorialWindow/title text=\"Tap here to open the power-ups.\""));
+            Assert.True(Engine.Press("PowerUp-Button"));
+            Engine.Run(30);
+            Assert.True(Shows("TutorialWindow/title text=\"Choose a player.\""));
+            Assert.Equal(z, GameObject.Find("PowerUp-Button").transform.position.z);
+        }
+
+        [Fact]
         public void PowerUpTutorial_IsNotGivenOnceItsStepIsSaved()
         {
             EnterTable();

@@ -94,9 +94,10 @@ namespace Tarneeb.Tutorial
             // HidePowerUp.
             MoveButton(newZ);
 
-            // This timer is not stored in _coruntine, so a click does not stop it and HidePowerUp
-            // may run again later.
-            StartCoroutine(Timer(30, HidePowerUp));
+            // This timer is stored in _coruntine, so a click stops it and HidePowerUp does not run
+            // again later.
+            _coruntine = Timer(30, HidePowerUp);
+            StartCoroutine(_coruntine);
         }
 
         private void HidePowerUp()
@@ -166,8 +167,8 @@ namespace Tarneeb.Tutorial
         {
             if (_coruntine != null)
             {
-                // Stops the pending 25-second intro so it cannot open after the player has already
-                // clicked.
+                // Stops the pending 25-second intro or 30-second hint timer so it cannot run after
+                // the player has already clicked.
                 StopCoroutine(_coruntine);
             }
 
