@@ -204,9 +204,9 @@ namespace Tarneeb.Tutorial
 
             foreach (var item in powerUpsBinding)
             {
-                // Handlers are added on every call and never removed, so the children keep
-                // advancing the steps on each click.
-                item.CallOnClik += OpenOnClick;
+                // A highlighted group's children advance the steps on a click; once the group is
+                // put back they no longer do.
+                if (showeWindow) { item.CallOnClik += OpenOnClick; } else { item.CallOnClik -= OpenOnClick; }
             }
         }
 
@@ -223,7 +223,7 @@ namespace Tarneeb.Tutorial
 
             foreach (var item in powerUpsBinding)
             {
-                item.CallOnClik += OpenOnClick;
+                if (showeWindow) { item.CallOnClik += OpenOnClick; } else { item.CallOnClik -= OpenOnClick; }
             }
         }
 
