@@ -1,6 +1,7 @@
 // Stand-in for FyberPlugin (Fyber ads SDK): every request answers, on the next frame, with an ad
 // available; a started rewarded video then finishes (status OK, "CLOSE_FINISHED") on later
-// frames. Banners and interstitials show nothing.
+// frames. Banners and interstitials show nothing. While StandIn.Network.Offline (setting
+// FYBER_OFFLINE=1) every request fails instead (RequestFail), as on a network error.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,6 +51,8 @@ namespace FyberPlugin
         internal static void Started(Ad ad) { AdStarted?.Invoke(ad); }
 
         internal static void Finished(AdResult result) { AdFinished?.Invoke(result); }
+
+        internal static void Failed(RequestError error) { RequestFail?.Invoke(error); }
     }
 
     public class Ad
@@ -104,6 +107,8 @@ namespace FyberPlugin
 
     public class RequestError
     {
+        internal RequestError(string description) { Description = description; }
+
         public string Description { get; }
     }
 
@@ -152,10 +157,15 @@ namespace FyberPlugin
             return (T)this;
         }
 
-        /// <summary>An ad of this format becomes available on the next frame.</summary>
+        /// <summary>An ad of this format becomes available on the next frame (offline: the request fails).</summary>
         public void Request()
         {
             Debug.Log("Fyber> Request " + format + (parameters.Count > 0 ? " " + string.Join(",", parameters) : ""));
+            if (StandIn.Network.Offline)
+            {
+                SdkLoop.Post(() => FyberCallback.Failed(new RequestError("A network error occurred")));
+                return;
+            }
             Ad ad = format == AdFormat.BANNER ? new BannerAd() : new Ad(format);
             SdkLoop.Post(() => FyberCallback.Available(ad));
         }
@@ -182,5 +192,14 @@ namespace FyberPlugin
         public static BannerRequester Create() { return new BannerRequester(); }
 
         public BannerRequester WithNetworkSize(NetworkBannerSize networkBannerSize) { return this; }
+    }
+}
+
+namespace FyberPlugin.StandIn
+{
+    /// <summary>Test control of the stand-in: while Offline, every ad request fails (RequestFail).</summary>
+    public static class Network
+    {
+        public static bool Offline { get; set; } = Environment.GetEnvironmentVariable("FYBER_OFFLINE") == "1";
     }
 }
