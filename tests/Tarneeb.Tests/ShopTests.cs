@@ -159,6 +159,23 @@ namespace Tarneeb.Tests
             Assert.NotEqual("", PlayerPrefs.GetString("FreeBoostTime"));
         }
 
+        [Fact]
+        public void AVideoRequestThatFailsHidesTheMaskAndAnswersNo()
+        {
+            ToMenu("Shop");
+            FyberPlugin.StandIn.Network.Offline = true;
+            try
+            {
+                int result = -1;
+                AdsController.instance.RequestRewardedVideo(VideoAdsType.FreeCoins, r => result = r, 125);
+                Assert.Contains("Notifications/Mask", Shown);
+                Assert.True(Game.RunUntil(() => result == 0, 3));
+                Assert.DoesNotContain("Notifications/Mask", Shown);
+                Assert.Equal(2500, Coins);
+            }
+            finally { FyberPlugin.StandIn.Network.Offline = false; }
+        }
+
         /// <summary>Into a quick-play match: the banner moves the table's pause button down.</summary>
         private static void ToMatch()
         {

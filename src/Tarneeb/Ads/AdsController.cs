@@ -41,6 +41,7 @@ namespace Tarneeb.Ads
         private bool powerupsRewarded;
         private VideoAdsType currentVideoAdsType;
         private int currentCoins;
+        private bool videoRequested;
 
         //parameters from server config
         private int showInterstitial;
@@ -250,6 +251,7 @@ namespace Tarneeb.Ads
             }
 
             SaveData(videoType, param);
+            videoRequested = true;
 
             if (videoType == VideoAdsType.FreeCoins || videoType == VideoAdsType.InsufficientCoins)
             {
@@ -307,6 +309,7 @@ namespace Tarneeb.Ads
             {
                 // Rewarded videos start the moment they become available, and the mask shown at
                 // request time is then hidden.
+                videoRequested = false;
                 ad.Start();
                 if (SceneManager.GetActiveScene().name == Const.SceneMainMenu)
                 {
@@ -327,6 +330,7 @@ namespace Tarneeb.Ads
                 case AdFormat.INTERSTITIAL: interstitialAd = null; break;
                 case AdFormat.BANNER: bannerAd = null; break;
                 case AdFormat.REWARDED_VIDEO:
+                    videoRequested = false;
                     if (SceneManager.GetActiveScene().name == Const.SceneMainMenu)
                     {
                         NotifacationMeneger.Instance.HideMask();
@@ -644,6 +648,12 @@ namespace Tarneeb.Ads
         void OnRequestFail(RequestError error)
         {
             Debug.Log(FyberLog("OnRequestError: " + error.Description));
+            // The error names no ad format; a rewarded video still waiting for an answer is taken
+            // as not available, so the mask is hidden and the caller gets 0.
+            if (videoRequested)
+            {
+                OnAdNotAvailable(AdFormat.REWARDED_VIDEO);
+            }
         }
 
         /// <summary>
