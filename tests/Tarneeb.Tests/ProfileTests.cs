@@ -101,6 +101,20 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Avatar_AMissingStoredPictureIsNotCached()
+        {
+            OpenProfile(() =>
+            {
+                if (File.Exists(Cached)) { File.Delete(Cached); }
+                string json = File.ReadAllText(Path.Combine(StandInServer.RepliesFolder, "AccountDetailsRequest.json"));
+                StandInServer.Reply("AccountDetailsRequest", null, json.Replace("\"Purchases\": 0,", "\"Purchases\": 0, \"ProfilePic\": \"5ca0b7e4c1f2a30011d0b001\","));
+                StandInServer.Reply("GetUploadedRequest", null, "{\"url\":\"https://uploads.gamesparks.net/avatars/" + Me + "-missing.png\"}");
+            });
+            Assert.NotNull(Game.LastSent("\"uploadId\":\"5ca0b7e4c1f2a30011d0b001\""));
+            Assert.False(File.Exists(Cached));
+        }
+
+        [Fact]
         public void Avatar_DefaultsForFriendsWithoutPictureAndStrangers()
         {
             OpenProfile();

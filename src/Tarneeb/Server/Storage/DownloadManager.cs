@@ -11,8 +11,9 @@ namespace Tarneeb.Server.Storage
         public static void DownloadFile(string uploadId, Action<string, byte[]> callback)
         {
             new GetUploadedRequest().SetUploadId(uploadId).Send((response) => {
-                // The Url is read without checking response errors.
-                Coroutiner.StartCoroutine(DownloadFileImpl(response.Url, callback));
+                // An error reply has no Url, so nothing is downloaded.
+                if (!response.HasErrors)
+                    Coroutiner.StartCoroutine(DownloadFileImpl(response.Url, callback));
             });
        } 
         
@@ -20,10 +21,14 @@ namespace Tarneeb.Server.Storage
         {
             var www = new WWW(downloadUrl);
             yield return www;
-            // Bytes are read whether or not the request failed.
-            var bytes = www.bytes;
-            // The callback is optional; it gets the final URL and the downloaded bytes.
-            if (callback != null) callback(www.url, bytes);
+            // A failed download has no file to hand on, so the callback runs only on success.
+            if (www.error == null)
+            {
+                var bytes = www.bytes;
+                // The callback is optional; it gets the final URL and the downloaded bytes.
+                if (callback != null) callback(www.url, bytes);
+            }
+            www.Dispose();
         }
     }
 }
