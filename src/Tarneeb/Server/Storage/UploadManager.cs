@@ -11,7 +11,9 @@ namespace Tarneeb.Server.Storage
         public static void UploadFile(string filename, byte[] bytes, string contentType, Action<string> callback = null)
         {
             new GetUploadUrlRequest().Send((response)=>{
-                Coroutiner.StartCoroutine(UploadFileImpl(filename,bytes,response.Url,contentType,callback));
+                // An error reply has no Url to post to, so nothing is uploaded.
+                if (!response.HasErrors)
+                    Coroutiner.StartCoroutine(UploadFileImpl(filename,bytes,response.Url,contentType,callback));
             });    
         }
         
@@ -33,6 +35,7 @@ namespace Tarneeb.Server.Storage
             {
                 UnityEngine.Debug.Log(w.error);
             }                       
+            w.Dispose();
         }        
     }
 }
