@@ -67,11 +67,11 @@ namespace Tarneeb.Ads
         #region MonoBehaviour
         private void Awake()
         {
-            // A duplicate destroys itself, but DontDestroyOnLoad and Init still run on it in this
-            // same Awake, so Fyber is started again for each duplicate.
+            // A duplicate destroys itself and stops here, so Fyber is started only once.
             if (instance != null && instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
             else
             {
@@ -200,10 +200,9 @@ namespace Tarneeb.Ads
             // least step 2 of the AvatarQuick tutorial.
             if (showInterstitial == 1 && PlayerData.Instance.GetmyTutorialData()[TutorialKey.AvatarQuick] >= 2)
             {
-                // Range(1, 101) gives 1..100 and the check is strict, so a rate of 0.3 shows for
-                // rolls 1..29, which is 29 in 100 rather than 30.
+                // Range(1, 101) gives 1..100, so a rate of 0.3 shows for rolls 1..30, 30 in 100.
                 int random = UnityEngine.Random.Range(1, 101);
-                if (random < (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
+                if (random <= (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
                 {
                     if (interstitialAd != null)
                     {
