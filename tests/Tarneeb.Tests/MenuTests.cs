@@ -126,9 +126,17 @@ namespace Tarneeb.Tests
             Press("OkNoClose/Button2");
             Game.Tap("MainMenuController.ButtonOpenWindow", "Settings");
             Game.Tap("SettingsWindow.ShowLanguageWindow");
-            Press("LanguageWindow/AR");
-            Assert.Contains("Notifications/Mask", Shown);
-            Engine.Run(1.5f);
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Press("LanguageWindow/AR");
+                Assert.Contains("Notifications/Mask", Shown);
+                Engine.Run(1.5f);
+            }
+            finally { Console.SetOut(console); }
+            Assert.Contains("GA> NewDesignEvent CloseWindow-SettingsWindow", log.ToString());
             string shown = Shown;
             Assert.Contains("MainMenu/QuickPlayButton text=\"" + ArabicFixer.Fix("لعب سريع") + "\"", shown);
             Assert.Contains("TopMenu/Level text=\"" + ArabicFixer.Fix("المستوى 3") + "\"", shown);
