@@ -156,7 +156,26 @@ namespace Tarneeb.Tests
             var booster = PlayerData.Instance.GetBooster();
             Assert.Contains(booster, new[] { Boosters.BE1, Boosters.BC1, Boosters.BA1 });
             Assert.Contains("\"BoosterId\":\"" + booster + "\"", Game.LastSent("RewardNewBoosterData"));
-            Assert.NotEqual("", PlayerPrefs.GetString("FreeBoostTime"));
+            // The booster's end (milliseconds from 1970), date and all, kept 3 hours ahead.
+            DateTime end = new DateTime(1970, 1, 1).AddMilliseconds(PlayerData.Instance.GetBoosterEndTime()).AddHours(3);
+            Assert.Equal(end, DateTime.Parse(PlayerPrefs.GetString("FreeBoostTime")), TimeSpan.FromSeconds(1));
+        }
+
+        [Fact]
+        public void AVideoRequestThatFailsHidesTheMaskAndAnswersNo()
+        {
+            ToMenu("Shop");
+            FyberPlugin.StandIn.Network.Offline = true;
+            try
+            {
+                int result = -1;
+                AdsController.instance.RequestRewardedVideo(VideoAdsType.FreeCoins, r => result = r, 125);
+                Assert.Contains("Notifications/Mask", Shown);
+                Assert.True(Game.RunUntil(() => result == 0, 3));
+                Assert.DoesNotContain("Notifications/Mask", Shown);
+                Assert.Equal(2500, Coins);
+            }
+            finally { FyberPlugin.StandIn.Network.Offline = false; }
         }
 
         /// <summary>Into a quick-play match: the banner moves the table's pause button down.</summary>

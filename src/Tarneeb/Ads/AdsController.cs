@@ -41,6 +41,7 @@ namespace Tarneeb.Ads
         private bool powerupsRewarded;
         private VideoAdsType currentVideoAdsType;
         private int currentCoins;
+        private bool videoRequested;
 
         //parameters from server config
         private int showInterstitial;
@@ -66,11 +67,11 @@ namespace Tarneeb.Ads
         #region MonoBehaviour
         private void Awake()
         {
-            // A duplicate destroys itself, but DontDestroyOnLoad and Init still run on it in this
-            // same Awake, so Fyber is started again for each duplicate.
+            // A duplicate destroys itself and stops here, so Fyber is started only once.
             if (instance != null && instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
             else
             {
@@ -199,10 +200,9 @@ namespace Tarneeb.Ads
             // least step 2 of the AvatarQuick tutorial.
             if (showInterstitial == 1 && PlayerData.Instance.GetmyTutorialData()[TutorialKey.AvatarQuick] >= 2)
             {
-                // Range(1, 101) gives 1..100 and the check is strict, so a rate of 0.3 shows for
-                // rolls 1..29, which is 29 in 100 rather than 30.
+                // Range(1, 101) gives 1..100, so a rate of 0.3 shows for rolls 1..30, 30 in 100.
                 int random = UnityEngine.Random.Range(1, 101);
-                if (random < (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
+                if (random <= (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
                 {
                     if (interstitialAd != null)
                     {
@@ -250,6 +250,7 @@ namespace Tarneeb.Ads
             }
 
             SaveData(videoType, param);
+            videoRequested = true;
 
             if (videoType == VideoAdsType.FreeCoins || videoType == VideoAdsType.InsufficientCoins)
             {
@@ -307,6 +308,7 @@ namespace Tarneeb.Ads
             {
                 // Rewarded videos start the moment they become available, and the mask shown at
                 // request time is then hidden.
+                videoRequested = false;
                 ad.Start();
                 if (SceneManager.GetActiveScene().name == Const.SceneMainMenu)
                 {
@@ -327,6 +329,7 @@ namespace Tarneeb.Ads
                 case AdFormat.INTERSTITIAL: interstitialAd = null; break;
                 case AdFormat.BANNER: bannerAd = null; break;
                 case AdFormat.REWARDED_VIDEO:
+                    videoRequested = false;
                     if (SceneManager.GetActiveScene().name == Const.SceneMainMenu)
                     {
                         NotifacationMeneger.Instance.HideMask();
@@ -622,14 +625,11 @@ namespace Tarneeb.Ads
                         PlayerData.Instance.SetBooster(newBooster.ToString());
                         // устанавливаем время действия буста
                         PlayerData.Instance.SetBoosterEndTime(ServerTime.GetServerTime() + GameData.Instance.GetTimeBoost<Boosters>(PlayerData.Instance.GetBooster()) * 3600 * 1000);
-                        // Only the hours, minutes and seconds of the end time are kept, parsed as
-                        // a time on today's date, then moved 3 hours ahead before saving.
+                        // The end time counts milliseconds from 1970; its date and time are kept,
+                        // then moved 3 hours ahead before saving.
                         TimeSpan sTime = TimeSpan.FromMilliseconds(PlayerData.Instance.GetBoosterEndTime());
                         // запоминаем дату, когда наш буст должен закончиться
-                        DateTime endTime = Convert.ToDateTime(string.Format("{0:D2}:{1:D2}:{2:D2}",
-                           sTime.Hours,
-                           sTime.Minutes,
-                           sTime.Seconds));
+                        DateTime endTime = new DateTime(1970, 1, 1).Add(sTime);
                         endTime = endTime.AddHours(3);
                         PlayerPrefs.SetString("FreeBoostTime", endTime.ToString());
                     }
@@ -644,6 +644,12 @@ namespace Tarneeb.Ads
         void OnRequestFail(RequestError error)
         {
             Debug.Log(FyberLog("OnRequestError: " + error.Description));
+            // The error names no ad format; a rewarded video still waiting for an answer is taken
+            // as not available, so the mask is hidden and the caller gets 0.
+            if (videoRequested)
+            {
+                OnAdNotAvailable(AdFormat.REWARDED_VIDEO);
+            }
         }
 
         /// <summary>
