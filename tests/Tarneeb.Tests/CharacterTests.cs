@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArabicSupport;
 using Tarneeb.Data;
 using Tarneeb.Enums;
@@ -69,6 +70,20 @@ namespace Tarneeb.Tests
             Assert.Equal(Top.T1, PlayerCustomizationData.Instance.GetSelectedTop());
             Engine.Run(0.5f);
             Assert.Contains("Character/Woman/T1(Clone)", Engine.Show());
+        }
+
+        [Fact]
+        public void RandomRollsReachTheLastBodyColour()
+        {
+            ToCreateCharacters();
+            var colours = new HashSet<BodyColors>();
+            for (int i = 0; i < 30; i++)
+            {
+                Game.Tap("CreateCharacters.SartRandom");
+                Engine.Run(0.5f);
+                colours.Add(PlayerCustomizationData.Instance.GetCurrentBodyColors());
+            }
+            Assert.Contains(BodyColors.BC6, colours);
         }
 
         [Fact]

@@ -185,7 +185,7 @@ namespace Tarneeb.GameLobby
             Shoes shoes = _shoes[RandomItem(_shoes.Count)];
 
             int color = RandomItem(6);
-            // RandomItem(6) yields 0 to 4; 1 becomes 0 and 4 becomes 3, so hair colours 1 and 4
+            // RandomItem(6) yields 0 to 5; 1 becomes 0 and 4 becomes 3, so hair colours 1 and 4
             // are never picked.
             _color = (HairsColors)(color == 1 || color == 4 ? color - 1 : color);
             _bodyColor = (BodyColors)RandomItem(6);
@@ -215,7 +215,7 @@ namespace Tarneeb.GameLobby
         {
             if (lenght == 1)
                 return 0;
-            return Random.Range(0, lenght-1);
+            return Random.Range(0, lenght);
         }
 
         #endregion
