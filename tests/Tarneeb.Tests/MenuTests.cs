@@ -83,6 +83,27 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void ANoticeWithoutTitleOrDescriptionLeavesThemShownOnTheNext()
+        {
+            ToMenu();
+            Press("OkNoClose/Button2");
+            var answers = new List<int>();
+            NotifacationMeneger.Instance.ShowNotification(Notice(TextKeys.NotW33, new[] { 2 }, answers, 0));
+            Assert.DoesNotContain("OkNoClose/_description", Shown);
+            Press("OkNoClose/Button2");
+            var untitled = Notice(TextKeys.None, new[] { 2 }, answers, 0);
+            untitled.SetDescription(TextKeys.BT12);
+            NotifacationMeneger.Instance.ShowNotification(untitled);
+            Assert.DoesNotContain("OkNoClose/_title", Shown);
+            Press("OkNoClose/Button2");
+            var both = Notice(TextKeys.NotW15, new[] { 0, 1 }, answers, 0);
+            both.SetDescription(TextKeys.NotW16);
+            NotifacationMeneger.Instance.ShowNotification(both);
+            Assert.Contains("OkNoClose/_title text=\"Save changes?\"", Shown);
+            Assert.Contains("OkNoClose/_description text=\"Buy the selected items?\"", Shown);
+        }
+
+        [Fact]
         public void ALevelUpShowsTheItemsItUnlocksAndCanOpenCustomize()
         {
             ToMenu();

@@ -121,8 +121,8 @@ namespace Tarneeb.Notification
 
         /// <summary>
         /// Key None and value 0 hide the title; a key alone, a key with a value, or a value alone
-        /// (shown as a plain number) are the other cases. A value of 0 can never be shown on its
-        /// own.
+        /// (shown as a plain number) are the other cases, which show it again. A value of 0 can
+        /// never be shown on its own.
         /// </summary>
         private void SelectTitle(TextKeys textKeys, int value)
         {
@@ -132,6 +132,7 @@ namespace Tarneeb.Notification
                 return;
             }
 
+            _title.gameObject.SetActive(true);
             if (textKeys != TextKeys.None && value == 0)
             {
                 _title.SetText(textKeys);
@@ -157,6 +158,7 @@ namespace Tarneeb.Notification
                 return;
             }
 
+            _description.gameObject.SetActive(true);
             if (textKeys != TextKeys.None && value == 0)
             {
                 _description.SetText(textKeys);
