@@ -104,6 +104,17 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void ASecondNoticeLibraryLeavesTheFirstInUse()
+        {
+            ToMenu();
+            Press("OkNoClose/Button2");
+            new GameObject("SecondLibrary").AddComponent<NotificationWindowsLibrary>();
+            Engine.Step();
+            NotifacationMeneger.Instance.ShowNotification(Notice(TextKeys.NotW33, new[] { 2 }, new List<int>(), 0));
+            Assert.Contains("OkNoClose/_title text=\"Error\"", Shown);
+        }
+
+        [Fact]
         public void ALevelUpShowsTheItemsItUnlocksAndCanOpenCustomize()
         {
             ToMenu();

@@ -28,12 +28,12 @@ namespace Tarneeb.Notification
     
 
         /// <summary>
-        /// Any destroyed copy sets Instance to null, including a second copy that was rejected in
-        /// Awake.
+        /// Only the copy that is Instance clears it; a second copy rejected in Awake leaves it.
         /// </summary>
         void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this)
+                Instance = null;
         }
     }
 }
