@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Facebook.Unity;
 using Tarneeb.Data;
+using Tarneeb.Server;
 using UnityEngine.StandIn;
 using Xunit;
 using StandInServer = GameSparks.StandIn.Server;
@@ -63,6 +64,20 @@ namespace Tarneeb.Tests
             Assert.NotNull(Game.LastSent("ClaimRewar"));
             Assert.Equal(40, PlayerData.Instance.GetHardCurrency());
             Assert.True(Shows("Achievement(Clone)/Claim"));
+        }
+
+        [Fact]
+        public void Achievements_ASecondLoadReplacesTheSteps()
+        {
+            Game.ToMainMenu();
+            string json = File.ReadAllText(Path.Combine(StandInServer.RepliesFolder, "ListAchievementsRequest.json"));
+            StandInServer.Reply("ListAchievementsRequest", null, json.Replace("\"REC_2\": [50, 10]", "\"REC_2\": [40, 10]"));
+            ServerData.Instance.GetAchievements();
+            Engine.Run(1);
+            Engine.Press("Button2");
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Achievements");
+            Engine.Run(1);
+            Assert.True(Shows("countDescription text=\"25 / 40\""));
         }
 
         [Fact]

@@ -648,8 +648,9 @@ namespace Tarneeb.Data
 
         public void SetAchievements(ListAchievementsResponse response)
         {
-            // This setter does not clear allAchievements, so each call appends steps to the
-            // existing groups.
+            // The groups are cleared first, so a second load replaces the steps rather than
+            // adding them again.
+            allAchievements.Clear();
             foreach (ListAchievementsResponse._Achievement achievement in response.Achievements)
             {
 
