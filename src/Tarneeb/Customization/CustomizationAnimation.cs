@@ -92,8 +92,9 @@ namespace Tarneeb.Customization
                 t += 0.1f;
                 go.transform.localPosition = new Vector3(Mathf.Lerp(startPosition, needPosition, t), 0, 0);
             }
-            // A panel is shown only once its button reaches the active slot.
-            if (needPosition == AllPositions[0])
+            // A panel is shown only once its button reaches the active slot, and only if no later
+            // tap has given that slot to another button.
+            if (needPosition == AllPositions[0] && ButtonsPosition[0] == go)
             {
                 ChangePanelStatus(go, true);
             }

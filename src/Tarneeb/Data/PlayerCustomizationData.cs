@@ -73,6 +73,7 @@ namespace Tarneeb.Data
 
         private void InputEnumList<T>(List<string> keys, List<T> list)
         {
+            list.Clear();
             keys.ForEach(st =>
             {
                 list.Add(st.GetEnumFromString<T>());
@@ -96,8 +97,8 @@ namespace Tarneeb.Data
 
 
 
-            // These calls append to the owned lists without clearing them, so a second ParseData
-            // call adds the same entries again.
+            // These calls replace the owned lists, so a second ParseData call does not add the
+            // same entries again.
             SetAllHairs(CheckServerData.CheckForNull(PlayersCustomizationData.GetStringList("AllHair")));
             SetAllFaces(CheckServerData.CheckForNull(PlayersCustomizationData.GetStringList("AllFace")));
             SetAllTop(CheckServerData.CheckForNull(PlayersCustomizationData.GetStringList("AllTop")));

@@ -314,7 +314,7 @@ namespace Tarneeb.Data
                 }
                 else
                 {
-                    Debug.LogFormat("Key {0} Not Found", data.GetString(t.ToString()));
+                    Debug.LogFormat("Key {0} Not Found", t);
                 }
             }
         }
@@ -624,7 +624,7 @@ namespace Tarneeb.Data
         /// </summary>
         public void AddFriend(string id)
         {
-            if (myFriends.ContainsKey(id))
+            if (myFriends.ContainsKey(myFriendsRequest[id].GetId()))
             {
                 return;
             }
@@ -780,7 +780,7 @@ namespace Tarneeb.Data
             DateTime epochDate = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             epochDate = epochDate.AddMilliseconds(GetCreationDate());
             
-            activeWeek = (DateTime.Now - epochDate).Days / 7;
+            activeWeek = (DateTime.UtcNow - epochDate).Days / 7;
             return activeWeek;
         }
 
