@@ -190,6 +190,22 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void PrivateTable_EachUnansweredInviteTimesOut()
+        {
+            Open(PageType.MainMenu);
+            StandInServer.Reply("LogEventRequest", "FriendsOnlineStatus", "{\"scriptData\":{\"OnlineStatus\":{\"" + Karim + "\":true,\"5c9a3f1e2b7d4a0012e4b103\":true}}}");
+            Game.Tap("MainMenuController.ButtonOpenPage", "CreateTable");
+            Engine.Run(1);
+            Press("Down");
+            Seat(1, 2);
+            Engine.Run(7);
+            Seat(2, 2);
+            Assert.Contains("\"FriendId\":\"5c9a3f1e2b7d4a0012e4b103\"", Game.LastSent("InviteFriendToTable"));
+            Engine.Run(7);
+            Assert.Equal(2, StandInServer.Sent.FindAll(s => s.Contains("declineFriendRequest")).Count);
+        }
+
+        [Fact]
         public void Invite_AcceptJoinsTableAndLeavingSendsLeaveTable()
         {
             Open(PageType.MainMenu);

@@ -120,8 +120,9 @@ namespace Tarneeb.MainMenu {
         private void OpenAddPlayerToTable(string playerId) {
             MM.OpenNewWindow(WindowsType.PlayerList);
             AddList.key = playerId;
-            // Each call adds the handler again, and Open removes it only after an unblocked
-            // selection, so repeated calls can stack subscriptions.
+            // The handler is removed first, so a list closed without a selection and opened
+            // again holds it once; Open removes it after an unblocked selection.
+            AddList.AddFreend -= Open;
             AddList.AddFreend += Open;
         }
 
@@ -238,9 +239,11 @@ namespace Tarneeb.MainMenu {
 
         /// <summary>
         /// If ShowFriendOrBot or a removal stops this coroutine first, the decline is never sent.
+        /// When the wait ends the timer is cleared, so the next invite starts its own.
         /// </summary>
         private IEnumerator AddPause(string id){
             yield return new WaitForSeconds(6);
+            pauseCoroutine = null;
             string friendRequestId = PlayerData.Instance.CheckFriendRequest(id);
             ServerData.Instance.DeclineFriendRequest(friendRequestId, () => {PlayerData.Instance.RemoveFriendsRequest(PlayerData.Instance.GetFriendsIdRequest(friendRequestId));});
         }
