@@ -84,6 +84,22 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void ARefusedSexChangeKeepsTheSexAndTheScreenGoesOn()
+        {
+            ToCreateCharacters();
+            StandInServer.Reply("LogEventRequest", "ChangePlayerData.Sex", "{\"scriptData\":{\"ChangeStatus\":false}}");
+            Game.Tap("CreateCharacters.SartRandom");
+            Engine.Run(0.5f);
+            Game.Tap("SelectSex.ChangeSex", "0");
+            Engine.Run(0.5f);
+            Assert.Equal(2, Count("\"Key\":\"Sex\""));
+            Game.Tap("EnterNickname.EnterText", "Nour");
+            Game.Tap("CreateCharacters.PressDone");
+            Assert.True(Game.RunUntil(() => Game.Scene == Scenes.MainMenu, 3));
+            Assert.Equal(1, PlayerData.Instance.GetSex());
+        }
+
+        [Fact]
         public void ARefusedNameOrAFailedSaveKeepsThePlayerHereToTryAgain()
         {
             ToCreateCharacters();

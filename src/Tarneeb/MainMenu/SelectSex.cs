@@ -3,6 +3,7 @@ using System;
 using Tarneeb.Data;
 using Tarneeb.Enums;
 using Tarneeb.Server;
+using Tarneeb.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -54,9 +55,9 @@ namespace Tarneeb.MainMenu
 		}
 		void SexResponse(LogEventResponse response)
 		{
-			// On a refused change _activeSex stays flipped locally while PlayerData keeps the old
-			// value.
-			if (response.ScriptData.GetBoolean("ChangeStatus").Value)
+			// A refused change (or no ChangeStatus) puts _activeSex back to PlayerData's value, and a
+			// pending callback still runs once.
+			if (response.ScriptData.GetBoolean("ChangeStatus") == true)
 			{
 				PlayerData.Instance.SetSex(_activeSex);
 				// A pending callback replaces the mask refresh and runs only once.
@@ -69,6 +70,12 @@ namespace Tarneeb.MainMenu
 				{
 					ShowNewSex();
 				}
+			}
+			else
+			{
+				_activeSex = PlayerData.Instance.GetSex();
+				ActionHelper.CallAction(BackChangeSex);
+				BackChangeSex = null;
 			}
 			// Requests are unlocked again whether or not the server accepted the change.
 			CanUse = true;
