@@ -66,15 +66,21 @@ namespace Tarneeb.Tests
             Assert.False(Shows("ChangeNameWindow"));
         }
 
-        [Fact]
-        public void Profile_RefusedCountryKeepsTheOld()
+        [Theory]
+        [InlineData("{\"scriptData\":{\"ChangeStatus\":false}}")]
+        [InlineData("{\"scriptData\":{}}")]
+        public void Profile_RefusedCountryKeepsTheOldAndTheFlagsAnswerAgain(string refusal)
         {
-            OpenProfile(() => StandInServer.Reply("LogEventRequest", "ChangePlayerData.Country", "{\"scriptData\":{\"ChangeStatus\":false}}"));
+            OpenProfile(() => StandInServer.Reply("LogEventRequest", "ChangePlayerData.Country", refusal));
             Game.Tap("ShowCountry.StartSelectCountry");
             Game.Tap("SelectCountryItem.PressButton");
             Engine.Run(1);
             Assert.Equal(Country.SA, PlayerData.Instance.GetCountry());
             Assert.True(Shows("SelectCountry"));
+            StandInServer.Reply("LogEventRequest", "ChangePlayerData.Country", null);
+            Game.Tap("SelectCountryItem.PressButton");
+            Engine.Run(1);
+            Assert.Equal(Country.DZ, PlayerData.Instance.GetCountry());
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Tarneeb.MainMenu
 
         /// <summary>
         /// An empty name answers false and sends nothing. Otherwise done gets the server's
-        /// ChangeStatus and an accepted name becomes the player's name. A server error gives no
+        /// ChangeStatus (false when it is missing) and an accepted name becomes the player's name. A server error gives no
         /// answer, because ServerData.SendNewRequest calls back only on success.
         /// </summary>
         public void ChangeName(Action<bool> done)
@@ -44,7 +44,7 @@ namespace Tarneeb.MainMenu
 
             ServerData.Instance.SendNewRequest(SetServerDataKey.Nickname, nickname, (response) =>
             {
-                bool accepted = response.ScriptData.GetBoolean("ChangeStatus").Value;
+                bool accepted = response.ScriptData.GetBoolean("ChangeStatus") == true;
                 if (accepted)
                 {
                     PlayerData.Instance.SetName(nickname);

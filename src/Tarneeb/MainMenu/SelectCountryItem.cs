@@ -45,8 +45,8 @@ namespace Tarneeb.MainMenu
         private void ShowCountry(GameSparks.Api.Responses.LogEventResponse response)
         {
             // The country is saved locally and the window closed only when the server reports
-            // ChangeStatus true; the lock is released either way.
-            if (response.ScriptData.GetBoolean("ChangeStatus").Value)
+            // ChangeStatus true; the lock is released either way, also when the flag is missing.
+            if (response.ScriptData.GetBoolean("ChangeStatus") == true)
             {
                 MainSelectCountry.CountryWasSelected(MyCountry);
                 MainSelectCountry.CloseWindow();
