@@ -111,7 +111,8 @@ namespace Tarneeb.MainMenu
             if (Param.Length > 0)
             {
                 _joinToTableData = new JoinToTableData(Param[0].ToString(), (GameTables)Param[1], (int)Param[2]);
-                scrollableArea.Value = GetScrollPercentFromElement((int)Param[1]);
+                currentElementIndex = (int)Param[1];
+                scrollableArea.Value = GetScrollPercentFromElement(currentElementIndex);
             }
             else
             {

@@ -470,10 +470,9 @@ namespace Tarneeb.MainMenu
                             ServerData.Instance.GetDataTutorial();
                         }
 
-                        // Only the Hours part is shown, so a duration of 24 hours or more wraps
-                        // and appears as 00.
+                        // All hours are shown, so a duration of a day or more reads 24 or more.
                         TimeSpan timeSpan = TimeSpan.FromHours(GameData.Instance.GetTimeBoost(id));
-                        Time.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+                        Time.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
                         ShowTime = false;
                     }
                 }
@@ -532,10 +531,9 @@ namespace Tarneeb.MainMenu
         {
             if (ShowTime)
             {
-                // Hours, minutes and seconds only, so remaining times of a day or more lose the
-                // days.
+                // All hours, minutes and seconds, so a day or more left reads 24 hours or more.
                 var timeSpan = TimeSpan.FromMilliseconds(ServerTime.GetBoosterLeftTime());
-                Time.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+                Time.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
             }
         }
 

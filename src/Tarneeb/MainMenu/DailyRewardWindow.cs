@@ -97,6 +97,7 @@ namespace Tarneeb.MainMenu
                     }
                     else
                     {
+                        hardcurclaim = 0;
                         diamondTodayIcon.SetActive(false);
                         diamondToday.GetComponentInChildren<MeshRenderer>().enabled = false;
                     }

@@ -60,6 +60,7 @@ namespace Tarneeb.MainMenu
 
         void Start()
         {
+            GetCurrentCountry();
             float StartPoInY = FlagItem.transform.localPosition.y;
             float StartPoInX = FlagItem.transform.localPosition.x;
             SpaceXCounter = 0;
@@ -84,8 +85,7 @@ namespace Tarneeb.MainMenu
                     SpaceYCounter++;
                 }
                 Flag.transform.localPosition = new Vector3(StartPoInX + SpaceXCounter * SpaceX, StartPoInY + (SpaceYCounter * SpaceY), FlagItem.transform.localPosition.z);
-                // CurentCountry is only set by GetCurrentCountry, which is not called from Start,
-                // so the highlight flag compares against the enum default.
+                // CurentCountry is the player's country, read by GetCurrentCountry at the start.
                 Flag.GetComponent<SelectCountryItem>().SetCountry(FlagsId[i], CurentCountry == FlagsId[i]);
             }
             // The template is shown only while it is cloned, so the clones start active and the
