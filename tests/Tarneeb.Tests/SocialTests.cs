@@ -90,6 +90,30 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Leaderboards_LateReplyKeepsItsBoardWithoutOwnPointsOrRank()
+        {
+            // The own points never come; on the second open the global board has an entry without a rank.
+            Open("Leaderboard", () => StandInServer.Reply("LeaderboardsEntriesRequest", null, Error));
+            Game.Tap("MainMenuController.CloseWindow");
+            StandInServer.Reply("LeaderboardDataRequest", null, "{\"leaderboardShortCode\":\"globalTotal\",\"data\":"
+                + "[{\"userId\":\"5c9a3f1e2b7d4a0012e4b108\",\"userName\":\"Nour\",\"country\":\"EG\",\"SUM-score\":700}]}");
+            // The friends tab is picked before the global board's reply arrives.
+            Assert.True(Engine.Tap("MainMenuController.ButtonOpenWindow", new[] { "Leaderboard" }));
+            StandInServer.Reply("LeaderboardDataRequest", null, null);
+            Press("Friends");
+            Engine.Run(1);
+            Assert.True(Shows("Row(Clone)/nickname text=\"Sami\""));
+            Press("Weekly");
+            Engine.Run(1);
+            Press("Total");
+            Assert.False(Shows("nickname text=\"Nour\""));
+            int mark = StandInServer.Sent.Count;
+            Press("Global");
+            Assert.DoesNotContain(Game.SentSince(mark), s => s.StartsWith("LeaderboardDataRequest"));
+            Assert.True(Shows("Row(Clone)/plase text=\"100\"") && Shows("Row(Clone)/nickname text=\"Nour\""));
+        }
+
+        [Fact]
         public void Leaderboards_FriendsBoardWithoutFriendsIsEmpty()
         {
             Open("Leaderboard", () => StandInServer.Reply("LogEventRequest", "FriendMainDetalis.Friend", "{\"scriptData\":{\"palyersData\":{\"friends\":[]}}}"));
@@ -220,7 +244,10 @@ namespace Tarneeb.Tests
             Console.SetOut(output);
             try
             {
+                // Opened a second time: one press shares once.
                 Open("Leaderboard");
+                Game.Tap("MainMenuController.CloseWindow");
+                Game.Tap("MainMenuController.ButtonOpenWindow", "Leaderboard");
                 Press("Sharing");
                 Game.Tap("MainMenuController.CloseWindow");
                 Game.Tap("MainMenuController.ButtonOpenWindow", "Friend");
@@ -232,6 +259,7 @@ namespace Tarneeb.Tests
             finally { Console.SetOut(console); }
             string log = output.ToString();
             Assert.True(log.IndexOf("FB> Init") >= 0 && log.IndexOf("FB> Init") < log.IndexOf("FB> ShareLink"), log);
+            Assert.Equal(log.IndexOf("FB> ShareLink"), log.LastIndexOf("FB> ShareLink"));
             Assert.Contains("FB> ShareLink https://play.google.com/store/apps/details?id=com.draveto.tarneeb | Tarneeb Boss | My current rank in leaderboards : 57", log);
             Assert.Contains("FB> AppRequest Come and play Tarneeb with me!", log);
             Assert.Contains("Facebook share: not shared", log);

@@ -68,8 +68,8 @@ namespace Tarneeb.MainMenu
                 _facebookShareButton = transform.FindChild("Sharing").GetComponent<tk2dButton>();
             }
 
-            // Subscribed on every enable but removed only in OnDestroy, so each re-enable adds one
-            // more handler for the same button.
+            // Removed first, so a re-enable keeps one handler for the button; OnDestroy removes it.
+            _facebookShareButton.ButtonDownEvent -= OnShareFacebookButtonDown;
             _facebookShareButton.ButtonDownEvent += OnShareFacebookButtonDown;
 
             SelectLeaderboards();
@@ -96,10 +96,17 @@ namespace Tarneeb.MainMenu
 
         /// <summary>
         /// The friends path treats a first id of "null" as "no friends" and only clears the list;
-        /// the plain path does the same for the key "none".
+        /// the plain path does the same for the key "none". A reply is cached under the key that
+        /// asked for it, and shown only while that key is still selected.
         /// </summary>
         private void DownLoadLeaderboard(string leaderboardsSC, List<string> friendsId = null)
         {
+            var key = GetCurrentLeaderboardKey();
+            System.Action<LeaderboardDataResponse, bool> show = (response, weekly) =>
+            {
+                setLeaderboardsData.SaveLeaderboards(response, key);
+                if (key == GetCurrentLeaderboardKey()) ShowLeaderboard(response, weekly);
+            };
             if (friendsId != null)
             {
                 // GetFriendList appends "null" only when the list was empty, so index 0 is "null"
@@ -110,16 +117,14 @@ namespace Tarneeb.MainMenu
                 }
                 else
                 {
-                    ServerData.Instance.GetLeaderboardsFriendsData(leaderboardsSC, friendsId,
-                        (response, weekly) => { ShowLeaderboard(response, weekly); });
+                    ServerData.Instance.GetLeaderboardsFriendsData(leaderboardsSC, friendsId, show);
                 }
             }
             else
             {
                 if (leaderboardsSC != "none")
                 {
-                    ServerData.Instance.GetLeaderboardsData(leaderboardsSC,
-                        (response, weekly) => { ShowLeaderboard(response, weekly); });
+                    ServerData.Instance.GetLeaderboardsData(leaderboardsSC, show);
                 }
                 else
                 {
@@ -205,11 +210,13 @@ namespace Tarneeb.MainMenu
 
         /// <summary>
         /// A non-zero friendsLeaderboardRang replaces the stored rank, because the rank inside a
-        /// friends list differs from the stored one.
+        /// friends list differs from the stored one. Nothing is shown until the player's own
+        /// points have arrived.
         /// </summary>
         private void ShowMyPoints(int friendsLeaderboardRang = 0)
         {
             var points = getLeaderboardsData.GetMyLeaderboardsData(GetCurrentLeaderboardKey());
+            if (points == null) return;
             myItem.gameObject.SetActive(true);
 
             int rank;
@@ -270,11 +277,11 @@ namespace Tarneeb.MainMenu
                     || GetCurrentLeaderboardKey() == LeaderboardsSC.FriendsWeekly))
                 {
                     // Inside a friends board the player's own row supplies their rank, falling
-                    // back to 100 when the entry has no rank.
+                    // back to 100 when the entry has no rank, as every row does.
                     ShowMyPoints( (data.Rank.HasValue)? (int)data.Rank.Value : 100);
                 }
                 newItem.GetComponent<LeaderboardItem>()
-                    .SetData((int) data.Rank, data.UserName, data.Country, score, data.UserId == PlayerData.Instance.GetId());
+                    .SetData((data.Rank.HasValue) ? (int)data.Rank.Value : 100, data.UserName, data.Country, score, data.UserId == PlayerData.Instance.GetId());
                 newItem.SetActive(true);
                 index++;
                 _scroll.ContentLength += ContentLength;
