@@ -146,6 +146,18 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Friends_TwoOfOneNameAreListedAndFiltered()
+        {
+            Open("Friend", () => StandInServer.Reply("LogEventRequest", "FriendMainDetalis.Friend", "{\"scriptData\":{\"palyersData\":{\"friends\":["
+                + "{\"id\":\"5c9a3f1e2b7d4a0012e4b102\",\"name\":\"Karim\",\"sex\":1},{\"id\":\"5c9a3f1e2b7d4a0012e4b109\",\"name\":\"Karim\",\"sex\":1},"
+                + "{\"id\":\"5c9a3f1e2b7d4a0012e4b103\",\"name\":\"Layla\",\"sex\":0}]}}}"));
+            Assert.True(Shows("friendsName text=\"Layla\""));
+            Game.Tap("EnterTextFix.SetText", "ka");
+            Assert.Equal(2, Regex.Matches(Engine.Show(), "friendsName text=\"Karim\"").Count);
+            Assert.False(Shows("friendsName text=\"Layla\""));
+        }
+
+        [Fact]
         public void Friends_FindSendDeclineAndPushedRemoval()
         {
             Open("Friend", () => StandInServer.Reply("LogEventRequest", "FindPlayer", Error));
@@ -215,6 +227,45 @@ namespace Tarneeb.Tests
             Press("Button5");
             Assert.True(Game.RunUntil(() => Game.LastSent("\"watchedVideo\":1") != null), "the video answer was not sent");
             Assert.True(Game.RunUntil(() => Shows("_title text=\"Oops!\"")), "the refused send shows no notice");
+        }
+
+        [Fact]
+        public void Gifts_FilterAndSendAllOnlyThisPressesSenders()
+        {
+            Open("Mail");
+            Game.Tap("EnterTextFix.SetText", "Karim");
+            Press("AcceptAndSendAllGiftsButton");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"sendGift\",\"recipientId\":\"5c9a3f1e2b7d4a0012e4b102\""));
+            // A longer text hides Layla; one letter less shows her again.
+            Game.Tap("EnterTextFix.SetText", "Laylax");
+            Game.Tap("EnterTextFix.SetText", "Layla");
+            int mark = StandInServer.Sent.Count;
+            Press("AcceptAndSendAllGiftsButton");
+            Assert.Contains(Game.SentSince(mark), s => s.Contains("\"recipientId\":\"5c9a3f1e2b7d4a0012e4b103\""));
+            Assert.DoesNotContain(Game.SentSince(mark), s => s.Contains("\"recipientId\":\"5c9a3f1e2b7d4a0012e4b102\""));
+        }
+
+        [Fact]
+        public void Gifts_SendAllButtonsComeBackWhenGiftsReplenish()
+        {
+            Open("Friend", () => StandInServer.Reply("LogEventRequest", "availableGifts", "{\"scriptData\":{\"availableGifts\":0}}"));
+            Assert.False(Engine.Press("SendAll"));
+            Game.Tap("MainMenuController.CloseWindow");
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Mail");
+            Engine.Run(1);
+            Assert.False(Engine.Press("AcceptAndSendAllGiftsButton"));
+            Game.Tap("MainMenuController.CloseWindow");
+            StandInServer.Reply("LogEventRequest", "availableGifts", null);
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Friend");
+            Engine.Run(1);
+            Press("SendAll");
+            Assert.NotNull(Game.LastSent("sendGift"));
+            Game.Tap("MainMenuController.CloseWindow");
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Mail");
+            Engine.Run(1);
+            Press("AcceptAndSendAllGiftsButton");
+            Assert.NotNull(Game.LastSent("consumeGift"));
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace Tarneeb.MainMenu.Friends
         private const float scrolAreaOneContentLenght = 2.2f;
         private const float space = -2f;
 
-        private IDictionary<string, GameObject> _allFriends = new Dictionary<string, GameObject>();
+        private IDictionary<GameObject, string> _allFriends = new Dictionary<GameObject, string>();
 
         private void OnEnable()
         {
@@ -47,7 +47,8 @@ namespace Tarneeb.MainMenu.Friends
             friendNameInputField.TextChanged += FindFriends;
             tarnibMassage.SetActive(true);
 
-            // Plain assignment, not +=, so only the enabled panel receives these static callbacks.
+            // Plain assignment, not +=, so only the enabled panel receives these static callbacks;
+            // OnDisable lets go of them.
             GiftsMethods.OnReceivedGiftsCount = OnAvailableGiftsCountReceived;
             GiftsMethods.GiftsWasSended = () =>
             {
@@ -71,6 +72,8 @@ namespace Tarneeb.MainMenu.Friends
         private void OnDisable()
         {
             GiftsMethods.GiftsWasSended = null;
+            if (GiftsMethods.OnReceivedGiftsCount == (Action<int>)OnAvailableGiftsCountReceived)
+                GiftsMethods.OnReceivedGiftsCount = null;
             PlayerData.Instance.FriendsListUpdated -= CreateFriendList;
             toggleButtonGroup.OnChange -= CheckFriendList;
             friendNameInputField.TextChanged -= FindFriends;
@@ -101,19 +104,19 @@ namespace Tarneeb.MainMenu.Friends
             if (!string.IsNullOrEmpty(friendName))
             {
                 var istrue = false;
-                foreach (string key in _allFriends.Keys)
+                foreach (var pair in _allFriends)
                 {
                     // A case-insensitive prefix match on the display name, so "AL" matches
                     // "Alice".
-                    if (!key.ToUpper().StartsWith(friendName.ToUpper()))
+                    if (!pair.Value.ToUpper().StartsWith(friendName.ToUpper()))
                     {
-                        _allFriends[key].SetActive(false);
+                        pair.Key.SetActive(false);
                     }
                     else
                     {
                         istrue = true;
                         tarnibMassage.SetActive(false);
-                        _allFriends[key].SetActive(true);
+                        pair.Key.SetActive(true);
                     }
                 }
                 if (!istrue)
@@ -126,10 +129,10 @@ namespace Tarneeb.MainMenu.Friends
             else
             {
                 // Clearing the search shows every row again.
-                foreach (string key in _allFriends.Keys)
+                foreach (var pair in _allFriends)
                 {
                     tarnibMassage.SetActive(false);
-                    _allFriends[key].SetActive(true);
+                    pair.Key.SetActive(true);
                 }
             }
             FilterList();
@@ -142,9 +145,8 @@ namespace Tarneeb.MainMenu.Friends
             {
                 if (!content.transform.GetChild(i).gameObject.activeInHierarchy)
                     continue;
-                // Visible rows are packed 2.2 units apart. This differs from the 2-unit spacing
-                // used when the list is created.
-                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (x * -2.2f), 0);
+                // Visible rows are packed with the same spacing as when the list is created.
+                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (x * space), 0);
                 x++;
             }
             // The 7.7 offset (3.5 rows) sets where scrolling starts; 4 visible rows give 2.2 × 5 −
@@ -170,9 +172,8 @@ namespace Tarneeb.MainMenu.Friends
                 item.transform.localPosition = new Vector3(xPosition, yPosition + (i * space), zPosition);
                 item.GetComponent<FriendsItem>().SetData(friend.GetId(), friend.GetOnlineStatus(), friend.GetName(), friend.GetTrophies(), friend.GetLastLogin(), friend.GetIsFriend(), friend.GetAvatarUploadID());
                 item.SetActive(true);
-                // Keyed by name, so two friends with the same name make Add throw and stop
-                // building the rest of the list.
-                _allFriends.Add(friend.GetName(), item);
+                // Keyed by row, so two friends with the same name each keep their row.
+                _allFriends.Add(item, friend.GetName());
                 i++;
             }
             // The empty-list message is hidden only when at least one friend row exists.
@@ -207,10 +208,11 @@ namespace Tarneeb.MainMenu.Friends
         private void OnAvailableGiftsCountReceived(int availableGiftsCount)
         {
             availableGifts = availableGiftsCount;
-            // The button is only ever disabled here. EnableSendAllButton is never called in this
-            // class.
+            // The button is disabled on a zero count and enabled again on a later one.
             if (availableGifts == 0)
                 DisableSendAllButton();
+            else
+                EnableSendAllButton();
 
             if (giftsCounter != null)
             {

@@ -33,8 +33,8 @@ namespace Tarneeb.MainMenu.Mail
 
         Dictionary<MailData, GameObject> giftsData = new Dictionary<MailData, GameObject>();
         /// <summary>
-        /// Holds one mail id per sender so each friend gets one gift back per press. It is never
-        /// cleared, so senders from earlier presses are sent to again.
+        /// Holds one mail id per sender so each friend gets one gift back per press. It is cleared
+        /// at each press, so only that press's senders are sent to.
         /// </summary>
         Dictionary<string, string> giftsIDBySenderID = new Dictionary<string, string>();
 
@@ -80,6 +80,7 @@ namespace Tarneeb.MainMenu.Mail
             // a no-op even when rows exist.
             if (availableGifts > 0)
             {
+                giftsIDBySenderID.Clear();
                 foreach (var kp in giftsData)
                 {
                     // Only rows visible under the current name filter are included; a sender with
@@ -103,10 +104,14 @@ namespace Tarneeb.MainMenu.Mail
         {
             availableGifts = availableGiftsCount;
 
-            // The button's collider is disabled on a zero count and nothing here enables it again.
+            // The button's collider is disabled on a zero count and enabled again on a later one.
             if (availableGifts == 0)
             {
                 DisableSendAllButton();
+            }
+            else
+            {
+                acceptAndSendAllGiftsButton.GetComponent<BoxCollider>().enabled = true;
             }
 
             if (giftsCounter != null)
@@ -218,11 +223,15 @@ namespace Tarneeb.MainMenu.Mail
             {
                 foreach (var kp in giftsData)
                 {
-                    // Matching ignores case and finds the text anywhere in the name; rows hidden
-                    // here are never shown again until the text is emptied.
+                    // Matching ignores case and finds the text anywhere in the name; a row hidden
+                    // by a longer text is shown again when it matches a shorter one.
                     if (!kp.Key.SenderName.ToLower().Contains(friendName.ToLower()))
                     {
                         kp.Value.SetActive(false);
+                    }
+                    else
+                    {
+                        kp.Value.SetActive(true);
                     }
                 }
             }
