@@ -29,6 +29,11 @@ public class InMail : MonoBehaviour
         ScriptMessage.Listener += ShowCounter;
     }
 
+    private void OnDestroy()
+    {
+        ScriptMessage.Listener -= ShowCounter;
+    }
+
     private void ShowCounter(ScriptMessage message)
     {
         // Only "mailReceived" messages without errors raise the count, one per message.

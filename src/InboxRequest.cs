@@ -34,6 +34,8 @@ public class InboxRequest: MonoBehaviour
 
     void OnEnable()
     {
+        // Removed first, so a re-enable keeps one handler for the button.
+        AcceptAndSendAllInboxButton.ButtonPressedEvent -= OnAcceptAndSendAllGiftsButton;
         AcceptAndSendAllInboxButton.ButtonPressedEvent += OnAcceptAndSendAllGiftsButton;
         // Opening the inbox counts as seeing the mail, as the gifts list does for its badge.
         InMail.instance.HideGiftsCounter();
@@ -57,7 +59,7 @@ public class InboxRequest: MonoBehaviour
         {         
             // The reply can arrive after the component's object is destroyed; Unity's overloaded
             // equality makes the check true then.
-            if (this.gameObject == null)
+            if (this == null)
             {
                 return;
             }

@@ -103,6 +103,8 @@ namespace Tarneeb.Tests
         [Fact]
         public void Avatar_DefaultsForFriendsWithoutPictureAndStrangers()
         {
+            string karim = Path.Combine(Application.persistentDataPath, "avatars", "5c9a3f1e2b7d4a0012e4b102.png");
+            File.Delete(karim);
             OpenProfile();
             Game.Tap("MainMenuController.ButtonOpenWindow", "Mail");
             Engine.Run(1);
@@ -110,6 +112,14 @@ namespace Tarneeb.Tests
             Press("InboxTab");
             Engine.Run(1);
             Assert.True(Shows("Inbox/Content/Gift(Clone)/avatar/avatarSprite sprite=ProfileIcon"));
+
+            // A friend's cached picture is shown though the player has none of their own.
+            Directory.CreateDirectory(Path.GetDirectoryName(karim));
+            File.WriteAllBytes(karim, new Texture2D(4, 4).EncodeToPNG());
+            Press("GiftsTab");
+            Engine.Run(1);
+            File.Delete(karim);
+            Assert.True(Shows("Gifts/Content/Gift(Clone)/avatar/avatarSprite sprite=avatar") && Shows("avatarSprite sprite=ProfileFemale"));
         }
     }
 }

@@ -185,6 +185,17 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Friends_BadgeCountsEachRequestOnceForTwoQuickEvents()
+        {
+            Game.ToMainMenu();
+            StandInServer.Push("ChallengeStartedMessage", "ChallengeStartedMessage.friendRequest.json");
+            Engine.Step();
+            StandInServer.Push("ChallengeStartedMessage", "ChallengeStartedMessage.friendRequest.json");
+            Engine.Run(2);
+            Assert.True(Shows("FriendsNotifierCounter text=\"1\""));
+        }
+
+        [Fact]
         public void FriendProfile_WinPercentAndRemoveFriend()
         {
             Open("Friend");
@@ -279,10 +290,15 @@ namespace Tarneeb.Tests
             Assert.False(Shows("InMail/mailNotifier"));
             Engine.Run(1);
             Assert.True(Shows("Inbox/Content/Gift(Clone)/senderName text=\"Hana\""));
+            // The tab left and opened again: the list is rebuilt once after accepting.
+            Press("GiftsTab");
+            Press("InboxTab");
+            Engine.Run(1);
             Press("AcceptAllInbox");
             Engine.Run(1);
             Assert.NotNull(Game.LastSent("\"eventKey\":\"setFacebookInviteAccepted\",\"receiverIds\":[\"5c9a3f1e2b7d4a0012e4b106\"]"));
             Assert.Equal(80, PlayerData.Instance.GetHardCurrency());
+            Assert.Single(Regex.Matches(Engine.Show(), "senderName text=\"Hana\""));
         }
 
         [Fact]

@@ -34,10 +34,11 @@ namespace Tarneeb.MainMenu
         }
         IEnumerator GetDataForShow()
         {
-            _count = 0;
             // The one-second wait gives the request list time to update after the event fires.
-            // Each call starts its own coroutine and resets _count.
+            // Each call starts its own coroutine and resets _count after its wait, so a count
+            // never adds to another's.
             yield return new WaitForSeconds(1f);
+            _count = 0;
             foreach (var friendRequest in PlayerData.Instance.GetAllFriendRequest())
             {
                 // Entries already marked as friends are not pending requests and are not counted.

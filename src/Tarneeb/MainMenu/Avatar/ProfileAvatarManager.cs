@@ -81,11 +81,11 @@ namespace Tarneeb.MainMenu.Avatar
 			uiObjects.Add(db);
 
 			// If is cached
-			if (IsAvatarCached(playerID) && !string.IsNullOrEmpty(PlayerData.Instance.GetAvatarUploadID()))
+			if (IsAvatarCached(playerID) && (playerID != currentPlayerID || !string.IsNullOrEmpty(PlayerData.Instance.GetAvatarUploadID())))
             {
-				// A cache hit is only used while the local player has an upload ID, even when the
-				// cached player is a friend; if that ID is empty and the file is cached, neither
-				// branch runs and the UI object keeps its current sprite.
+				// A friend's cache hit is always used, the local player's only while they have an
+				// upload ID; if that ID is empty and their file is cached, neither branch runs and
+				// the UI object keeps its current sprite.
 				CreateAvatarImage(playerID, GetAvatarFromCache(playerID));
             }
             // Is Not Cached
@@ -322,6 +322,7 @@ namespace Tarneeb.MainMenu.Avatar
 				sizeDef.height = height;
 
 				Texture2D tempTexScaled = ScaleTexture(tempTex, width, height);
+				Destroy(tempTex);
 				string[] spriteNames = new string[] { "avatar" };
 				float textureWidth = tempTexScaled.width;
 				float textureHeight = tempTexScaled.height;
@@ -375,7 +376,9 @@ namespace Tarneeb.MainMenu.Avatar
 				}
 			}
 
+			Texture2D square = texture;
 			texture = MakeTextureCircle(texture);
+			Destroy(square);
 
 			texture.Apply();
 			return texture;
