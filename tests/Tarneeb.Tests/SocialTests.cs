@@ -105,6 +105,30 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Leaderboards_LateReplyKeepsItsBoardWithoutOwnPointsOrRank()
+        {
+            // The own points never come; on the second open the global board has an entry without a rank.
+            Open("Leaderboard", () => StandInServer.Reply("LeaderboardsEntriesRequest", null, Error));
+            Game.Tap("MainMenuController.CloseWindow");
+            StandInServer.Reply("LeaderboardDataRequest", null, "{\"leaderboardShortCode\":\"globalTotal\",\"data\":"
+                + "[{\"userId\":\"5c9a3f1e2b7d4a0012e4b108\",\"userName\":\"Nour\",\"country\":\"EG\",\"SUM-score\":700}]}");
+            // The friends tab is picked before the global board's reply arrives.
+            Assert.True(Engine.Tap("MainMenuController.ButtonOpenWindow", new[] { "Leaderboard" }));
+            StandInServer.Reply("LeaderboardDataRequest", null, null);
+            Press("Friends");
+            Engine.Run(1);
+            Assert.True(Shows("Row(Clone)/nickname text=\"Sami\""));
+            Press("Weekly");
+            Engine.Run(1);
+            Press("Total");
+            Assert.False(Shows("nickname text=\"Nour\""));
+            int mark = StandInServer.Sent.Count;
+            Press("Global");
+            Assert.DoesNotContain(Game.SentSince(mark), s => s.StartsWith("LeaderboardDataRequest"));
+            Assert.True(Shows("Row(Clone)/plase text=\"100\"") && Shows("Row(Clone)/nickname text=\"Nour\""));
+        }
+
+        [Fact]
         public void Leaderboards_FriendsBoardWithoutFriendsIsEmpty()
         {
             Open("Leaderboard", () => StandInServer.Reply("LogEventRequest", "FriendMainDetalis.Friend", "{\"scriptData\":{\"palyersData\":{\"friends\":[]}}}"));
@@ -137,6 +161,18 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Friends_TwoOfOneNameAreListedAndFiltered()
+        {
+            Open("Friend", () => StandInServer.Reply("LogEventRequest", "FriendMainDetalis.Friend", "{\"scriptData\":{\"palyersData\":{\"friends\":["
+                + "{\"id\":\"5c9a3f1e2b7d4a0012e4b102\",\"name\":\"Karim\",\"sex\":1},{\"id\":\"5c9a3f1e2b7d4a0012e4b109\",\"name\":\"Karim\",\"sex\":1},"
+                + "{\"id\":\"5c9a3f1e2b7d4a0012e4b103\",\"name\":\"Layla\",\"sex\":0}]}}}"));
+            Assert.True(Shows("friendsName text=\"Layla\""));
+            Game.Tap("EnterTextFix.SetText", "ka");
+            Assert.Equal(2, Regex.Matches(Engine.Show(), "friendsName text=\"Karim\"").Count);
+            Assert.False(Shows("friendsName text=\"Layla\""));
+        }
+
+        [Fact]
         public void Friends_FindSendDeclineAndPushedRemoval()
         {
             Open("Friend", () => StandInServer.Reply("LogEventRequest", "FindPlayer", Error));
@@ -161,6 +197,17 @@ namespace Tarneeb.Tests
             Assert.Empty(PlayerData.Instance.GetAllFriendRequest());
             StandInServer.Push("ScriptMessage", "ScriptMessage.removeFriend.json");
             Assert.False(PlayerData.Instance.CheckFriend("5c9a3f1e2b7d4a0012e4b103"));
+        }
+
+        [Fact]
+        public void Friends_BadgeCountsEachRequestOnceForTwoQuickEvents()
+        {
+            Game.ToMainMenu();
+            StandInServer.Push("ChallengeStartedMessage", "ChallengeStartedMessage.friendRequest.json");
+            Engine.Step();
+            StandInServer.Push("ChallengeStartedMessage", "ChallengeStartedMessage.friendRequest.json");
+            Engine.Run(2);
+            Assert.True(Shows("FriendsNotifierCounter text=\"1\""));
         }
 
         [Fact]
@@ -209,6 +256,45 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
+        public void Gifts_FilterAndSendAllOnlyThisPressesSenders()
+        {
+            Open("Mail");
+            Game.Tap("EnterTextFix.SetText", "Karim");
+            Press("AcceptAndSendAllGiftsButton");
+            Engine.Run(1);
+            Assert.NotNull(Game.LastSent("\"eventKey\":\"sendGift\",\"recipientId\":\"5c9a3f1e2b7d4a0012e4b102\""));
+            // A longer text hides Layla; one letter less shows her again.
+            Game.Tap("EnterTextFix.SetText", "Laylax");
+            Game.Tap("EnterTextFix.SetText", "Layla");
+            int mark = StandInServer.Sent.Count;
+            Press("AcceptAndSendAllGiftsButton");
+            Assert.Contains(Game.SentSince(mark), s => s.Contains("\"recipientId\":\"5c9a3f1e2b7d4a0012e4b103\""));
+            Assert.DoesNotContain(Game.SentSince(mark), s => s.Contains("\"recipientId\":\"5c9a3f1e2b7d4a0012e4b102\""));
+        }
+
+        [Fact]
+        public void Gifts_SendAllButtonsComeBackWhenGiftsReplenish()
+        {
+            Open("Friend", () => StandInServer.Reply("LogEventRequest", "availableGifts", "{\"scriptData\":{\"availableGifts\":0}}"));
+            Assert.False(Engine.Press("SendAll"));
+            Game.Tap("MainMenuController.CloseWindow");
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Mail");
+            Engine.Run(1);
+            Assert.False(Engine.Press("AcceptAndSendAllGiftsButton"));
+            Game.Tap("MainMenuController.CloseWindow");
+            StandInServer.Reply("LogEventRequest", "availableGifts", null);
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Friend");
+            Engine.Run(1);
+            Press("SendAll");
+            Assert.NotNull(Game.LastSent("sendGift"));
+            Game.Tap("MainMenuController.CloseWindow");
+            Game.Tap("MainMenuController.ButtonOpenWindow", "Mail");
+            Engine.Run(1);
+            Press("AcceptAndSendAllGiftsButton");
+            Assert.NotNull(Game.LastSent("consumeGift"));
+        }
+
+        [Fact]
         public void Inbox_PushedBadgeAndAcceptCredits20GemsEach()
         {
             Open("Mail", () => StandInServer.Reply("LogEventRequest", "setFacebookInviteAccepted", "{\"scriptData\":{\"count\":2}}"));
@@ -219,10 +305,15 @@ namespace Tarneeb.Tests
             Assert.False(Shows("InMail/mailNotifier"));
             Engine.Run(1);
             Assert.True(Shows("Inbox/Content/Gift(Clone)/senderName text=\"Hana\""));
+            // The tab left and opened again: the list is rebuilt once after accepting.
+            Press("GiftsTab");
+            Press("InboxTab");
+            Engine.Run(1);
             Press("AcceptAllInbox");
             Engine.Run(1);
             Assert.NotNull(Game.LastSent("\"eventKey\":\"setFacebookInviteAccepted\",\"receiverIds\":[\"5c9a3f1e2b7d4a0012e4b106\"]"));
             Assert.Equal(80, PlayerData.Instance.GetHardCurrency());
+            Assert.Single(Regex.Matches(Engine.Show(), "senderName text=\"Hana\""));
         }
 
         [Fact]
@@ -235,7 +326,10 @@ namespace Tarneeb.Tests
             Console.SetOut(output);
             try
             {
+                // Opened a second time: one press shares once.
                 Open("Leaderboard");
+                Game.Tap("MainMenuController.CloseWindow");
+                Game.Tap("MainMenuController.ButtonOpenWindow", "Leaderboard");
                 Press("Sharing");
                 Game.Tap("MainMenuController.CloseWindow");
                 Game.Tap("MainMenuController.ButtonOpenWindow", "Friend");
@@ -247,6 +341,7 @@ namespace Tarneeb.Tests
             finally { Console.SetOut(console); }
             string log = output.ToString();
             Assert.True(log.IndexOf("FB> Init") >= 0 && log.IndexOf("FB> Init") < log.IndexOf("FB> ShareLink"), log);
+            Assert.Equal(log.IndexOf("FB> ShareLink"), log.LastIndexOf("FB> ShareLink"));
             Assert.Contains("FB> ShareLink https://play.google.com/store/apps/details?id=com.draveto.tarneeb | Tarneeb Boss | My current rank in leaderboards : 57", log);
             Assert.Contains("FB> AppRequest Come and play Tarneeb with me!", log);
             Assert.Contains("Facebook share: not shared", log);
