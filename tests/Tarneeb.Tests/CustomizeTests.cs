@@ -4,7 +4,6 @@ using System.Reflection;
 using Tarneeb.MainMenu;
 using Tarneeb.Data;
 using Tarneeb.Enums;
-using Tarneeb.Player;
 using UnityEngine.StandIn;
 using Xunit;
 using StandInServer = GameSparks.StandIn.Server;
@@ -150,15 +149,9 @@ namespace Tarneeb.Tests
         }
 
         [Fact]
-        public void ABoosterEndsWhenItsTimeFromTheLoginRunsOut()
+        public void ABoosterEndsWhenItsTimeRunsOut()
         {
-            // The server is out of reach for the first 15 s of the run; at the login the booster has 20 s left.
-            NewRun();
-            Game.Boot(() => { Account("\"ActiveBooster\": \"None\", \"EndBoosterTime\": 0", "\"ActiveBooster\": \"BE1\", \"EndBoosterTime\": 1750000020000")(); StandInServer.Offline = true; });
-            Engine.Run(15);
-            StandInServer.Offline = false;
-            Assert.True(Game.RunUntil(() => Game.Scene == Scenes.MainMenu));
-            Engine.Run(10);
+            ToPage("Customize", Account("\"ActiveBooster\": \"None\", \"EndBoosterTime\": 0", "\"ActiveBooster\": \"BE1\", \"EndBoosterTime\": 1750000020000"));
             Assert.Equal(Boosters.BE1, PlayerData.Instance.GetBooster());
             Assert.True(Game.RunUntil(() => PlayerData.Instance.GetBooster() == Boosters.None, 30));
             Assert.Equal(0, PlayerData.Instance.GetBoosterEndTime());

@@ -625,11 +625,14 @@ namespace Tarneeb.Ads
                         PlayerData.Instance.SetBooster(newBooster.ToString());
                         // устанавливаем время действия буста
                         PlayerData.Instance.SetBoosterEndTime(ServerTime.GetServerTime() + GameData.Instance.GetTimeBoost<Boosters>(PlayerData.Instance.GetBooster()) * 3600 * 1000);
-                        // The end time counts milliseconds from 1970; its date and time are kept,
-                        // then moved 3 hours ahead before saving.
+                        // Only the hours, minutes and seconds of the end time are kept, parsed as
+                        // a time on today's date, then moved 3 hours ahead before saving.
                         TimeSpan sTime = TimeSpan.FromMilliseconds(PlayerData.Instance.GetBoosterEndTime());
                         // запоминаем дату, когда наш буст должен закончиться
-                        DateTime endTime = new DateTime(1970, 1, 1).Add(sTime);
+                        DateTime endTime = Convert.ToDateTime(string.Format("{0:D2}:{1:D2}:{2:D2}",
+                           sTime.Hours,
+                           sTime.Minutes,
+                           sTime.Seconds));
                         endTime = endTime.AddHours(3);
                         PlayerPrefs.SetString("FreeBoostTime", endTime.ToString());
                     }

@@ -15,10 +15,6 @@ namespace Tarneeb.Data
         /// its old value.
         /// </summary>
         private static double StartServerTime = 0;
-        /// <summary>
-        /// realtimeSinceStartup when the start time was set, so only the time since then is added.
-        /// </summary>
-        private static float StartRealTime;
 
         private static double BoosterTimeLeft;
         private static bool CheckBooster;
@@ -26,7 +22,6 @@ namespace Tarneeb.Data
         public static void SetStartServerTime(double time)
         {
             ServerTime.StartServerTime = time;
-            StartRealTime = Time.realtimeSinceStartup;
         }
 
         public static double GetServerTime()
@@ -48,9 +43,9 @@ namespace Tarneeb.Data
         {
             if (StartServerTime != 0)
             {
-                // realtimeSinceStartup is in seconds, so the time since the start was set is scaled
-                // to milliseconds; e.g. start 1,000,000 set 2.5 s ago gives 1,002,500.
-                CurrentServerTime = StartServerTime + (Time.realtimeSinceStartup - StartRealTime) * 1000f;
+                // realtimeSinceStartup is in seconds, so it is scaled to milliseconds; e.g. start
+                // 1,000,000 after 2.5 s gives 1,002,500.
+                CurrentServerTime = StartServerTime + Time.realtimeSinceStartup * 1000f;
             }
 
             if (CheckBooster)
