@@ -104,8 +104,9 @@ namespace Tarneeb.MainMenu
             var key = GetCurrentLeaderboardKey();
             System.Action<LeaderboardDataResponse, bool> show = (response, weekly) =>
             {
-                setLeaderboardsData.SaveLeaderboards(response, key);
+                // ShowLeaderboard caches it under the current key; a reply for another tab is only cached.
                 if (key == GetCurrentLeaderboardKey()) ShowLeaderboard(response, weekly);
+                else setLeaderboardsData.SaveLeaderboards(response, key);
             };
             if (friendsId != null)
             {
