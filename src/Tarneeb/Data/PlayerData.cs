@@ -591,9 +591,9 @@ namespace Tarneeb.Data
             }
 
             myFriends.Add(fr.GetString("id"), new FriendData(fr.GetString("id"), fr.GetString("name"),
-                (int)(fr.GetInt("trophies").HasValue ? fr.GetInt("trophies").Value : 0),
-                (long)(fr.GetLong("lastLogin").HasValue ? fr.GetLong("lastLogin").Value : 0),
-               true, fr.GetString("uploadId"), (int)(fr.GetInt("sex").HasValue ? fr.GetInt("sex").Value : 0)));
+                fr.GetInt("trophies").HasValue ? fr.GetInt("trophies").Value : 0,
+                fr.GetLong("lastLogin").HasValue ? fr.GetLong("lastLogin").Value : 0,
+               true, fr.GetString("uploadId"), fr.GetInt("sex").HasValue ? fr.GetInt("sex").Value : 0));
         }
 
         /// <summary>
@@ -727,10 +727,10 @@ namespace Tarneeb.Data
             foreach (GSData fr in friends)
             {
                 myFriendsRequest.Add(fr.GetString("challengeId"),
-                    new FriendData(fr.GetString("id"), fr.GetString("name"), (int)(fr.GetInt("trophies").HasValue ? fr.GetInt("trophies").Value : 0),
-                    (long)(fr.GetLong("lastLogin").HasValue ? fr.GetLong("lastLogin").Value : 0),
-                    (bool)(fr.GetBoolean("myRequest").HasValue ? fr.GetBoolean("myRequest").Value : false)
-                    , fr.GetString("uploadId"), (int)(fr.GetInt("sex").HasValue ? fr.GetInt("sex").Value : 0)));
+                    new FriendData(fr.GetString("id"), fr.GetString("name"), fr.GetInt("trophies").HasValue ? fr.GetInt("trophies").Value : 0,
+                    fr.GetLong("lastLogin").HasValue ? fr.GetLong("lastLogin").Value : 0,
+                    fr.GetBoolean("myRequest").HasValue ? fr.GetBoolean("myRequest").Value : false
+                    , fr.GetString("uploadId"), fr.GetInt("sex").HasValue ? fr.GetInt("sex").Value : 0));
             }
             ActionHelper.CallAction(FriendsRequestListUpdated, myFriendsRequest);
         }

@@ -47,12 +47,12 @@ namespace Tarneeb.Data
             {
                PlayersPowerUP.Clear();
             }
-            PlayersPowerUP.Add(PowerUp.PW0, (int)PlayersPowerUpData.GetInt(PowerUp.PW0.ToString()).CheckForNull().Value);
-            PlayersPowerUP.Add(PowerUp.PW1, (int)PlayersPowerUpData.GetInt(PowerUp.PW1.ToString()).CheckForNull().Value);
-            PlayersPowerUP.Add(PowerUp.PW2, (int)PlayersPowerUpData.GetInt(PowerUp.PW2.ToString()).CheckForNull().Value);
-            PlayersPowerUP.Add(PowerUp.PW3, (int)PlayersPowerUpData.GetInt(PowerUp.PW3.ToString()).CheckForNull().Value);
-            PlayersPowerUP.Add(PowerUp.PW4, (int)PlayersPowerUpData.GetInt(PowerUp.PW4.ToString()).CheckForNull().Value);
-            powerUpWereUsed = (int)PlayersPowerUpData.GetInt("PowerUpWereUsed").CheckForNull().Value;
+            PlayersPowerUP.Add(PowerUp.PW0, PlayersPowerUpData.GetInt(PowerUp.PW0.ToString()).CheckForNull().Value);
+            PlayersPowerUP.Add(PowerUp.PW1, PlayersPowerUpData.GetInt(PowerUp.PW1.ToString()).CheckForNull().Value);
+            PlayersPowerUP.Add(PowerUp.PW2, PlayersPowerUpData.GetInt(PowerUp.PW2.ToString()).CheckForNull().Value);
+            PlayersPowerUP.Add(PowerUp.PW3, PlayersPowerUpData.GetInt(PowerUp.PW3.ToString()).CheckForNull().Value);
+            PlayersPowerUP.Add(PowerUp.PW4, PlayersPowerUpData.GetInt(PowerUp.PW4.ToString()).CheckForNull().Value);
+            powerUpWereUsed = PlayersPowerUpData.GetInt("PowerUpWereUsed").CheckForNull().Value;
 
         }
 
