@@ -462,44 +462,37 @@ namespace Tarneeb.Data
         /// </summary>
         private CustomizationItemData<Hairs> GetHairDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllHairs[EnumHelper.GetEnumFromString<Hairs>(temp)];
+            return AllHairs[EnumHelper.GetEnumFromString<Hairs>(id.ToString())];
         }
 
         private CustomizationItemData<Faces> GetFaceDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllFaces[EnumHelper.GetEnumFromString<Faces>(temp)];
+            return AllFaces[EnumHelper.GetEnumFromString<Faces>(id.ToString())];
         }
 
         private CustomizationItemData<Top> GetTopDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllTop[EnumHelper.GetEnumFromString<Top>(temp)];
+            return AllTop[EnumHelper.GetEnumFromString<Top>(id.ToString())];
         }
 
         private CustomizationItemData<Bottom> GetBottomDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllBottom[EnumHelper.GetEnumFromString<Bottom>(temp)];
+            return AllBottom[EnumHelper.GetEnumFromString<Bottom>(id.ToString())];
         }
 
         private CustomizationItemData<Shoes> GetShoesDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllShoes[EnumHelper.GetEnumFromString<Shoes>(temp)];
+            return AllShoes[EnumHelper.GetEnumFromString<Shoes>(id.ToString())];
         }
 
         private CustomizationItemData<Accessories> GetAccessoriesDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllAccessories[EnumHelper.GetEnumFromString<Accessories>(temp)];
+            return AllAccessories[EnumHelper.GetEnumFromString<Accessories>(id.ToString())];
         }
 
         private CustomizationItemData<HairsColors> GetHairsColorsDict<T>(T id)
         {
-            var temp = id.ToString();
-            return AllHairsColors[EnumHelper.GetEnumFromString<HairsColors>(temp)];
+            return AllHairsColors[EnumHelper.GetEnumFromString<HairsColors>(id.ToString())];
         }
 
         /// <summary>
