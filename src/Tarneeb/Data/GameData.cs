@@ -231,9 +231,9 @@ namespace Tarneeb.Data
 
         }
 
-        private T GetID<T>(string GS)
+        private T GetID<T>(string id)
         {
-            return EnumHelper.GetEnumFromString<T>(GS);
+            return EnumHelper.GetEnumFromString<T>(id);
         }
 
         private CustomizationItemData<T> GetNewCustomizationItemData<T>(GSData GS)
@@ -630,10 +630,10 @@ namespace Tarneeb.Data
                 return true;
             // Only the text after the last '.' is parsed: for "a.b.X" only "X" is read. With no
             // '.', LastIndexOf returns -1 and nothing is removed.
-            var tempO = DateTime.Parse(dataO.Remove(0, dataO.LastIndexOf('.') + 1));
-            var tempN = DateTime.Parse(dataN.Remove(0, dataN.LastIndexOf('.') + 1));
+            var oldDate = DateTime.Parse(dataO.Remove(0, dataO.LastIndexOf('.') + 1));
+            var newDate = DateTime.Parse(dataN.Remove(0, dataN.LastIndexOf('.') + 1));
 
-            if ((tempN - tempO) > TimeSpan.Zero)
+            if ((newDate - oldDate) > TimeSpan.Zero)
                 return true;
 
             return false;
@@ -721,39 +721,39 @@ namespace Tarneeb.Data
         {
             // Only items whose unlock level equals the given level are listed, not those at or
             // below it. Hair colours, body colours and boosters are never included.
-            List<string> temp = new List<string>();
+            List<string> unlockedItems = new List<string>();
             foreach (var item in AllHairs)
             {
                 if (item.Value.LvlOpen == level)
-                    temp.Add(item.Value.Id.ToString());
+                    unlockedItems.Add(item.Value.Id.ToString());
             }
             foreach (var item in AllFaces)
             {
                 if (item.Value.LvlOpen == level)
-                    temp.Add(item.Value.Id.ToString());
+                    unlockedItems.Add(item.Value.Id.ToString());
             }
             foreach (var item in AllTop)
             {
                 if (item.Value.LvlOpen == level)
-                    temp.Add(item.Value.Id.ToString());
+                    unlockedItems.Add(item.Value.Id.ToString());
             }
             foreach (var item in AllBottom)
             {
                 if (item.Value.LvlOpen == level)
-                    temp.Add(item.Value.Id.ToString());
+                    unlockedItems.Add(item.Value.Id.ToString());
             }
             foreach (var item in AllShoes)
             {
                 if (item.Value.LvlOpen == level)
-                    temp.Add(item.Value.Id.ToString());
+                    unlockedItems.Add(item.Value.Id.ToString());
             }
             foreach (var item in AllAccessories)
             {
                 if (item.Value.LvlOpen == level)
-                    temp.Add(item.Value.Id.ToString());
+                    unlockedItems.Add(item.Value.Id.ToString());
             }
 
-            return temp;
+            return unlockedItems;
         }
     }
 }
