@@ -183,24 +183,24 @@ namespace Tarneeb.Server.Table
                     string answer = data.GetString("answer");
                     string friendId = data.GetString("friendId");
                     string friendName = data.GetString("friendName");
-                    string tableId_1 = data.GetString("tableId");
-                    int place_2 = data.GetInt("place").Value;
+                    string attachedTableId = data.GetString("tableId");
+                    int attachedPlace = data.GetInt("place").Value;
 
 
-                    ActionHelper.CallAction(attachedToTable, answer, friendId, friendName, tableId_1, place_2);
+                    ActionHelper.CallAction(attachedToTable, answer, friendId, friendName, attachedTableId, attachedPlace);
                     break;
                 case "leaveTable":
-                    string friendId_1 = data.GetString("friendId");
-                    string tableId_2 = data.GetString("tableId");
+                    string leftFriendId = data.GetString("friendId");
+                    string leftTableId = data.GetString("tableId");
 
-                    ActionHelper.CallAction(leftTable, tableId_2, friendId_1);
+                    ActionHelper.CallAction(leftTable, leftTableId, leftFriendId);
                     break;
                 case "newTotalScore":
                     // The incoming key is "newScore", not the "Score" attribute this client sends.
                     int score = data.GetInt("newScore").Value;
-                    string tableId_3 = data.GetString("tableId");
+                    string scoreTableId = data.GetString("tableId");
 
-                    ActionHelper.CallAction(newScore, score, tableId_3);
+                    ActionHelper.CallAction(newScore, score, scoreTableId);
                     break;
             }
         }
