@@ -776,12 +776,10 @@ namespace Tarneeb.Data
         /// </summary>
         public int GetPlayTimeInWeeks()
         {
-            int activeWeek = 0;
             DateTime epochDate = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             epochDate = epochDate.AddMilliseconds(GetCreationDate());
             
-            activeWeek = (DateTime.UtcNow - epochDate).Days / 7;
-            return activeWeek;
+            return (DateTime.UtcNow - epochDate).Days / 7;
         }
 
         public void SetPurchases(int count)
