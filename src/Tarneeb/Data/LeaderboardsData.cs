@@ -107,12 +107,12 @@ namespace Tarneeb.Data
             // Replaced on every response, so pairs from an earlier response never survive.
             myLeaderboardsPoInts = new Dictionary<string, int[]>();
 
-            GetNewArray(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.GlobalTotal), response);
-            GetNewArray(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.GlobalWeekly), response);
-            GetNewArray(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.LocalTotal), response);
-            GetNewArray(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.LocalWeekly), response);
-            GetNewArray(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.FriendsTotal), response);
-            GetNewArray(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.FriendsWeekly), response);
+            StoreScoreAndRank(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.GlobalTotal), response);
+            StoreScoreAndRank(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.GlobalWeekly), response);
+            StoreScoreAndRank(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.LocalTotal), response);
+            StoreScoreAndRank(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.LocalWeekly), response);
+            StoreScoreAndRank(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.FriendsTotal), response);
+            StoreScoreAndRank(GameData.Instance.GetLeaderboardsSC(LeaderboardsSC.FriendsWeekly), response);
 
         }
         #endregion
@@ -123,7 +123,7 @@ namespace Tarneeb.Data
         /// list, or a missing score or rank gives -1. If the list is absent, the pair stays at its
         /// default of 0, 0.
         /// </summary>
-        private void GetNewArray(string leaderboardsSC, LeaderboardsEntriesResponse response)
+        private void StoreScoreAndRank(string leaderboardsSC, LeaderboardsEntriesResponse response)
         {
             int[] newArray = new int[2];
 
