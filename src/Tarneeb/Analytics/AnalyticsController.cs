@@ -36,8 +36,7 @@ namespace Tarneeb.Analytics
 
         public static void WindowSpentTime(string windowName, float duration)
         {
-            var key = string.Format("{0}-{1}", AnalyticsEvent.WindowSpentTime, windowName);
-            GameAnalytics.NewDesignEvent(key, duration);
+            GameAnalytics.NewDesignEvent(string.Format("{0}-{1}", AnalyticsEvent.WindowSpentTime, windowName), duration);
         }
 
         public static void OpenPage(string pageName)
@@ -52,14 +51,12 @@ namespace Tarneeb.Analytics
 
         public static void PageSpentTime(string pageName, float duration)
         {
-            var key = string.Format("{0}-{1}", AnalyticsEvent.PageSpentTime, pageName);
-            GameAnalytics.NewDesignEvent(key, duration);
+            GameAnalytics.NewDesignEvent(string.Format("{0}-{1}", AnalyticsEvent.PageSpentTime, pageName), duration);
         }
 
         public static void OpenTable(string tableName)
         {
-            var scearch = string.Format("{0}-{1}", AnalyticsEvent.OpenTable, tableName);
-            GameAnalytics.NewDesignEvent(scearch);
+            GameAnalytics.NewDesignEvent(string.Format("{0}-{1}", AnalyticsEvent.OpenTable, tableName));
         }
 
         public static void AdClicked()
