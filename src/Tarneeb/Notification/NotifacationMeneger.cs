@@ -78,8 +78,7 @@ namespace Tarneeb.Notification
             if (0 != _notificationWindowsData.Count)
             {
                 _notificationActive = true;
-                var data = _notificationWindowsData.Pop();
-                NotificationWindowsLibrary.Instance._noImgOkNo.ShowMe(data);
+                NotificationWindowsLibrary.Instance._noImgOkNo.ShowMe(_notificationWindowsData.Pop());
 
                 return;
             }
