@@ -26,29 +26,29 @@ namespace Tarneeb.Notification
 
         public override void ShowMe<T>(T data)
         {
-            InviteNotificationData d = data as InviteNotificationData;
+            InviteNotificationData inviteData = data as InviteNotificationData;
 
             // Data of any other type hides the window and leaves the existing fields unchanged.
-            if (d == null)
+            if (inviteData == null)
             {
                 HideMe();
                 return;
             }
 
-            inviterName.SetString(d.GetInviterName());
+            inviterName.SetString(inviteData.GetInviterName());
             // The table code's text form must match a TextKeys name.
-            arenaName.SetText(EnumHelper.GetEnumFromString<TextKeys>(d.GetTableCode().ToString()));
+            arenaName.SetText(EnumHelper.GetEnumFromString<TextKeys>(inviteData.GetTableCode().ToString()));
 
-            entreFee.SetText(TextKeys.CT5, d.GetEntreFee());
-            needSwagPoints.SetText(TextKeys.CT6, d.GetNeedSwagPoints());
+            entreFee.SetText(TextKeys.CT5, inviteData.GetEntreFee());
+            needSwagPoints.SetText(TextKeys.CT6, inviteData.GetNeedSwagPoints());
 
             // Red means the player cannot afford the fee; equal to the balance still counts as
             // affordable.
-            entreFee.GetTextMesh().color = d.GetEntreFee() > PlayerData.Instance.GetSoftCurrency() ? Color.red : Color.yellow;
-            needSwagPoints.GetTextMesh().color = d.GetNeedSwagPoints() > PlayerData.Instance.GetSwagPoints() ? Color.red : new Color(1, 0.2f, 1);
+            entreFee.GetTextMesh().color = inviteData.GetEntreFee() > PlayerData.Instance.GetSoftCurrency() ? Color.red : Color.yellow;
+            needSwagPoints.GetTextMesh().color = inviteData.GetNeedSwagPoints() > PlayerData.Instance.GetSwagPoints() ? Color.red : new Color(1, 0.2f, 1);
 
             // The invite's action is set before the window is shown, so the buttons act on it.
-            NextAction = d.GetNextAction();
+            NextAction = inviteData.GetNextAction();
             gameObject.SetActive(true);
         }
     }
