@@ -89,7 +89,7 @@ namespace Tarneeb.Ads
             Debug.Log(FyberLog("Init"));
 
             var appId = "YOUR_FYBER_APP_ID"; // Replace with your App Id
-            Settings result = Fyber
+            Fyber
                               .With(appId)
                               .WithSecurityToken("YOUR_FYBER_SECURITY_TOKEN")
                               .WithManualPrecaching()
@@ -201,8 +201,7 @@ namespace Tarneeb.Ads
             if (showInterstitial == 1 && PlayerData.Instance.GetmyTutorialData()[TutorialKey.AvatarQuick] >= 2)
             {
                 // Range(1, 101) gives 1..100, so a rate of 0.3 shows for rolls 1..30, 30 in 100.
-                int random = UnityEngine.Random.Range(1, 101);
-                if (random <= (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
+                if (UnityEngine.Random.Range(1, 101) <= (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
                 {
                     if (interstitialAd != null)
                     {
@@ -539,8 +538,7 @@ namespace Tarneeb.Ads
         {
             string key = "PW0";
             // Range(0, 2) on ints returns 0 or 1, so each power-up has an even chance.
-            int random = UnityEngine.Random.Range(0, 2);
-            if (random == 1)
+            if (UnityEngine.Random.Range(0, 2) == 1)
             {
                 key = "PW1";
             }
