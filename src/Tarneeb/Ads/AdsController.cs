@@ -527,7 +527,7 @@ namespace Tarneeb.Ads
                 NotificationData data = new NotificationData();
                 data.SetTitleKey(TextKeys.NotW2);
                 data.SetDescription(TextKeys.NotW1);
-                data.SetButtons(new[] { 2 });
+                data.SetButtons(new[] { (int)ConstButtonsIndex.Ok });
                 NotifacationMeneger.Instance.ShowNotification(data);
                 Debug.Log(FyberLog("No more free coins for today"));
                 return false;
