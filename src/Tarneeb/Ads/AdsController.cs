@@ -201,7 +201,8 @@ namespace Tarneeb.Ads
             if (showInterstitial == 1 && PlayerData.Instance.GetmyTutorialData()[TutorialKey.AvatarQuick] >= 2)
             {
                 // Range(1, 101) gives 1..100, so a rate of 0.3 shows for rolls 1..30, 30 in 100.
-                if (UnityEngine.Random.Range(1, 101) <= (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
+                int random = UnityEngine.Random.Range(1, 101);
+                if (random <= (PlayerData.Instance.GetPurchases() > 0 ? payer * 100 : nonPayer * 100))
                 {
                     if (interstitialAd != null)
                     {
