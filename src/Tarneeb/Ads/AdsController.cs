@@ -89,7 +89,7 @@ namespace Tarneeb.Ads
             Debug.Log(FyberLog("Init"));
 
             var appId = "YOUR_FYBER_APP_ID"; // Replace with your App Id
-            Settings result = Fyber
+            Fyber
                               .With(appId)
                               .WithSecurityToken("YOUR_FYBER_SECURITY_TOKEN")
                               .WithManualPrecaching()
@@ -528,7 +528,7 @@ namespace Tarneeb.Ads
                 NotificationData data = new NotificationData();
                 data.SetTitleKey(TextKeys.NotW2);
                 data.SetDescription(TextKeys.NotW1);
-                data.SetButtons(new[] { 2 });
+                data.SetButtons(new[] { (int)ConstButtonsIndex.Ok });
                 NotifacationMeneger.Instance.ShowNotification(data);
                 Debug.Log(FyberLog("No more free coins for today"));
                 return false;
@@ -539,8 +539,7 @@ namespace Tarneeb.Ads
         {
             string key = "PW0";
             // Range(0, 2) on ints returns 0 or 1, so each power-up has an even chance.
-            int random = UnityEngine.Random.Range(0, 2);
-            if (random == 1)
+            if (UnityEngine.Random.Range(0, 2) == 1)
             {
                 key = "PW1";
             }
