@@ -76,7 +76,7 @@ public class InboxRequest: MonoBehaviour
                 gitItem.SetData(mail);
                 gitItem.ThisMail = true;
                 // The row's own button accepts just that one invite.
-                gitItem.BackAction = OnImMaioActeptionButton;
+                gitItem.BackAction = OnInMailAcceptButton;
                 
                 // startPosition is never set here, so rows stack down from the local origin.
                 gObject.transform.localPosition = new Vector3(0, startPosition.y + (_mailData.Count * (-giftUIObjectHeight)), 0); ;
@@ -118,7 +118,7 @@ public class InboxRequest: MonoBehaviour
         RebuildState();
 
     }
-    private void OnImMaioActeptionButton(string mailID)
+    private void OnInMailAcceptButton(string mailID)
     {
         List<string> s = new List<string>();
         s.Add(mailID);
