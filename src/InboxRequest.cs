@@ -97,16 +97,16 @@ public class InboxRequest: MonoBehaviour
     {
         if (_mailData.Count > 0)
         {
-            List<string> s = new List<string>();
+            List<string> mailIds = new List<string>();
             foreach (KeyValuePair<MailData, GameObject> kp in _mailData)
             {
-                s.Add(kp.Key.MailId);
+                mailIds.Add(kp.Key.MailId);
             }
            
 
-            if (s.Count > 0)
+            if (mailIds.Count > 0)
             {
-                InBoxMetods.SetInvitesAccepted(s);
+                InBoxMetods.SetInvitesAccepted(mailIds);
             }
         }else
         {
@@ -120,9 +120,9 @@ public class InboxRequest: MonoBehaviour
     }
     private void OnInMailAcceptButton(string mailID)
     {
-        List<string> s = new List<string>();
-        s.Add(mailID);
-        InBoxMetods.SetInvitesAccepted(s);
+        List<string> mailIds = new List<string>();
+        mailIds.Add(mailID);
+        InBoxMetods.SetInvitesAccepted(mailIds);
         OnDisable();
         RebuildState();
     }
