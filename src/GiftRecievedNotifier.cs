@@ -43,8 +43,6 @@ public class GiftRecievedNotifier : MonoBehaviour
             return;
         }
 
-        GameSparks.Core.GSData gsData = message.Data;
-
         ShowGiftsCounter();
         // Each message adds exactly one, whatever the payload holds.
         giftsCount += 1;

@@ -42,8 +42,6 @@ public class InMail : MonoBehaviour
             return;
         }
 
-        GameSparks.Core.GSData gsData = message.Data;
-
         ShowGiftsCounter();
         mailCount += 1;
         if (mailNotifierCounter != null)
