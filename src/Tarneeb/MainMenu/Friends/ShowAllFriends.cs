@@ -103,7 +103,7 @@ namespace Tarneeb.MainMenu.Friends
         {
             if (!string.IsNullOrEmpty(friendName))
             {
-                var istrue = false;
+                var anyMatch = false;
                 foreach (var pair in _allFriends)
                 {
                     // A case-insensitive prefix match on the display name, so "AL" matches
@@ -114,12 +114,12 @@ namespace Tarneeb.MainMenu.Friends
                     }
                     else
                     {
-                        istrue = true;
+                        anyMatch = true;
                         tarnibMassage.SetActive(false);
                         pair.Key.SetActive(true);
                     }
                 }
-                if (!istrue)
+                if (!anyMatch)
                 {
                     tarnibMassage.SetActive(true);
                     var messeg = tarnibMassage.GetComponentInChildren<TextMeshLocalization>();
