@@ -140,18 +140,18 @@ namespace Tarneeb.MainMenu.Friends
 
         private void FilterList()
         {
-            var x = 0;
+            var visibleRows = 0;
             for (int i = 1; i < content.transform.childCount; i++)
             {
                 if (!content.transform.GetChild(i).gameObject.activeInHierarchy)
                     continue;
                 // Visible rows are packed with the same spacing as when the list is created.
-                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (x * space), 0);
-                x++;
+                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (visibleRows * space), 0);
+                visibleRows++;
             }
             // The 7.7 offset (3.5 rows) sets where scrolling starts; 4 visible rows give 2.2 × 5 −
             // 7.7 = 3.3.
-            scrolArea.ContentLength = scrolAreaOneContentLenght * (x + 1) - 7.7000003f; //  scrol start position
+            scrolArea.ContentLength = scrolAreaOneContentLenght * (visibleRows + 1) - 7.7000003f; //  scrol start position
             scrolArea.Value = 0;
         }
 
