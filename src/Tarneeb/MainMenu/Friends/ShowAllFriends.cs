@@ -122,8 +122,7 @@ namespace Tarneeb.MainMenu.Friends
                 if (!anyMatch)
                 {
                     tarnibMassage.SetActive(true);
-                    var messeg = tarnibMassage.GetComponentInChildren<TextMeshLocalization>();
-                    messeg.SetText(TextKeys.fr20);
+                    tarnibMassage.GetComponentInChildren<TextMeshLocalization>().SetText(TextKeys.fr20);
                 }
             }
             else
@@ -194,8 +193,7 @@ namespace Tarneeb.MainMenu.Friends
                 // are left to the server.
                 if (count < total)
                 {
-                    var friendId = friend.Value.GetId();
-                    GiftsMethods.SendGiftToFriend(friendId);
+                    GiftsMethods.SendGiftToFriend(friend.Value.GetId());
                     count++;
                 }
                 else
