@@ -42,11 +42,11 @@ namespace Tarneeb.MainMenu.Bar
 		private void RecheckBar()
 		{
 			float per;
-			float K1 = HaveXpOnThisLVL();
-			float K2 = NeedXp();
+			float haveXp = HaveXpOnThisLVL();
+			float needXp = NeedXp();
 			// Fraction of the current level done; at level 2 with 29 XP, (29-22)/(36-22) = 0.5 of
 			// the bar width.
-			per = K1 / K2;
+			per = haveXp / needXp;
 			m_XPBar.ClipRect = new Rect(0, 0, per, 1);
 		}
 		#endregion
