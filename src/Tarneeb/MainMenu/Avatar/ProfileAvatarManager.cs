@@ -140,8 +140,7 @@ namespace Tarneeb.MainMenu.Avatar
 			string currentFolderPath = $"{Application.persistentDataPath}/avatars/";
 			string fullPath = $"{currentFolderPath}{playerID}.png";
 
-			byte[] data = File.ReadAllBytes(fullPath);
-			return data;
+			return File.ReadAllBytes(fullPath);
 		}
 
 		private void SaveAvatarInCache(string playerID, byte[] data)
@@ -235,8 +234,7 @@ namespace Tarneeb.MainMenu.Avatar
 			{
 				if (uiObjects[i].ContainsValue(uiObject))
 				{
-					Dictionary<string, ProfileAvatarUIObject> item = uiObjects[i];
-					uiObjects.Remove(item);
+					uiObjects.Remove(uiObjects[i]);
 					// The index steps back after a removal so the element that shifted into slot i
 					// is not skipped.
 					i--;
@@ -266,9 +264,7 @@ namespace Tarneeb.MainMenu.Avatar
 					{
 						if (!message.HasErrors)
 						{
-							var baseData = message.BaseData;
-
-							PlayerData.Instance.SetAvatarUploadID(baseData.GetString("uploadId"));
+							PlayerData.Instance.SetAvatarUploadID(message.BaseData.GetString("uploadId"));
 
 							if(IsAvatarCached(currentPlayerID))
                             {
