@@ -320,8 +320,6 @@ namespace Tarneeb.MainMenu.Avatar
 				Texture2D tempTexScaled = ScaleTexture(tempTex, width, height);
 				Destroy(tempTex);
 				string[] spriteNames = new string[] { "avatar" };
-				float textureWidth = tempTexScaled.width;
-				float textureHeight = tempTexScaled.height;
 
 				// The UV rect is in pixels and covers the whole 160x160 texture; the anchor is its
 				// centre (80, 80).
