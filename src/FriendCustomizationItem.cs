@@ -30,7 +30,7 @@ public class FriendCustomizationItem : MonoBehaviour
         this.friendsName.SetString(name, true);
         // The avatar reference may be left unassigned in the prefab; the first child
         // ProfileAvatarUIObject is used instead.
-        if ((UnityEngine.Object)this.friendAvatar == (UnityEngine.Object)null)
+        if (this.friendAvatar == null)
             this.friendAvatar = this.gameObject.GetComponentInChildren<ProfileAvatarUIObject>();
         this.friendAvatar.AvatarRequest(id);
     }
