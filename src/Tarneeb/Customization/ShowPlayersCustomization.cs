@@ -137,18 +137,18 @@ namespace Tarneeb.Customization
 		/// Always destroys the old instance first, so an unknown, null or "None" key leaves the
 		/// slot empty. The enum name must be exactly "None" to skip instantiation.
 		/// </summary>
-		private void PutTrueTransform<T>(ref GameObject go, T customizeType, IDictionary<T, GameObject> array)
+		private void PutTrueTransform<T>(ref GameObject go, T customizeType, IDictionary<T, GameObject> dict)
 		{
 			DestroyOld(go);
-			if (array.Count == 0 || !array.ContainsKey(customizeType) || array[customizeType] == null)
+			if (dict.Count == 0 || !dict.ContainsKey(customizeType) || dict[customizeType] == null)
 				return;
 			if (customizeType.ToString() != "None")
 			{
-				go = Instantiate(array[customizeType]);
+				go = Instantiate(dict[customizeType]);
 				// Copying the prefab's local position after parenting keeps each part's offset
 				// relative to this avatar.
 				go.transform.parent = transform;
-				go.transform.localPosition = array[customizeType].transform.localPosition;
+				go.transform.localPosition = dict[customizeType].transform.localPosition;
 				go.transform.localRotation = Quaternion.identity;
 				go.transform.localScale = Vector3.one;
 				// Objects whose name starts with "H" keep their own front/back split: "front"
