@@ -186,9 +186,9 @@ namespace Tarneeb.Customization
 			ChangeColor(activeHair, key);
 		}
 
-		protected void NewBodyCoolor(BodyColors hc)
+		protected void NewBodyCoolor(BodyColors bc)
 		{
-			string key = GetBodyColor(hc);
+			string key = GetBodyColor(bc);
 			// Faces share the body colour key, so they are recoloured along with the body.
 			foreach (GameObject go in FacesDict.Values)
 			{
@@ -229,9 +229,9 @@ namespace Tarneeb.Customization
 		/// <summary>
 		/// Unknown values fall back to the same key as BC1.
 		/// </summary>
-		private string GetBodyColor(BodyColors hc)
+		private string GetBodyColor(BodyColors bc)
 		{
-			switch (hc)
+			switch (bc)
 			{
 				case BodyColors.BC1:
 					return "V";
