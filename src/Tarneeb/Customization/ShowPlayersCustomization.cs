@@ -69,11 +69,11 @@ namespace Tarneeb.Customization
 				return;
 			for(int i = 0; i < obj.transform.childCount; i++)
 			{
-				Transform children = obj.transform.GetChild(i);
-				if (!children || !children.GetComponent<tk2dSprite>())
+				Transform child = obj.transform.GetChild(i);
+				if (!child || !child.GetComponent<tk2dSprite>())
 					continue;
-				SortLayersChange.ChangeTk2DSpriteLayer(children.GetComponent<tk2dSprite>(), _layer);
-				SortLayersChange.ChangeTk2DSpriteOrder(children.GetComponent<tk2dSprite>(), _order);
+				SortLayersChange.ChangeTk2DSpriteLayer(child.GetComponent<tk2dSprite>(), _layer);
+				SortLayersChange.ChangeTk2DSpriteOrder(child.GetComponent<tk2dSprite>(), _order);
 			}
 		}
 
