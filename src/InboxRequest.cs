@@ -64,13 +64,13 @@ public class InboxRequest: MonoBehaviour
                 return;
             }
 
-            foreach (GSData g in itemList)
+            foreach (GSData invite in itemList)
             {                
-                Debug.Log("Item get invite: " + g.GetString("receiverId"));
+                Debug.Log("Item get invite: " + invite.GetString("receiverId"));
 
                 // The receiver id fills both the mail id and the sender id, so accepting sends
                 // that id back.
-                MailData mail = new MailData("20", g.GetString("receiverId"), g.GetString("receiverId"), g.GetString("receiverPlayerName"));
+                MailData mail = new MailData("20", invite.GetString("receiverId"), invite.GetString("receiverId"), invite.GetString("receiverPlayerName"));
                 GameObject gObject = GameObject.Instantiate(InboxItemPrefab);
                 GiftItem gitItem = gObject.GetComponent<GiftItem>();
                 gitItem.SetData(mail);
