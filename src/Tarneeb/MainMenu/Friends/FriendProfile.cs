@@ -72,9 +72,9 @@ namespace Tarneeb.MainMenu.Friends
 
             if (friendData.GetGames() != 0)
             {
-                float sum = (float)friendData.GetWin() / (float)friendData.GetGames() * 100;
-                if (sum >= 1.0f)
-                    win.SetString(string.Format("{0:####}%", sum));
+                float winPercent = (float)friendData.GetWin() / (float)friendData.GetGames() * 100;
+                if (winPercent >= 1.0f)
+                    win.SetString(string.Format("{0:####}%", winPercent));
                 else
                     win.SetString("0%");
             }
