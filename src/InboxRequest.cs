@@ -64,19 +64,19 @@ public class InboxRequest: MonoBehaviour
                 return;
             }
 
-            foreach (GSData g in itemList)
+            foreach (GSData invite in itemList)
             {                
-                Debug.Log("Item get invite: " + g.GetString("receiverId"));
+                Debug.Log("Item get invite: " + invite.GetString("receiverId"));
 
                 // The receiver id fills both the mail id and the sender id, so accepting sends
                 // that id back.
-                MailData mail = new MailData("20", g.GetString("receiverId"), g.GetString("receiverId"), g.GetString("receiverPlayerName"));
+                MailData mail = new MailData("20", invite.GetString("receiverId"), invite.GetString("receiverId"), invite.GetString("receiverPlayerName"));
                 GameObject gObject = GameObject.Instantiate(InboxItemPrefab);
                 GiftItem gitItem = gObject.GetComponent<GiftItem>();
                 gitItem.SetData(mail);
                 gitItem.ThisMail = true;
                 // The row's own button accepts just that one invite.
-                gitItem.BackAction = OnImMaioActeptionButton;
+                gitItem.BackAction = OnInMailAcceptButton;
                 
                 // startPosition is never set here, so rows stack down from the local origin.
                 gObject.transform.localPosition = new Vector3(0, startPosition.y + (_mailData.Count * (-giftUIObjectHeight)), 0); ;
@@ -97,16 +97,16 @@ public class InboxRequest: MonoBehaviour
     {
         if (_mailData.Count > 0)
         {
-            List<string> s = new List<string>();
+            List<string> mailIds = new List<string>();
             foreach (KeyValuePair<MailData, GameObject> kp in _mailData)
             {
-                s.Add(kp.Key.MailId);
+                mailIds.Add(kp.Key.MailId);
             }
            
 
-            if (s.Count > 0)
+            if (mailIds.Count > 0)
             {
-                InBoxMetods.SetInvitesAccepted(s);
+                InBoxMetods.SetInvitesAccepted(mailIds);
             }
         }else
         {
@@ -118,11 +118,11 @@ public class InboxRequest: MonoBehaviour
         RebuildState();
 
     }
-    private void OnImMaioActeptionButton(string mailID)
+    private void OnInMailAcceptButton(string mailID)
     {
-        List<string> s = new List<string>();
-        s.Add(mailID);
-        InBoxMetods.SetInvitesAccepted(s);
+        List<string> mailIds = new List<string>();
+        mailIds.Add(mailID);
+        InBoxMetods.SetInvitesAccepted(mailIds);
         OnDisable();
         RebuildState();
     }

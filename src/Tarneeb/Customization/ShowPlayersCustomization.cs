@@ -69,11 +69,11 @@ namespace Tarneeb.Customization
 				return;
 			for(int i = 0; i < obj.transform.childCount; i++)
 			{
-				Transform children = obj.transform.GetChild(i);
-				if (!children || !children.GetComponent<tk2dSprite>())
+				Transform child = obj.transform.GetChild(i);
+				if (!child || !child.GetComponent<tk2dSprite>())
 					continue;
-				SortLayersChange.ChangeTk2DSpriteLayer(children.GetComponent<tk2dSprite>(), _layer);
-				SortLayersChange.ChangeTk2DSpriteOrder(children.GetComponent<tk2dSprite>(), _order);
+				SortLayersChange.ChangeTk2DSpriteLayer(child.GetComponent<tk2dSprite>(), _layer);
+				SortLayersChange.ChangeTk2DSpriteOrder(child.GetComponent<tk2dSprite>(), _order);
 			}
 		}
 
@@ -137,18 +137,18 @@ namespace Tarneeb.Customization
 		/// Always destroys the old instance first, so an unknown, null or "None" key leaves the
 		/// slot empty. The enum name must be exactly "None" to skip instantiation.
 		/// </summary>
-		private void PutTrueTransform<T>(ref GameObject go, T customizeType, IDictionary<T, GameObject> array)
+		private void PutTrueTransform<T>(ref GameObject go, T customizeType, IDictionary<T, GameObject> dict)
 		{
 			DestroyOld(go);
-			if (array.Count == 0 || !array.ContainsKey(customizeType) || array[customizeType] == null)
+			if (dict.Count == 0 || !dict.ContainsKey(customizeType) || dict[customizeType] == null)
 				return;
 			if (customizeType.ToString() != "None")
 			{
-				go = Instantiate(array[customizeType]);
+				go = Instantiate(dict[customizeType]);
 				// Copying the prefab's local position after parenting keeps each part's offset
 				// relative to this avatar.
 				go.transform.parent = transform;
-				go.transform.localPosition = array[customizeType].transform.localPosition;
+				go.transform.localPosition = dict[customizeType].transform.localPosition;
 				go.transform.localRotation = Quaternion.identity;
 				go.transform.localScale = Vector3.one;
 				// Objects whose name starts with "H" keep their own front/back split: "front"
@@ -186,9 +186,9 @@ namespace Tarneeb.Customization
 			ChangeColor(activeHair, key);
 		}
 
-		protected void NewBodyCoolor(BodyColors hc)
+		protected void NewBodyCoolor(BodyColors bc)
 		{
-			string key = GetBodyColor(hc);
+			string key = GetBodyColor(bc);
 			// Faces share the body colour key, so they are recoloured along with the body.
 			foreach (GameObject go in FacesDict.Values)
 			{
@@ -229,9 +229,9 @@ namespace Tarneeb.Customization
 		/// <summary>
 		/// Unknown values fall back to the same key as BC1.
 		/// </summary>
-		private string GetBodyColor(BodyColors hc)
+		private string GetBodyColor(BodyColors bc)
 		{
-			switch (hc)
+			switch (bc)
 			{
 				case BodyColors.BC1:
 					return "V";

@@ -103,7 +103,7 @@ namespace Tarneeb.MainMenu.Friends
         {
             if (!string.IsNullOrEmpty(friendName))
             {
-                var istrue = false;
+                var anyMatch = false;
                 foreach (var pair in _allFriends)
                 {
                     // A case-insensitive prefix match on the display name, so "AL" matches
@@ -114,16 +114,15 @@ namespace Tarneeb.MainMenu.Friends
                     }
                     else
                     {
-                        istrue = true;
+                        anyMatch = true;
                         tarnibMassage.SetActive(false);
                         pair.Key.SetActive(true);
                     }
                 }
-                if (!istrue)
+                if (!anyMatch)
                 {
                     tarnibMassage.SetActive(true);
-                    var messeg = tarnibMassage.GetComponentInChildren<TextMeshLocalization>();
-                    messeg.SetText(TextKeys.fr20);
+                    tarnibMassage.GetComponentInChildren<TextMeshLocalization>().SetText(TextKeys.fr20);
                 }
             }
             else
@@ -140,18 +139,18 @@ namespace Tarneeb.MainMenu.Friends
 
         private void FilterList()
         {
-            var x = 0;
+            var visibleRows = 0;
             for (int i = 1; i < content.transform.childCount; i++)
             {
                 if (!content.transform.GetChild(i).gameObject.activeInHierarchy)
                     continue;
                 // Visible rows are packed with the same spacing as when the list is created.
-                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (x * space), 0);
-                x++;
+                content.transform.GetChild(i).localPosition = new Vector3(0, yPosition + (visibleRows * space), 0);
+                visibleRows++;
             }
             // The 7.7 offset (3.5 rows) sets where scrolling starts; 4 visible rows give 2.2 × 5 −
             // 7.7 = 3.3.
-            scrolArea.ContentLength = scrolAreaOneContentLenght * (x + 1) - 7.7000003f; //  scrol start position
+            scrolArea.ContentLength = scrolAreaOneContentLenght * (visibleRows + 1) - 7.7000003f; //  scrol start position
             scrolArea.Value = 0;
         }
 
@@ -194,8 +193,7 @@ namespace Tarneeb.MainMenu.Friends
                 // are left to the server.
                 if (count < total)
                 {
-                    var friendId = friend.Value.GetId();
-                    GiftsMethods.SendGiftToFriend(friendId);
+                    GiftsMethods.SendGiftToFriend(friend.Value.GetId());
                     count++;
                 }
                 else
