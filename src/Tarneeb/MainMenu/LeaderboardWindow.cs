@@ -310,15 +310,15 @@ namespace Tarneeb.MainMenu
             switch (toggleButtonGroupBorderType.SelectedIndex)
             {
                 case 0:
-                    return (LeaderboardsSC) (toggleButtonGroupTotalWeekly.SelectedIndex == 0
+                    return (toggleButtonGroupTotalWeekly.SelectedIndex == 0
                         ? LeaderboardsSC.GlobalTotal
                         : LeaderboardsSC.GlobalWeekly);
                 case 1:
-                    return (LeaderboardsSC) (toggleButtonGroupTotalWeekly.SelectedIndex == 0
+                    return (toggleButtonGroupTotalWeekly.SelectedIndex == 0
                         ? LeaderboardsSC.LocalTotal
                         : LeaderboardsSC.LocalWeekly);
                 case 2:
-                    return (LeaderboardsSC) (toggleButtonGroupTotalWeekly.SelectedIndex == 0
+                    return (toggleButtonGroupTotalWeekly.SelectedIndex == 0
                         ? LeaderboardsSC.FriendsTotal
                         : LeaderboardsSC.FriendsWeekly);
             }

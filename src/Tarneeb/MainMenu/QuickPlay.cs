@@ -101,11 +101,11 @@ namespace Tarneeb.MainMenu
 
             for (int i = 0; i < AllTables.Count; ++i)
             {
-                GameObject obj = Instantiate(Example) as GameObject;
+                GameObject obj = Instantiate(Example);
                 obj.transform.parent = Content.transform;
                 // Tables are stacked Space units apart upward from the template's position, so
                 // table i sits at y plus 20 times i.
-                obj.transform.localPosition = new Vector3(x, (float)(y + i * Space), z);
+                obj.transform.localPosition = new Vector3(x, y + i * Space, z);
 
                 obj.GetComponent<ShowTable>().SetData(AllTables[i]);
                 obj.name += AllTables[i].ToString();
@@ -127,7 +127,7 @@ namespace Tarneeb.MainMenu
             {
                 if (scrollableArea.Value < scrollableAreaValueTarget)
                 {
-                    scrollableArea.Value += (float)(speed * Time.deltaTime);
+                    scrollableArea.Value += speed * Time.deltaTime;
                     if (scrollableArea.Value >= scrollableAreaValueTarget)
                     {
                         scrollableArea.Value = scrollableAreaValueTarget;
@@ -139,7 +139,7 @@ namespace Tarneeb.MainMenu
             {
                 if (scrollableArea.Value > scrollableAreaValueTarget)
                 {
-                    scrollableArea.Value -= (float)(speed * Time.deltaTime);
+                    scrollableArea.Value -= speed * Time.deltaTime;
                     if (scrollableArea.Value <= scrollableAreaValueTarget)
                     {
                         scrollableArea.Value = scrollableAreaValueTarget;

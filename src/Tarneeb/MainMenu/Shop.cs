@@ -45,7 +45,7 @@ namespace Tarneeb.MainMenu
             {
                 if (scrollableArea.Value < scrollableAreaValueTarget)
                 {
-                    scrollableArea.Value += (float)(speed * Time.deltaTime);
+                    scrollableArea.Value += speed * Time.deltaTime;
                     // Value is not clamped, so it can overshoot the target by up to one frame's
                     // step.
                     if (scrollableArea.Value >= scrollableAreaValueTarget)
@@ -58,7 +58,7 @@ namespace Tarneeb.MainMenu
             {
                 if (scrollableArea.Value > scrollableAreaValueTarget)
                 {
-                    scrollableArea.Value -= (float)(speed * Time.deltaTime);
+                    scrollableArea.Value -= speed * Time.deltaTime;
                     if (scrollableArea.Value <= scrollableAreaValueTarget)
                     {
                         direction = -1;
