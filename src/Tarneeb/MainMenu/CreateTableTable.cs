@@ -143,12 +143,12 @@ namespace Tarneeb.MainMenu {
                 return;
             // A result of 0 shows the not-enough-swag window and 2 shows a friend-related notice.
             // Other values need nothing here.
-            int tempId = createTablePreparing.CreateTable();
-            if (tempId == 0) {
+            int result = createTablePreparing.CreateTable();
+            if (result == 0) {
                 ShowNotWindow();
                 return;
             }
-            if (tempId == 2)
+            if (result == 2)
             {
                 NotificationData notifData = new NotificationData();
                 notifData.SetTitleKey(TextKeys.mes15);

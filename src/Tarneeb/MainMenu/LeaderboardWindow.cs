@@ -270,9 +270,9 @@ namespace Tarneeb.MainMenu
                 int score = 0;
                 // Weekly boards keep the score in "score" and total boards in "SUM-score"; a
                 // missing value leaves the score at 0.
-                var temp =  data.BaseData.GetLong((weekly) ? "score" : "SUM-score");
-                if(temp != null)
-                    score = (int)temp;
+                var rawScore =  data.BaseData.GetLong((weekly) ? "score" : "SUM-score");
+                if(rawScore != null)
+                    score = (int)rawScore;
                 if (data.UserId == PlayerData.Instance.GetId() &&
                     (GetCurrentLeaderboardKey() == LeaderboardsSC.FriendsTotal
                     || GetCurrentLeaderboardKey() == LeaderboardsSC.FriendsWeekly))
@@ -348,14 +348,14 @@ namespace Tarneeb.MainMenu
         /// </summary>
         private void OnShareFacebookButtonDown(tk2dButton button)
         {
-            string temp1 = string.Format("{0} : ترتيبي الحالي المتصدرين", myItem.Place);
-            string temp2 = string.Format("My current rank in leaderboards : {0}", myItem.Place);
+            string rankTextArabic = string.Format("{0} : ترتيبي الحالي المتصدرين", myItem.Place);
+            string rankTextEnglish = string.Format("My current rank in leaderboards : {0}", myItem.Place);
             string textTitle = (LanguageManager.instance.CurrentLanguage == LanguagesEnums.EN)
                 ? "Tarneeb Boss"
                 : "معلّم طرنيب";
             string txtshare = (LanguageManager.instance.CurrentLanguage == LanguagesEnums.EN)
-                ? temp2
-                : temp1;
+                ? rankTextEnglish
+                : rankTextArabic;
             _facebookMenu.ShareAchievement(textTitle, txtshare);
         }
 

@@ -123,17 +123,17 @@ namespace Tarneeb.MainMenu
             Name.SetString(name.ToUpper(), true);
         }
 
-        private void SwagPointsChange(int swag, bool f = false)
+        private void SwagPointsChange(int swag, bool gained = false)
         {
             SwagPoints.SetString(swag, false);
         }
 
-        private void SoftCurrencyChange(int soft, bool f = false)
+        private void SoftCurrencyChange(int soft, bool gained = false)
         {
             SoftCurrency.SetString(soft, false);
         }
 
-        private void HardCurrencyChange(int hard, bool f = false)
+        private void HardCurrencyChange(int hard, bool gained = false)
         {
             HardCurrency.SetString(hard, false);
         }

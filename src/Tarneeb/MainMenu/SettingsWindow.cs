@@ -55,9 +55,9 @@ namespace Tarneeb.MainMenu
             StartSettings();
         }
 
-        void SoundButton(string num)
+        void SoundButton(string button)
         {
-             m_AudoMix.SoundButton(num);
+             m_AudoMix.SoundButton(button);
         }
 
         #region Local Metods

@@ -114,13 +114,13 @@ namespace Tarneeb.MainMenu {
         protected void ShowNotWindow()
         {
             // Coins still missing for the entry fee.
-            int num = GameData.Instance.GetTableEntryFee(TableKey) - PlayerData.Instance.GetSoftCurrency();
+            int missingCoins = GameData.Instance.GetTableEntryFee(TableKey) - PlayerData.Instance.GetSoftCurrency();
             // For Turbo, the rewarded video is given the shortfall, recomputed when the player
             // answers. Other tables pass a fixed 125 with a different video type. In both cases 1
             // opens the soft-currency shop, 0 requests the video, and anything else does nothing.
             if (TableKey == GameTables.Turbo)
             {
-                ErrorParser.Instance.SetLocalError(1001, num, delegate (int errorCode, int response) {
+                ErrorParser.Instance.SetLocalError(1001, missingCoins, delegate (int errorCode, int response) {
                     if (response == 1)
                     {
                         MM.OpenNewPage(PageType.Shop, new object[]
@@ -141,7 +141,7 @@ namespace Tarneeb.MainMenu {
             }
             else
             {
-                ErrorParser.Instance.SetLocalError(100, num, delegate (int errorCode, int response) {
+                ErrorParser.Instance.SetLocalError(100, missingCoins, delegate (int errorCode, int response) {
                     if (response == 1)
                     {
                         MM.OpenNewPage(PageType.Shop, new object[]

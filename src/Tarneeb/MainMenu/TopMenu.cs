@@ -59,7 +59,7 @@ namespace Tarneeb.MainMenu
             Level.SetText(TextKeys.MM1, lvl, string.Empty);
         }
 
-        void SwagPointsChange(int swag,bool f = false)
+        void SwagPointsChange(int swag,bool gained = false)
         {
             if (_swagPoints == -1)
             {
@@ -74,7 +74,7 @@ namespace Tarneeb.MainMenu
             _swagPoints = swag;
         }
 
-        void SoftCurrencyChange(int soft, bool f = false)
+        void SoftCurrencyChange(int soft, bool gained = false)
         {
             if (_softCurrency == -1)
             {
@@ -87,7 +87,7 @@ namespace Tarneeb.MainMenu
             _softCurrency = soft;
         }
 
-        void HardCurrencyChange(int hard, bool f = false)
+        void HardCurrencyChange(int hard, bool gained = false)
         {
             if (_hardCurrency == -1)
             {

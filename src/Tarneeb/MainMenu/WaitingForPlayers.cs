@@ -68,21 +68,21 @@ namespace Tarneeb.MainMenu
         /// </summary>
         private void OnMatchUpdated(MatchUpdatedMessage message)
         {
-            var music = 0;
+            var participantCount = 0;
             DisableAllIcons();
             foreach (var participant in message.Participants)
             {
-                music++;
+                participantCount++;
             }
 
-            AddPlayers(music);
+            AddPlayers(participantCount);
         }
 
         private void DisableAllIcons()
         {
-            foreach (var reference in PlayersIcon)
+            foreach (var icon in PlayersIcon)
             {
-                reference.color = Color.gray;
+                icon.color = Color.gray;
             }
         }
 
