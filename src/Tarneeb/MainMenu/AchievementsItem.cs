@@ -179,9 +179,9 @@ namespace Tarneeb.MainMenu {
         {
             // The share text is built from the rendered title and description, so it uses whatever
             // language is on screen.
-            string titleAchievementRuString = string.Format("{0} لقد حققت الانجاز التالي", title.GetTextMesh().text);
+            string titleAchievementArString = string.Format("{0} لقد حققت الانجاز التالي", title.GetTextMesh().text);
             string titleAchievementEngString = string.Format("I just completed {0} Achievement",title.GetTextMesh().text);
-            string titleAchievementString = LanguageManager.instance.CurrentLanguage == LanguagesEnums.EN ? titleAchievementEngString : titleAchievementRuString;
+            string titleAchievementString = LanguageManager.instance.CurrentLanguage == LanguagesEnums.EN ? titleAchievementEngString : titleAchievementArString;
             string descriptionAchievementString = description.GetTextMesh().text;
             _facebookMenu.ShareAchievement(titleAchievementString, descriptionAchievementString );
         }

@@ -33,7 +33,7 @@ namespace Tarneeb.MainMenu
         {
             example.SetActive(false);
             allAchievements = GameData.Instance.GetAchievements();
-            float medium = example.transform.localPosition.y;
+            float y = example.transform.localPosition.y;
             float x = example.transform.localPosition.x;
             float z = example.transform.localPosition.z;
             scrolArea.ContentLength = scrolAreaOneContentLenght * (allAchievements.Count - 3);
@@ -42,12 +42,12 @@ namespace Tarneeb.MainMenu
                 int i = 0;
                 foreach (GrandAchievementsData achiev in allAchievements.Values)
                 {
-                    GameObject TableItem = Instantiate(example);
-                    TableItem.transform.parent = content.transform;
-                    TableItem.transform.localPosition = new Vector3(x, medium + i * space, z);
-                    TableItem.GetComponent<AchievementsItem>().SetData(achiev);
-                    allAchievementsItems.Add(TableItem.GetComponent<AchievementsItem>());
-                    TableItem.SetActive(false);
+                    GameObject newItem = Instantiate(example);
+                    newItem.transform.parent = content.transform;
+                    newItem.transform.localPosition = new Vector3(x, y + i * space, z);
+                    newItem.GetComponent<AchievementsItem>().SetData(achiev);
+                    allAchievementsItems.Add(newItem.GetComponent<AchievementsItem>());
+                    newItem.SetActive(false);
                     i++;
                 }
             }

@@ -19,14 +19,14 @@ namespace Tarneeb.MainMenu
         {
             DeleteAllItems();
             CreateTableTable TableParam = Param[0] as CreateTableTable;
-            float medium = Example.transform.localPosition.y;
+            float y = Example.transform.localPosition.y;
             float x = Example.transform.localPosition.x;
             float z = Example.transform.localPosition.z;
             IDictionary<string, FriendData> allFriends = PlayerData.Instance.GetAllFriends();
             scrolArea.ContentLength = scrolAreaOneContentLenght * (allFriends.Count - 5);
             GameObject BotItem = Instantiate(Example);
             BotItem.transform.parent = Content.transform;
-            BotItem.transform.localPosition = new Vector3(x, medium, z);
+            BotItem.transform.localPosition = new Vector3(x, y, z);
             BotItem.GetComponent<AddPlayersToTableItem>().SetData(null, "BOT", 0, "bot", TableParam, Param[1].ToString());
             BotItem.SetActive(true);
             Example.SetActive(false);
@@ -39,7 +39,7 @@ namespace Tarneeb.MainMenu
                     continue;
                 GameObject TableItem = Instantiate(Example);
                 TableItem.transform.parent = Content.transform;
-                TableItem.transform.localPosition = new Vector3(x, medium + i * space, z);
+                TableItem.transform.localPosition = new Vector3(x, y + i * space, z);
                 TableItem.GetComponent<AddPlayersToTableItem>().SetData(friend, friend.GetName(), friend.GetTrophies(), friend.GetId(), Param[0] as CreateTableTable, Param[1].ToString());
                 TableItem.SetActive(true);
                 i++;

@@ -66,9 +66,8 @@ namespace Tarneeb.MainMenu
 
         void CreateTables()
         {
-            // Despite its name, iterX holds the template's y; each copy is placed 20 units further
-            // along y from it.
-            float iterX = Example.transform.localPosition.y;
+            // Each copy is placed 20 units further along y from the template's y.
+            float startY = Example.transform.localPosition.y;
             float startX = Example.transform.localPosition.x;
             float localZ = Example.transform.localPosition.z;
 
@@ -80,7 +79,7 @@ namespace Tarneeb.MainMenu
             {
                 var obj = Object.Instantiate(Example);
                 obj.transform.parent = Content.transform;
-                obj.transform.localPosition = new Vector3(startX, (iterX + (i * Space)), localZ);
+                obj.transform.localPosition = new Vector3(startX, (startY + (i * Space)), localZ);
                  obj.GetComponent<ShowTable>().SetData(_tableKeys[i]);
                 _tables.Add(obj.GetComponent<CreateTableTable>());
                 tablesUIObjects.Add(obj);
