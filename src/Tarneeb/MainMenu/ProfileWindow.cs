@@ -196,7 +196,7 @@ namespace Tarneeb.MainMenu
             // component is added.
             if (ProfileAvatarManager.Instance == null)
             {
-                var go = new GameObject("AvatarPictureManager", typeof(ProfileAvatarManager));
+                new GameObject("AvatarPictureManager", typeof(ProfileAvatarManager));
             }
             
             ProfileAvatarManager.Instance.SetPlayerAvatar(PlayerData.Instance.GetId());
