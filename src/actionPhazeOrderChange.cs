@@ -30,13 +30,13 @@ public class ActionPhazeOrderChange : MonoBehaviour
 			switch (go.name.Substring(0,1)) 
 			{
 			case "T":
-				// _objTipe is set before test() runs, so each child is laid out with its own kind.
+				// _objTipe is set before ChangeChildrenLayers() runs, so each child is laid out with its own kind.
 				_objTipe = "T";
-				test(go, _orderForntT, _orderBackT, _orderHeandT);
+				ChangeChildrenLayers(go, _orderForntT, _orderBackT, _orderHeandT);
 				break;
 			case "H":
 				_objTipe = "H";
-				test(go, _orderForntH, _orderBackH);
+				ChangeChildrenLayers(go, _orderForntH, _orderBackH);
 				break;
 			default:
 				break;
@@ -46,10 +46,9 @@ public class ActionPhazeOrderChange : MonoBehaviour
 
 	}
 	
-	void test(GameObject thiObj,	int front = 0	, int back = 0, int heand = 0)
+	void ChangeChildrenLayers(GameObject parent,	int front = 0	, int back = 0, int heand = 0)
 	{	
-		SortLayers _layer = SortLayers.Default;
-		Transform[] allChildren = thiObj.GetComponentsInChildren<Transform>();
+		Transform[] allChildren = parent.GetComponentsInChildren<Transform>();
 		
 		foreach (Transform child in allChildren)
 		{
@@ -61,9 +60,9 @@ public class ActionPhazeOrderChange : MonoBehaviour
 	/// Only children named front, back or hend (either case) get a new order. Every other child is
 	/// still moved to the Default layer.
 	/// </summary>
-	void ChangeLere(GameObject trans, int front = 0	, int back = 0, int heand = 0)
+	void ChangeLere(GameObject child, int front = 0	, int back = 0, int heand = 0)
 	{
-		string nameObj = trans.name;
+		string nameObj = child.name;
 		SortLayers _layer = SortLayers.Default;
 		if(nameObj == "front" || nameObj == "Front") 
 		{
@@ -73,7 +72,7 @@ public class ActionPhazeOrderChange : MonoBehaviour
 				_layer = _layerH;
 			}
 			
-			SortLayersChange.ChangeTk2DSpriteOrder(trans.gameObject.GetComponent<tk2dSprite>(), front);
+			SortLayersChange.ChangeTk2DSpriteOrder(child.gameObject.GetComponent<tk2dSprite>(), front);
 		}
 		
 		else if(nameObj == "back" || nameObj == "Back")
@@ -83,17 +82,17 @@ public class ActionPhazeOrderChange : MonoBehaviour
 			}else if(_objTipe == "H"){
 				_layer = _layerH;
 			}
-			SortLayersChange.ChangeTk2DSpriteOrder(trans.gameObject.GetComponent<tk2dSprite>(), back);
+			SortLayersChange.ChangeTk2DSpriteOrder(child.gameObject.GetComponent<tk2dSprite>(), back);
 		}
 		else if(nameObj == "hend" || nameObj == "Hend")
 		{
 			if(_objTipe == "T"){
 				_layer = _layerTHeand;
 			}
-			SortLayersChange.ChangeTk2DSpriteOrder(trans.gameObject.GetComponent<tk2dSprite>(), heand);
+			SortLayersChange.ChangeTk2DSpriteOrder(child.gameObject.GetComponent<tk2dSprite>(), heand);
 		}		
 		
 		
-		SortLayersChange.ChangeTk2DSpriteLayer(trans.gameObject.GetComponent<tk2dSprite>(), _layer);
+		SortLayersChange.ChangeTk2DSpriteLayer(child.gameObject.GetComponent<tk2dSprite>(), _layer);
 	}
 }
