@@ -70,24 +70,24 @@ namespace Tarneeb.ActionPhase.UI
                 {
                     continue;
                 }
-                var tempCard = (GameObject)Instantiate(CardObj);
-                tempCard.SetActive(true);
-                tempCard.transform.parent = transform;
-                var _card = tempCard.GetComponent<Card>();
+                var cardObject = Instantiate(CardObj);
+                cardObject.SetActive(true);
+                cardObject.transform.parent = transform;
+                var _card = cardObject.GetComponent<Card>();
                 _card.ShowMe(card);
                 allCards.Add(card, _card);
             }
 
             // Keys are copied first because PlayCard can raise PlayedMe, which removes entries
             // from allCards while they would otherwise be enumerated.
-            var _IsCardInHand = new List<string>();
+            var shownCardIds = new List<string>();
 
             foreach (var item in allCards.Keys)
             {
-                _IsCardInHand.Add(item);
+                shownCardIds.Add(item);
             }
 
-            foreach (var item in _IsCardInHand)
+            foreach (var item in shownCardIds)
             {
                 if (hand.Contains(item))
                     continue;
