@@ -180,15 +180,14 @@ namespace Tarneeb.ActionPhase.UI
         private IList<string> SortCard(IList<string> hand)
         {
             var h = new List<string>();
-            var c = new List<string>();
-            var d = new List<string>();
             var s = new List<string>();
+            var d = new List<string>();
+            var c = new List<string>();
 
             foreach (var card in hand)
             {
-                // The suit is detected by substring, so an "S" card lands in c and anything
-                // without H, D or S lands in s. The output order is H, then s as "C", then D, then
-                // c as "S".
+                // The suit is detected by substring, so anything without H, D or S lands in c.
+                // The output order is H, C, D, S.
                 if (card.Contains("H"))
                 {
                     h.Add(card);
@@ -201,17 +200,17 @@ namespace Tarneeb.ActionPhase.UI
                 }
                 if (card.Contains("S"))
                 {
-                    c.Add(card);
+                    s.Add(card);
                     continue;
                 }
-                s.Add(card);
+                c.Add(card);
             }
 
             List<List<string>> list = new List<List<string>> {
                 CreateList(h, "H"),
-                CreateList(s, "C"),
+                CreateList(c, "C"),
                 CreateList(d, "D"),
-                CreateList(c, "S"),
+                CreateList(s, "S"),
             };
 
             return CreateMainList(list);
