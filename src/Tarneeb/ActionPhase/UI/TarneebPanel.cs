@@ -1,6 +1,7 @@
 using GameSparks.Core;
 using System.Collections.Generic;
 using Tarneeb.ActionPhase.Data;
+using Tarneeb.Constant;
 using UnityEngine;
 
 namespace Tarneeb.ActionPhase.UI
@@ -20,7 +21,7 @@ namespace Tarneeb.ActionPhase.UI
 
         private void SetTarneebData(string gameState, bool myTurn)
         {
-            if (gameState == "tarneeb" && myTurn)
+            if (gameState == Const.StateTarneeb && myTurn)
             {
                 this.ChangePanelVisible(true);
             }
