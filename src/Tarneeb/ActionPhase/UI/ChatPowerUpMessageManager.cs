@@ -67,42 +67,42 @@ namespace Tarneeb.ActionPhase.UI
         private void MessageParser(ChallengeChatMessage message)
         {
             // Splitting on brackets leaves empty pieces between "][" and these are dropped, so
-            // temp holds tag, sender, then payload items.
+            // parts holds tag, sender, then payload items.
             var messages = message.Message.Split(new char[] { '[', ']' });
 
-            IList<string> temp = new List<string>();
+            IList<string> parts = new List<string>();
             IList<string> playersId = new List<string>();
 
             foreach (var item in messages)
             {
                 if (item.Length > 0)
                 {
-                    temp.Add(item);
+                    parts.Add(item);
                 }
             }
             // PWUP layout is tag, sender, then power-up id at index 2, followed by target ids from
             // index 3.
-            if (temp[0] == "PWUP")
+            if (parts[0] == "PWUP")
             {
-                for (int i = 3; i < temp.Count; i++)
+                for (int i = 3; i < parts.Count; i++)
                 {
-                    playersId.Add(temp[i]);
+                    playersId.Add(parts[i]);
                 }
                 foreach (var id in playersId)
                 {
                     if (PlayerData.Instance.GetId() == id)
                     {
-                        PowerUpAnim.PlayAnim(temp[2]);
+                        PowerUpAnim.PlayAnim(parts[2]);
                     }
                 }
 
-                PowerUpAnim.PlayTableAnim(temp[2], temp[1], playersId);
+                PowerUpAnim.PlayTableAnim(parts[2], parts[1], playersId);
             }
-            else if (temp[0] == "MESS")
+            else if (parts[0] == "MESS")
             {
                 // Indexes the chat slot by the sender's peer id and looks up the prefab by the
                 // GameObject name sent in the message. An unknown name throws.
-                AllPlayersChat[TarneebChallengeData().GetPlayerPeerId(temp[1])].ShowMessage(AllMessage[temp[2]]);
+                AllPlayersChat[TarneebChallengeData().GetPlayerPeerId(parts[1])].ShowMessage(AllMessage[parts[2]]);
             }
         }
 
