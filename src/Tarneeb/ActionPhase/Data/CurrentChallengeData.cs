@@ -154,12 +154,12 @@ namespace Tarneeb.ActionPhase.Data
 
 			for (int i = 0; i < playerIds.Count; i++)
 			{
-				int k = i - myPosition;
-				if (k < 0) { k = playerIds.Count + k; }
+				int seat = i - myPosition;
+				if (seat < 0) { seat = playerIds.Count + seat; }
 
 				// Dictionary.Add throws on a duplicate key, so calling this twice on the same
 				// parser fails because playersMainData is never cleared.
-				playersMainData.Add(k, new [] { playerIds[i], GetPlayerName(playerIds[i], challenge.Accepted) });
+				playersMainData.Add(seat, new [] { playerIds[i], GetPlayerName(playerIds[i], challenge.Accepted) });
 			}
 
 			foreach (ChallengeStartedMessage._Challenge._PlayerDetail playerDetail in message.Challenge.Accepted)
@@ -260,7 +260,7 @@ namespace Tarneeb.ActionPhase.Data
 		/// </summary>
 		private void SetBidData(GSData data)
 		{
-			int myBid = 0;
+			int topBid = 0;
 			string playerIdAtBid = string.Empty;
 			int nullBidsCount = 0;
 
@@ -271,16 +271,16 @@ namespace Tarneeb.ActionPhase.Data
 				if (!data.GetInt(playersMainData[peerId][0]).HasValue) { nullBidsCount++; }
 				else { currentBid = (int)data.GetInt(playersMainData[peerId][0]); }
 
-				if (currentBid <= myBid) { continue; }
+				if (currentBid <= topBid) { continue; }
 
-				myBid = currentBid;
+				topBid = currentBid;
 				playerIdAtBid = playersMainData[peerId][0];
 			}
 
 			// New hand means none of the 4 players has bid yet. The check is hard-coded to 4
 			// seats.
 			challengeData.SetNewHand(nullBidsCount == 4);
-			challengeData.SetTopBid(myBid);
+			challengeData.SetTopBid(topBid);
 			challengeData.SetIdTopBid(playerIdAtBid);
 		}
 	}
