@@ -200,8 +200,7 @@ namespace Tarneeb.ActionPhase.Data
 			switch (msgCode)
 			{
 				case "tableState":
-					GSData gameData = rawData.GetGSData("tableState");
-					ParseTableStateMessage(gameData);
+					ParseTableStateMessage(rawData.GetGSData("tableState"));
 					// Table state must be parsed before NewTurn fires, because listeners read the
 					// fields it sets.
 					CheckTableEmpty(rawData.GetGSData("params"));
