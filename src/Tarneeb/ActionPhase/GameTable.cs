@@ -51,18 +51,18 @@ namespace Tarneeb.ActionPhase
 
         private void ShowCardsOnTable(GameSparks.Core.GSData data)
         {
-            int cardOnTableFlag = 0;
+            int cardsOnTableCount = 0;
             for (int i = 0; i < CardsCount; i++)
             {
                 // data holds played card ids keyed by player id. A missing key yields null, which
                 // means that seat has no card.
                 if (ShowCard(data.GetString(TarneebChallengeData().GetPlayerId(i)), i))
                 {
-                    cardOnTableFlag++;
+                    cardsOnTableCount++;
                 }
                 // This is recomputed on every seat, so only the value after the fourth seat
                 // counts.
-                ForCardsOnTable = cardOnTableFlag == CardsCount;
+                ForCardsOnTable = cardsOnTableCount == CardsCount;
             }
         }
 
