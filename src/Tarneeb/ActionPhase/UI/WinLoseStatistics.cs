@@ -84,7 +84,7 @@ namespace Tarneeb.ActionPhase.UI
             int.TryParse(softstr, out soft);
 
             var count = 0;
-            var countcount = 0;
+            var shownValue = 0;
 
             this.XPText.SetString((0).ToString());
             this.PointsText.SetString(0.ToString());
@@ -95,32 +95,32 @@ namespace Tarneeb.ActionPhase.UI
                 count++;
                 if (count < 20)
                 {
-                    countcount++;
-                    this.XPText.SetString(countcount.ToString());
+                    shownValue++;
+                    this.XPText.SetString(shownValue.ToString());
                 }
 
                 if (count == 20)
                 {
-                    countcount = 0;
+                    shownValue = 0;
                     this.XPText.SetString(xp.ToString());
                 }
 
                 if (count > 20 && count < 40)
                 {
-                    countcount++;
-                    this.PointsText.SetString(countcount.ToString());
+                    shownValue++;
+                    this.PointsText.SetString(shownValue.ToString());
                 }
 
                 if (count == 40)
                 {
-                    countcount = 0;
+                    shownValue = 0;
                     this.PointsText.SetString(points.ToString());
                 }
 
                 if (count > 40 && count < 60)
                 {
-                    countcount++;
-                    this.CoinsText.SetString(countcount.ToString());
+                    shownValue++;
+                    this.CoinsText.SetString(shownValue.ToString());
                 }
 
                 if (count == 60)
