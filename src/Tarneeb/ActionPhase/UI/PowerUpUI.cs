@@ -50,7 +50,7 @@ namespace Tarneeb.ActionPhase.UI
 
         private IDictionary<PowerUp, int> useCount = new Dictionary<PowerUp, int>();
 
-        private IList<string> AllPlayers = new List<string>();
+        private IList<string> OpponentIds = new List<string>();
 
         private IList<string> AllReceivers = new List<string>();
 
@@ -73,7 +73,7 @@ namespace Tarneeb.ActionPhase.UI
                 var playerId = CurrentChallenge.Instance.GetChallengeData().GetPlayerId(i);
                 if (playerId != PlayerData.Instance.GetId())
                 {
-                    this.AllPlayers.Add(playerId);
+                    this.OpponentIds.Add(playerId);
                     this.PlayerNickName[index].SetString(this.AllPlayer[i].GetName().ToUpper(), true);
                     index++;
                 }
@@ -90,7 +90,7 @@ namespace Tarneeb.ActionPhase.UI
                 this.SetNewData((PowerUp)i);
             }
 
-            // Receiver indices 0-2 are the opponents in AllPlayers order. Index 3 means all
+            // Receiver indices 0-2 are the opponents in OpponentIds order. Index 3 means all
             // opponents at once, and that is the default.
             this.ReceiversGroup.SelectedIndex = 3;
             this.NewReceiver();
@@ -131,14 +131,14 @@ namespace Tarneeb.ActionPhase.UI
             // opponents consume three units.
             if (this.ReceiversGroup.SelectedIndex == 3)
             {
-                foreach (var item in this.AllPlayers)
+                foreach (var item in this.OpponentIds)
                 {
                     this.AllReceivers.Add(item);
                 }
             }
             else
             {
-                this.AllReceivers.Add(this.AllPlayers[this.ReceiversGroup.SelectedIndex]);
+                this.AllReceivers.Add(this.OpponentIds[this.ReceiversGroup.SelectedIndex]);
             }
 
             this.CheckMask();
