@@ -220,7 +220,7 @@ namespace Tarneeb.ActionPhase
 			// The delay lets the reversed background animation run before the trump icon appears.
 			yield return new WaitForSeconds(0.4F);
 			Tarneeb.SetActive(true);
-			Tarneeb.transform.transform.FindChild("Tarneeb").GetComponent<tk2dSprite>().SetSprite(string.Format("{0}{1}", Const.Tarneeb, tarneeb));
+			Tarneeb.transform.FindChild("Tarneeb").GetComponent<tk2dSprite>().SetSprite(string.Format("{0}{1}", Const.Tarneeb, tarneeb));
 			RecheckGold(tarneeb);
 		}
 
