@@ -50,7 +50,7 @@ namespace Tarneeb.ActionPhase.UI
 
         private IDictionary<PowerUp, int> useCount = new Dictionary<PowerUp, int>();
 
-        private IList<string> OpponentIds = new List<string>();
+        private IList<string> OtherPlayerIds = new List<string>();
 
         private IList<string> AllReceivers = new List<string>();
 
@@ -73,7 +73,7 @@ namespace Tarneeb.ActionPhase.UI
                 var playerId = CurrentChallenge.Instance.GetChallengeData().GetPlayerId(i);
                 if (playerId != PlayerData.Instance.GetId())
                 {
-                    this.OpponentIds.Add(playerId);
+                    this.OtherPlayerIds.Add(playerId);
                     this.PlayerNickName[index].SetString(this.AllPlayer[i].GetName().ToUpper(), true);
                     index++;
                 }
@@ -90,7 +90,7 @@ namespace Tarneeb.ActionPhase.UI
                 this.SetNewData((PowerUp)i);
             }
 
-            // Receiver indices 0-2 are the opponents in OpponentIds order. Index 3 means all
+            // Receiver indices 0-2 are the opponents in OtherPlayerIds order. Index 3 means all
             // opponents at once, and that is the default.
             this.ReceiversGroup.SelectedIndex = 3;
             this.NewReceiver();
@@ -131,14 +131,14 @@ namespace Tarneeb.ActionPhase.UI
             // opponents consume three units.
             if (this.ReceiversGroup.SelectedIndex == 3)
             {
-                foreach (var item in this.OpponentIds)
+                foreach (var item in this.OtherPlayerIds)
                 {
                     this.AllReceivers.Add(item);
                 }
             }
             else
             {
-                this.AllReceivers.Add(this.OpponentIds[this.ReceiversGroup.SelectedIndex]);
+                this.AllReceivers.Add(this.OtherPlayerIds[this.ReceiversGroup.SelectedIndex]);
             }
 
             this.CheckMask();
