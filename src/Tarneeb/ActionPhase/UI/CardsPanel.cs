@@ -70,24 +70,24 @@ namespace Tarneeb.ActionPhase.UI
                 {
                     continue;
                 }
-                var tempCard = (GameObject)Instantiate(CardObj);
-                tempCard.SetActive(true);
-                tempCard.transform.parent = transform;
-                var _card = tempCard.GetComponent<Card>();
+                var cardObject = Instantiate(CardObj);
+                cardObject.SetActive(true);
+                cardObject.transform.parent = transform;
+                var _card = cardObject.GetComponent<Card>();
                 _card.ShowMe(card);
                 allCards.Add(card, _card);
             }
 
             // Keys are copied first because PlayCard can raise PlayedMe, which removes entries
             // from allCards while they would otherwise be enumerated.
-            var _IsCardInHand = new List<string>();
+            var shownCardIds = new List<string>();
 
             foreach (var item in allCards.Keys)
             {
-                _IsCardInHand.Add(item);
+                shownCardIds.Add(item);
             }
 
-            foreach (var item in _IsCardInHand)
+            foreach (var item in shownCardIds)
             {
                 if (hand.Contains(item))
                     continue;
@@ -180,15 +180,14 @@ namespace Tarneeb.ActionPhase.UI
         private IList<string> SortCard(IList<string> hand)
         {
             var h = new List<string>();
-            var c = new List<string>();
-            var d = new List<string>();
             var s = new List<string>();
+            var d = new List<string>();
+            var c = new List<string>();
 
             foreach (var card in hand)
             {
-                // The suit is detected by substring, so an "S" card lands in c and anything
-                // without H, D or S lands in s. The output order is H, then s as "C", then D, then
-                // c as "S".
+                // The suit is detected by substring, so anything without H, D or S lands in c.
+                // The output order is H, C, D, S.
                 if (card.Contains("H"))
                 {
                     h.Add(card);
@@ -201,17 +200,17 @@ namespace Tarneeb.ActionPhase.UI
                 }
                 if (card.Contains("S"))
                 {
-                    c.Add(card);
+                    s.Add(card);
                     continue;
                 }
-                s.Add(card);
+                c.Add(card);
             }
 
             List<List<string>> list = new List<List<string>> {
                 CreateList(h, "H"),
-                CreateList(s, "C"),
+                CreateList(c, "C"),
                 CreateList(d, "D"),
-                CreateList(c, "S"),
+                CreateList(s, "S"),
             };
 
             return CreateMainList(list);
